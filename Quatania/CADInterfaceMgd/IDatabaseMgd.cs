@@ -1,0 +1,7 @@
+namespace Quatania.CADInterfaceMgd
+{
+  /// <summary>A drawing database.</summary>
+  public interface IDatabaseMgd
+  {
+  }
+}

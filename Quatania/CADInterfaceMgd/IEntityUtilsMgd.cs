@@ -1,0 +1,12 @@
+using Quatania.GenericDatoMgd;
+
+namespace Quatania.CADInterfaceMgd
+{
+  public interface IEntityUtilsMgd
+  {
+    int SelEntity(string prompt, out IEntityIDMgd id, out Point3DMgd pt);
+    int SSGetEntity(CADDatoArrayMgd result, string mode, CADDatoArrayMgd punti, Point3DMgd pt, CADDatoArrayMgd filtro, int flag = 0);
+    int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco);
+    int EraseEntity(IEntityIDMgd id);
+  }
+}

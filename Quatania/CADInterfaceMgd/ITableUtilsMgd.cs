@@ -1,0 +1,8 @@
+namespace Quatania.CADInterfaceMgd
+{
+  public interface ITableUtilsMgd
+  {
+    int FindLayerByName(out ILayerIDMgd id, string nome, IDatabaseMgd db = null);
+    int AddLayer(out ILayerIDMgd id, string nome, CADDatoArrayMgd props = null, IDatabaseMgd db = null);
+  }
+}

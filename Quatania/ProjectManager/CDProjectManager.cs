@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using Quatania.CADFactoryMgd;
+using Quatania.CADInterfaceMgd;
+
+namespace Quatania.ProjectManager
+{
+  public static class CDProjectManager
+  {
+    private static readonly CDProjectUtils utils = new CDProjectUtils();
+
+    public static bool IsCDInizializzato()
+    {
+      return Directory.Exists(utils.GetCDPath());
+    }
+
+    public static CDProjectUtils Utils()
+    {
+      return utils;
+    }
+  }
+
+  public class CDProjectUtils
+  {
+    // cartella di installazione: quella di Quatania.dll
+    public string GetCDPath()
+    {
+      return Path.GetDirectoryName(typeof(CDProjectUtils).Assembly.Location) + Path.DirectorySeparatorChar;
+    }
+
+    // variabili del CAD: 1 se trovata
+    public int GetSym(string nome, CADDatoArrayMgd result)
+    {
+      if (!CadDrawing.Current.Variabili.TryGetValue(nome, out CADDatoArrayMgd v))
+        return 0;
+      foreach (var d in v)
+        result.Add(CadEntityID.Copia(d));
+      return 1;
+    }
+
+    public int PutSym(string nome, CADDatoArrayMgd valore)
+    {
+      var copia = new CADDatoArrayMgd();
+      foreach (var d in valore)
+        copia.Add(CadEntityID.Copia(d));
+      CadDrawing.Current.Variabili[nome] = copia;
+      return 1;
+    }
+  }
+}

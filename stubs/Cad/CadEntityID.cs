@@ -1,0 +1,150 @@
+// Stand-in for the CAD program's entity ids: a handle in the in-memory drawing.
+using System.Linq;
+using Quatania.CADInterfaceMgd;
+
+namespace Quatania.CADFactoryMgd
+{
+  public class CadEntityID : IEntityIDMgd
+  {
+    internal readonly CadDrawing db;
+    internal readonly string handle;
+
+    public CadEntityID(CadDrawing d, string h)
+    {
+      db = d;
+      handle = h;
+    }
+
+    public CadEntity Entita { get { return db.TrovaEntita(handle); } }
+
+    public int GetGraphicalType()
+    {
+      return Entita?.Tipo ?? 0;
+    }
+
+    public int GetAsciiHandle(ref string h)
+    {
+      h = handle;
+      return 1;
+    }
+
+    public bool IsNull() { return handle == null; }
+    public bool IsValid() { return Entita != null; }
+
+    // xdata: per ogni applicazione 1001 nome seguito dai suoi dati
+    public int GetXData(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null || e.XData.Count == 0)
+        return 0;
+      foreach (var app in e.XData)
+      {
+        dati.Add(1001, app.Key);
+        foreach (var d in app.Value)
+          dati.Add(Copia(d));
+      }
+      return 1;
+    }
+
+    public int GetXData(string app, CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      var key = e.XData.Keys.FirstOrDefault(k => string.Equals(k, app, System.StringComparison.OrdinalIgnoreCase));
+      if (key == null)
+        return 0;
+      dati.Add(1001, key);
+      foreach (var d in e.XData[key])
+        dati.Add(Copia(d));
+      return 1;
+    }
+
+    public int SetXData(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      CADDatoArrayMgd corrente = null;
+      foreach (var d in dati)
+      {
+        if (d.Tipo == 1001)
+        {
+          corrente = new CADDatoArrayMgd();
+          e.XData[d.GetStringa()] = corrente;
+        }
+        else if (corrente != null)
+          corrente.Add(Copia(d));
+      }
+      foreach (var k in e.XData.Where(x => x.Value.GetCount() == 0).Select(x => x.Key).ToList())
+        e.XData.Remove(k);
+      return corrente == null ? 0 : 1;
+    }
+
+    // riempie le richieste (codice senza valore) con i dati dell'entità
+    public int GetDato(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      int n = 0;
+      foreach (var d in dati)
+      {
+        if (d.TipoFisico != 0)
+          continue;
+        var v = d.Tipo == 0 ? new CADDatoArrayMgd.CADDato(0, 3, CadDrawing.NomiTipi.TryGetValue(e.Tipo, out string nome) ? nome : "")
+                            : e.Trova(d.Tipo);
+        if (v != null)
+        {
+          d.TipoFisico = v.TipoFisico;
+          d.valore = v.valore;
+          n++;
+        }
+      }
+      return n;
+    }
+
+    public int SetDato(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      foreach (var d in dati)
+        if (d.TipoFisico != 0)
+          e.Imposta(d.Tipo, d.TipoFisico, d.valore);
+      return 1;
+    }
+
+    public int GetLayer(ref string layer)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      layer = e.Layer;
+      return 1;
+    }
+
+    public int SetLayer(string layer)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      e.Layer = layer;
+      return 1;
+    }
+
+    public int SetColor(int colore)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      e.Imposta(62, 1, colore);
+      return 1;
+    }
+
+    internal static CADDatoArrayMgd.CADDato Copia(CADDatoArrayMgd.CADDato d)
+    {
+      return new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore);
+    }
+  }
+}

@@ -1,0 +1,93 @@
+// Stand-in for the CAD program's table utilities: layers and other table records of the drawing.
+using Quatania.CADInterfaceMgd;
+
+namespace Quatania.CADFactoryMgd
+{
+  public class CadTableRecordID : ILayerIDMgd
+  {
+    internal readonly CadTableRecord record;
+
+    public CadTableRecordID(CadTableRecord r)
+    {
+      record = r;
+    }
+
+    // codice 2: nome del record; gli altri dai dati del record
+    public int GetDato(CADDatoArrayMgd dati)
+    {
+      int n = 0;
+      foreach (var d in dati)
+      {
+        if (d.TipoFisico != 0)
+          continue;
+        if (d.Tipo == 2)
+        {
+          d.TipoFisico = 3;
+          d.valore = record.Nome;
+          n++;
+          continue;
+        }
+        foreach (var v in record.Dati)
+          if (v.Tipo == d.Tipo)
+          {
+            d.TipoFisico = v.TipoFisico;
+            d.valore = v.valore;
+            n++;
+            break;
+          }
+      }
+      return n;
+    }
+
+    public int SetDato(CADDatoArrayMgd dati)
+    {
+      foreach (var d in dati)
+      {
+        if (d.TipoFisico == 0)
+          continue;
+        if (d.Tipo == 2)
+        {
+          record.Nome = d.GetStringa();
+          continue;
+        }
+        CADDatoArrayMgd.CADDato trovato = null;
+        foreach (var v in record.Dati)
+          if (v.Tipo == d.Tipo)
+            trovato = v;
+        if (trovato == null)
+          record.Dati.Add(CadEntityID.Copia(d));
+        else
+        {
+          trovato.TipoFisico = d.TipoFisico;
+          trovato.valore = d.valore;
+        }
+      }
+      return 1;
+    }
+  }
+
+  public class TableUtils : ITableUtilsMgd
+  {
+    private static CadDrawing Db(IDatabaseMgd db)
+    {
+      return db as CadDrawing ?? CadDrawing.Current;
+    }
+
+    public int FindLayerByName(out ILayerIDMgd id, string nome, IDatabaseMgd db = null)
+    {
+      var r = Db(db).TrovaRecord(CadDrawing.LAYER_TABLE, nome);
+      id = r == null ? null : new CadTableRecordID(r);
+      return r == null ? 0 : 1;
+    }
+
+    public int AddLayer(out ILayerIDMgd id, string nome, CADDatoArrayMgd props = null, IDatabaseMgd db = null)
+    {
+      var r = Db(db).TrovaRecord(CadDrawing.LAYER_TABLE, nome) ?? Db(db).AggiungiRecord(CadDrawing.LAYER_TABLE, nome);
+      var rid = new CadTableRecordID(r);
+      if (props != null)
+        rid.SetDato(props);
+      id = rid;
+      return 1;
+    }
+  }
+}
