@@ -1,0 +1,21 @@
+namespace Quatania.CDFoundationMix
+{
+  /// <summary>Base of the CD objects (alignments, sections, standards, ...).</summary>
+  public interface ICDObjectMgd
+  {
+    public enum CdInterfaceTypes
+    {
+      CD_IINTF_SEZIONI = 1,
+      SEZIONI = CD_IINTF_SEZIONI,
+      CD_ICARTIGLIOPROFILO = 2,
+      POLILINEA = 3,
+      POLYLINE_ = POLILINEA,
+    }
+
+    void liberaPtr();
+    object getCopia();
+    bool isValido();
+    int isA(int tipo);
+    bool isPtrEqual(ICDObjectMgd altro);
+  }
+}
