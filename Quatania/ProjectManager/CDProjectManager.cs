@@ -46,5 +46,22 @@ namespace Quatania.ProjectManager
       CadDrawing.Current.Variabili[nome] = copia;
       return 1;
     }
+
+    // ambiente attivo (2 tracciato, 4 profilo) e oggetto attivo (il suo handle): variabili
+    // CDAMBIENTE e CDOGGATTIVO del disegno; 0 e null se mancano
+    public int GetAmbienteAttivo()
+    {
+      CADDatoArrayMgd v = new CADDatoArrayMgd();
+      return GetSym("CDAMBIENTE", v) == 1 && v.GetCount() > 0 ? v[0].GetIntero() : 0;
+    }
+
+    public IEntityIDMgd GetOggettoAttivo()
+    {
+      CADDatoArrayMgd v = new CADDatoArrayMgd();
+      if (GetSym("CDOGGATTIVO", v) != 1 || v.GetCount() == 0)
+        return null;
+      CadEntity e = CadDrawing.Current.TrovaEntita(v[0].GetStringa() ?? "");
+      return e == null ? null : CadDrawing.Current.Id(e);
+    }
   }
 }

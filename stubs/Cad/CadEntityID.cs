@@ -4,7 +4,7 @@ using Quatania.CADInterfaceMgd;
 
 namespace Quatania.CADFactoryMgd
 {
-  public class CadEntityID : IEntityIDMgd
+  public class CadEntityID : IEntityIDMgd, IPolylineIDMgd
   {
     internal readonly CadDrawing db;
     internal readonly string handle;
@@ -145,6 +145,42 @@ namespace Quatania.CADFactoryMgd
     internal static CADDatoArrayMgd.CADDato Copia(CADDatoArrayMgd.CADDato d)
     {
       return new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore);
+    }
+
+    // vertici: i punti di codice 10 dell'entità, come un elemento di codice 10 con l'array dei punti
+    public int GetVertexes(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      var punti = new CADDatoArrayMgd();
+      foreach (var p in e.Punti())
+        punti.Add(10, new GenericDatoMgd.Point3DMgd(p.x, p.y, p.z));
+      var richiesta = dati.FirstOrDefault(d => d.Tipo == 10 && d.TipoFisico == 0);
+      if (richiesta == null)
+        dati.Add(10, punti);
+      else
+      {
+        richiesta.TipoFisico = 6;
+        richiesta.valore = punti;
+      }
+      return 1;
+    }
+
+    // sostituisce i punti di codice 10 con quelli dell'array di codice 10
+    public int SetVertexes(CADDatoArrayMgd dati)
+    {
+      var e = Entita;
+      var punti = dati.FirstOrDefault(d => d.Tipo == 10 && d.TipoFisico == 6)?.GetArray();
+      if (e == null || punti == null)
+        return 0;
+      var altri = e.Dati.Where(d => d.Tipo != 10).ToList();
+      e.Dati.Clear();
+      foreach (var d in altri)
+        e.Dati.Add(d);
+      foreach (var p in punti)
+        e.Dati.Add(Copia(p));
+      return 1;
     }
   }
 }

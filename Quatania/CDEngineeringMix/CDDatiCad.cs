@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using Quatania.CADFactoryMgd;
+using Quatania.CADInterfaceMgd;
+using Quatania.GenericDatoMgd;
+
+namespace Quatania.CDEngineeringMix
+{
+  // lettura e scrittura degli oggetti CD nel disegno: xdata di un'applicazione, vertici, ricerca
+  internal static class CDDatiCad
+  {
+    public const string APP_PD = "CD-CIVIL_DESIGN-CD-PD";
+    public const string APP_RR = "CD-CIVIL_DESIGN-CD-RR";
+
+    // i dati dell'applicazione (senza il 1001), null se l'entità non ne ha o la classe non è quella
+    public static CADDatoArrayMgd XData(IEntityIDMgd id, string app, int classe)
+    {
+      CADDatoArrayMgd x = new CADDatoArrayMgd();
+      if (id == null || id.GetXData(app, x) != 1 || x.GetCount() < 2 || x[1].GetIntero() != classe)
+        return null;
+      CADDatoArrayMgd dati = new CADDatoArrayMgd();
+      for (int i = 1; i < x.GetCount(); i++)
+        dati.Add(CadEntityID.Copia(x[i]));
+      return dati;
+    }
+
+    public static int ScriviXData(IEntityIDMgd id, string app, CADDatoArrayMgd dati)
+    {
+      CADDatoArrayMgd x = new CADDatoArrayMgd();
+      x.Add(1001, app);
+      foreach (var d in dati)
+        x.Add(CadEntityID.Copia(d));
+      return id.SetXData(x);
+    }
+
+    // le entità del disegno con l'applicazione e la classe date
+    public static List<IEntityIDMgd> Cerca(string app, int classe)
+    {
+      CADDatoArrayMgd trovate = new CADDatoArrayMgd();
+      CADDatoArrayMgd filtro = new CADDatoArrayMgd();
+      filtro.Add(1001, app);
+      CADFactory.GetEntityUtils().SSGetEntity(trovate, "_X", null, null, filtro);
+      List<IEntityIDMgd> ids = new List<IEntityIDMgd>();
+      foreach (var d in trovate)
+        if (XData(d.GetEntityID(), app, classe) != null)
+          ids.Add(d.GetEntityID());
+      return ids;
+    }
+
+    public static List<Point3DMgd> Vertici(IEntityIDMgd id)
+    {
+      List<Point3DMgd> punti = new List<Point3DMgd>();
+      CADDatoArrayMgd v = new CADDatoArrayMgd(10);
+      if (id is IPolylineIDMgd pl && pl.GetVertexes(v) == 1)
+        foreach (var d in v[0].GetArray())
+          punti.Add(d.GetPunto());
+      return punti;
+    }
+
+    public static string Layer(IEntityIDMgd id)
+    {
+      string layer = "";
+      id.GetLayer(ref layer);
+      return layer;
+    }
+
+    // disegna l'entità, o la aggiorna se id è un'entità valida; id resta quella disegnata
+    public static int Disegna(ref IEntityIDMgd id, int tipo, string layer, Point3DMgd p1, Point3DMgd p2, string app, CADDatoArrayMgd xdati)
+    {
+      CADDatoArrayMgd punti = new CADDatoArrayMgd();
+      punti.Add(10, p1);
+      punti.Add(10, p2);
+      if (id != null && id.IsValid())
+      {
+        ((IPolylineIDMgd)id).SetVertexes(new CADDatoArrayMgd { { 10, punti } });
+        id.SetLayer(layer);
+      }
+      else
+      {
+        CADDatoArrayMgd dati = new CADDatoArrayMgd();
+        dati.Add(8, layer);
+        foreach (var p in punti)
+          dati.Add(10, p.GetPunto());
+        if (CADFactory.GetEntityUtils().DrawEntity(out id, tipo, dati, null) != 1)
+          return 0;
+      }
+      return ScriviXData(id, app, xdati);
+    }
+  }
+}

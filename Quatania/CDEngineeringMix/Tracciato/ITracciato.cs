@@ -1,0 +1,19 @@
+using Quatania.CDEngineeringMix.Sezione;
+using Quatania.CDFoundationMix;
+using Quatania.GenericDatoMgd;
+
+namespace Quatania.CDEngineeringMix.Tracciato
+{
+  /// <summary>An alignment.</summary>
+  public interface ITracciato : ICDObjectMgd
+  {
+    // dato.tipo: 22400 nome, 22403 nome interno, 22153 progressiva iniziale, 22154 finale;
+    // il bit 0 del risultato dice che il dato c'è
+    int getDato(DatoMgd dato);
+    // progressiva del punto del tracciato più vicino a pt; 1 se trovata
+    int getDatiSuPunto(Point3DMgd pt, ref double pk);
+    // disegna le sezioni della raccolta; il numero di sezioni disegnate (0: nessuna)
+    int DisegnaSezioniPlanimetriche(ISezioniMgd sezioni, int modo);
+    int DisegnaSezionePlanimetrica(ISezioneMgd sezione);
+  }
+}

@@ -1,0 +1,7 @@
+namespace Quatania.CDFoundationMix.Group
+{
+  public interface IGroupMember
+  {
+    object getContenuto();
+  }
+}
