@@ -14,7 +14,7 @@ namespace Quatania.CDPlSez
   public abstract class FormSezioniBase : Form
   {
     protected IDizionarioMgd diz;
-    private TableLayoutPanel campi = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+    private TableLayoutPanel campi = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
 
     protected FormSezioniBase(IDizionarioMgd _diz, string titolo)
     {
@@ -44,7 +44,7 @@ namespace Quatania.CDPlSez
       campi.Controls.Add(new Label { Text = diz.TrMsg(etichetta), AutoSize = true, Anchor = AnchorStyles.Left });
       TextBox t = new TextBox { Name = nome, Width = 160, Text = valore is double d ? d.ToString("0.###", CultureInfo.InvariantCulture) : Convert.ToString(valore) };
       campi.Controls.Add(t);
-      ClientSize = new Size(340, 30 * campi.Controls.Count / 2 + 46);
+      ClientSize = new Size(340, 27 * campi.Controls.Count / 2 + 46);
       return t;
     }
 

@@ -70,7 +70,7 @@ namespace Quatania.CDEngineeringMix.GestOggetto
       {
         // classe, nome, progressiva, handle del cartiglio
         CADDatoArrayMgd xd = CDDatiCad.XData(idSezione, CDDatiCad.APP_RR, (int)coreClass.CD_CLS_SEZ1);
-        if (xd == null || xd.GetCount() < 4 || !string.Equals(xd[3].GetEntityID() == null ? xd[3].GetStringa() : Handle(xd[3].GetEntityID()), Handle(id), StringComparison.OrdinalIgnoreCase))
+        if (xd == null || xd.GetCount() < 4 || xd[3].GetEntityID() == null || !string.Equals(Handle(xd[3].GetEntityID()), Handle(id), StringComparison.OrdinalIgnoreCase))
           return 0;
         s = (CDSezione)sezioni.NuovaSezione();
         s.Id = idSezione;
