@@ -21,17 +21,17 @@ namespace Quatania.Tests
     private CadEntity asse, cartiglio;
 
     // tracciato (0,0)-(100,0)-(200,100) da progressiva 0 e cartiglio di profilo 0..250 x -200..-150
-    private void Disegno(int ambiente, CadEntity attivo = null)
+    private void Disegno(int ambiente)
     {
       CadDrawing.Current = new CadDrawing();
       asse = Entita(10022, new[] { 0.0, 0, 100, 0, 200, 100 }, PD, 5001, "Asse 1", "T1", 0.0);
       cartiglio = Entita(10100, new[] { 0.0, -200, 250, -150 }, RR, 5030, 0.0, 1.0);
-      CDProjectManagerUtils("CDAMBIENTE", ambiente);
-      CDProjectManagerUtils("CDOGGATTIVO", (attivo ?? cartiglio).Handle);
-      CDProjectManagerUtils("OSMODE", 35);
+      Sym("CDAMBIENTE", ambiente);
+      Sym("CDOGGATTIVO", cartiglio.Handle);
+      Sym("OSMODE", 35);
     }
 
-    private static void CDProjectManagerUtils(string nome, object v)
+    private static void Sym(string nome, object v)
     {
       CADDatoArrayMgd a = new CADDatoArrayMgd();
       if (v is int i) a.Add(1, i); else a.Add(1, (string)v);
@@ -140,7 +140,7 @@ namespace Quatania.Tests
     [Fact]
     public void AnnullareLasciaIlDisegnoComEra()
     {
-      Disegno(2, null);
+      Disegno(2);
       int n = CadDrawing.Current.Entita.Count;
       Risposte("ESC");
       CDPlSezCommand.Start(SHORT);
@@ -193,8 +193,8 @@ namespace Quatania.Tests
     [Fact]
     public void NsezConIlTracciatoAttivoNumeraDopoEsistentiESostituisceIlNome()
     {
-      Disegno(2, null);
-      CDProjectManagerUtils("CDOGGATTIVO", asse.Handle);
+      Disegno(2);
+      Sym("CDOGGATTIVO", asse.Handle);
       Entita(10021, new[] { 0.0, 0, 0, 1 }, PD, 5020, "X", "T1", 10.0, 1.0, 1.0);
       Finestre(new[] { "textNumero=3" });
       CDNsezCommand.Start(FULL);
