@@ -9,7 +9,6 @@ using DotSpatial.Controls;
 using DotSpatial.Topology;
 using DotSpatial.Data;
 using DotSpatial.Symbology;
-using DotSpatial.Controls.Docking;
 using DotSpatial.Projections;
 using System.Drawing.Drawing2D;
 
@@ -455,6 +454,10 @@ namespace cdImportManager
                 {
                     fileType = FileType.ASC;
                 }
+                else if (extension.ToLower() == ".dem")
+                {
+                    fileType = FileType.DEM;
+                }
                 return 1;
             }
             else return 0;
@@ -795,9 +798,9 @@ namespace cdImportManager
                         }
                         else
                         {
-                            bw.Write((Int32)255);
-                            bw.Write((Int32)255);
-                            bw.Write((Int32)255);
+                            bw.Write((byte)255);
+                            bw.Write((byte)255);
+                            bw.Write((byte)255);
                         }
                         bw.Flush();
                     }
@@ -923,7 +926,7 @@ namespace cdImportManager
             cnt = startSelRow > 0 ? cnt + 1 : cnt;
             cnt = startSelCol > 0 ? cnt + 1 : cnt;
             cnt = endSelRow > 0 ? cnt + 1 : cnt;
-            cnt = endSelRow > 0 ? cnt + 1 : cnt;
+            cnt = endSelCol > 0 ? cnt + 1 : cnt;
             if (cnt != 4)
             {
                 MessageBox.Show("Invalid selection! Select a valid region!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -937,8 +940,8 @@ namespace cdImportManager
             }
             // Example: rows 10 to 20 and columns 5 to 15 give selRows 10, selCols 10 and
             // numSelPoints 100.
-            selRows = endSelRow - startSelRow;
-            selCols = endSelCol - startSelCol;
+            selRows = endSelRow - startSelRow + 1;
+            selCols = endSelCol - startSelCol + 1;
             numSelPoints = selRows * selCols;
 
             // Each selection gets a fresh feature set named selLayName. ClearSelection and
@@ -1066,11 +1069,11 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 // Coefficients 0 and 3 hold the origin. They go last, after the four cell-size and
                 // rotation terms, following the layout above.
                 sw.WriteLine(coeff[1]);
-                sw.WriteLine(coeff[2]);
                 sw.WriteLine(coeff[4]);
+                sw.WriteLine(coeff[2]);
                 sw.WriteLine(coeff[5]);
-                sw.WriteLine(coeff[0]);
-                sw.WriteLine(coeff[3]);
+                sw.WriteLine(coeff[0] + (coeff[1] + coeff[2]) / 2);
+                sw.WriteLine(coeff[3] + (coeff[4] + coeff[5]) / 2);
                 sw.Close();
             }
             else
@@ -1195,9 +1198,9 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 cropRaster.Projection = inRaster.Projection;
 
                 //For each cell of raster...
-                for (int r = 0; r < inRaster.NumRows-1; r++)
+                for (int r = 0; r < inRaster.NumRows; r++)
                 {
-                    for (int c = 0; c <inRaster.NumColumns-1; c++)
+                    for (int c = 0; c <inRaster.NumColumns; c++)
                     {
                         //... if it's in the selected area, saves the cell in cropRaster
                         if ((r < endSelRow) && (r > startSelRow) && (c < endSelCol) && (c > startSelCol))
@@ -1286,6 +1289,8 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 case Contour.ContourType.Polygon:
                     var ps = new PolygonScheme();
                     ps.Categories.Clear();
+                    contour_limits.Clear();
+                    contour_elev = null;
                     for (int i = 0; i < fc.Color.GetLength(0); i++)
                     {
                         PolygonCategory pc = new PolygonCategory(fc.Color[i], Color.Transparent, 0)
@@ -1358,7 +1363,7 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 string fileName = path + "\\" + file + "_res.tif";
                 string txtFile = path + "\\" + file + "_res.txt";
 
-                resultBitmap.Save(fileName);
+                resultBitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Tiff);
                 StreamWriter sw = new StreamWriter(txtFile);
                 if(sw!=null)
                 {

@@ -11,6 +11,27 @@ namespace DotSpatial.Data
 {
     internal static class GeoTiff
     {
+        private static Tiff.TiffExtendProc parentExtender;
+
+        /// <summary>The GeoTIFF and GDAL tags, made known to LibTiff for every file it opens.</summary>
+        static GeoTiff() { parentExtender = Tiff.SetTagExtender(AddGeoTags); }
+
+        private static void AddGeoTags(Tiff t)
+        {
+            TiffFieldInfo[] info =
+            {
+                new TiffFieldInfo(TiffTag.GEOTIFF_MODELPIXELSCALETAG, -1, -1, TiffType.DOUBLE, FieldBit.Custom, true, true, "ModelPixelScale"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_MODELTIEPOINTTAG, -1, -1, TiffType.DOUBLE, FieldBit.Custom, true, true, "ModelTiepoint"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_MODELTRANSFORMATIONTAG, -1, -1, TiffType.DOUBLE, FieldBit.Custom, true, true, "ModelTransformation"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_GEOKEYDIRECTORYTAG, -1, -1, TiffType.SHORT, FieldBit.Custom, true, true, "GeoKeyDirectory"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_GEODOUBLEPARAMSTAG, -1, -1, TiffType.DOUBLE, FieldBit.Custom, true, true, "GeoDoubleParams"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_GEOASCIIPARAMSTAG, -1, -1, TiffType.ASCII, FieldBit.Custom, true, false, "GeoASCIIParams"),
+                new TiffFieldInfo(TiffTag.GDAL_NODATA, -1, -1, TiffType.ASCII, FieldBit.Custom, true, false, "GDALNoData"),
+            };
+            t.MergeFieldInfo(info, info.Length);
+            if (parentExtender != null) parentExtender(t);
+        }
+
         private static double[] Doubles(Tiff t, TiffTag tag)
         {
             FieldValue[] f = t.GetField(tag);
