@@ -199,7 +199,7 @@ namespace DotSpatial.Controls
         public IMapFeatureLayer Add(IFeatureSet featureSet)
         {
             MapFeatureLayer l = featureSet.FeatureType == FeatureType.Polygon ? new MapPolygonLayer(featureSet) : new MapFeatureLayer(featureSet);
-            Add(l);
+            base.Add(l);
             map.ResetBuffer();
             return l;
         }
@@ -207,14 +207,14 @@ namespace DotSpatial.Controls
         public IMapRasterLayer Add(IRaster raster)
         {
             MapRasterLayer l = new MapRasterLayer(raster);
-            Add(l);
+            base.Add(l);
             map.ResetBuffer();
             return l;
         }
 
         public bool Remove(IMapLayer layer)
         {
-            bool r = Remove(layer as MapLayer);
+            bool r = base.Remove(layer as MapLayer);
             map.ResetBuffer();
             return r;
         }
