@@ -1363,7 +1363,10 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 string fileName = path + "\\" + file + "_res.tif";
                 string txtFile = path + "\\" + file + "_res.txt";
 
-                resultBitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Tiff);
+                using (FileStream imageFile = File.Create(fileName))
+                {
+                    resultBitmap.Save(imageFile, System.Drawing.Imaging.ImageFormat.Tiff);
+                }
                 StreamWriter sw = new StreamWriter(txtFile);
                 if(sw!=null)
                 {

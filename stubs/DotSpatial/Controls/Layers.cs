@@ -79,6 +79,7 @@ namespace DotSpatial.Controls
         {
             if (bitmap != null) return bitmap;
             bitmap = new Bitmap(NumColumns, NumRows);
+            bitmap.SetResolution(96, 96);
             for (int i = 0; i < NumRows; i++)
                 for (int j = 0; j < NumColumns; j++) bitmap.SetPixel(j, i, Symbolizer.GetColor(DataSet.Value[i, j]));
             return bitmap;
@@ -102,7 +103,11 @@ namespace DotSpatial.Controls
             double[] a = Bounds.AffineCoefficients;
             g.InterpolationMode = InterpolationMode.NearestNeighbor;
             g.PixelOffsetMode = PixelOffsetMode.Half;
-            g.DrawImage(GetBitmap(), new[] { toPixel(tl.X, tl.Y), toPixel(a[0] + a[1] * NumColumns, a[3] + a[4] * NumColumns), toPixel(bl.X, bl.Y) });
+            PointF p0 = toPixel(tl.X, tl.Y), p1 = toPixel(a[0] + a[1] * NumColumns, a[3] + a[4] * NumColumns), p2 = toPixel(bl.X, bl.Y);
+            if (a[2] == 0 && a[4] == 0)
+                g.DrawImage(GetBitmap(), new RectangleF(p0.X, p0.Y, p1.X - p0.X, p2.Y - p0.Y), new RectangleF(0, 0, NumColumns, NumRows), GraphicsUnit.Pixel);
+            else
+                g.DrawImage(GetBitmap(), new[] { p0, p1, p2 });
         }
     }
 
