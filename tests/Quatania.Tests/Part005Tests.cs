@@ -26,11 +26,7 @@ namespace Quatania.Tests
       return Path.Combine(dir, file);
     }
 
-    private static ImportForm Apri(params string[] args)
-    {
-      ImportForm f = new ImportForm(args);
-      return f;
-    }
+    private static ImportForm Apri(params string[] args) => new ImportForm(args);
 
     private static void Mostra(ImportForm f)
     {
