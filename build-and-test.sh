@@ -3,7 +3,10 @@
 set -eo pipefail
 cd "$(dirname "$0")"
 dotnet build Quatania.sln -nologo -v q
-RUNNER=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe)
+# the runner is copied into tools/: the programs under test write beside their start folder
+mkdir -p tools
+cp -r "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" tools/
+RUNNER=tools/net48/xunit.console.exe
 export MONO_IOMAP=all MONO_HELP_VIEWER="$PWD/stubs/HelpViewer/helpviewer.sh"
 set +e
 xvfb-run -a mono "$RUNNER" bin/Quatania.Tests.dll -noshadow "$@" | tee bin/TestResult.txt
