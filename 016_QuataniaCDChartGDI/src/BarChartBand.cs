@@ -5,7 +5,6 @@ using System.Text;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Quatania.CDChartElements;
-using CDTranslatorMix;
 
 
 namespace Quatania.CDChartGDI

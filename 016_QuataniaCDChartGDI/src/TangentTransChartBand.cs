@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Drawing;
-using Quatania.CDTranslatorMix;
 using Quatania.CDChartElements;
 
 
@@ -177,7 +176,7 @@ namespace Quatania.CDChartGDI
                     {
                         PointF p=new PointF();
                         
-                        p.X=descPos[i][j].X*_scaleFactor*_scaleX;
+                        p.X=(float)(descPos[i][j].X*_scaleFactor*_scaleX);
                         p.Y=descPos[i][j].Y*_scaleY;
                                              
                         graph.DrawString(d.Description, 

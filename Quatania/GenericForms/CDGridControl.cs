@@ -1,0 +1,143 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Quatania.GenericDatoMgd;
+
+namespace Quatania.GenericForms
+{
+  /// <summary>
+  /// Grid of the records of a table: one column per code of getCodiciRecord (tipo 9 = a state,
+  /// shown as a check box coloured by the state), one row per record; an edit is written back
+  /// with the record's setDato, a change of current row raises CDGridControlCurrentRowChanged.
+  /// </summary>
+  public class CDGridControl : UserControl
+  {
+    public event DatiTableEventHandler CDGridControlCurrentRowChanged;
+
+    private readonly DataGridView griglia = new DataGridView();
+    private IDatiTable tabella;
+    private ArrayList colonne = new ArrayList();
+    private readonly ArrayList righe = new ArrayList();
+    private bool caricamento;
+
+    public CDGridControl()
+    {
+      griglia.Name = "griglia";
+      griglia.Dock = DockStyle.Fill;
+      griglia.AllowUserToDeleteRows = false;
+      griglia.RowHeadersVisible = false;
+      griglia.SelectionMode = DataGridViewSelectionMode.CellSelect;
+      griglia.CellValueChanged += griglia_CellValueChanged;
+      griglia.CurrentCellChanged += griglia_CurrentCellChanged;
+      griglia.CurrentCellDirtyStateChanged += (s, e) =>
+      {
+        if (griglia.CurrentCell is DataGridViewCheckBoxCell)
+          griglia.CommitEdit(DataGridViewDataErrorContexts.Commit);
+      };
+      Controls.Add(griglia);
+    }
+
+    public CDGridControl(IDatiTable datiTable, int cmd) : this()
+    {
+      setDatiTable(datiTable, cmd);
+    }
+
+    public DataGridView DataGridView1 { get { return griglia; } }
+
+    public IList ArrayRows { get { return righe; } }
+
+    public void setDatiTable(IDatiTable datiTable, int cmd)
+    {
+      tabella = datiTable;
+      colonne = new ArrayList();
+      tabella.getCodiciRecord(colonne, out IParametri parametri, cmd);
+      caricamento = true;
+      griglia.Rows.Clear();
+      griglia.Columns.Clear();
+      foreach (DatoMgd c in colonne)
+      {
+        DataGridViewColumn col = c.tipo == 9 ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+        col.Name = "C" + c.intero;
+        col.HeaderText = c.stringa;
+        col.SortMode = DataGridViewColumnSortMode.NotSortable;
+        col.ReadOnly = c.intero == 1;
+        griglia.Columns.Add(col);
+      }
+      caricamento = false;
+    }
+
+    // rilegge le righe della tabella
+    public void aggiorna()
+    {
+      caricamento = true;
+      righe.Clear();
+      griglia.Rows.Clear();
+      IEnumerator e = tabella.GetEnumerator();
+      while (e.MoveNext())
+      {
+        IDatiRecord record = (IDatiRecord)e.Current;
+        righe.Add(record);
+        int r = griglia.Rows.Add();
+        ScriviRiga(r);
+      }
+      caricamento = false;
+    }
+
+    private void ScriviRiga(int r)
+    {
+      IDatiRecord record = (IDatiRecord)righe[r];
+      DataGridViewRow riga = griglia.Rows[r];
+      for (int i = 0; i < colonne.Count; i++)
+      {
+        DatoMgd c = (DatoMgd)colonne[i];
+        if (c.tipo == 9)
+        {
+          DatoMgd d = new DatoMgd { intero = -1 };
+          record.getDato(c.intero, d);
+          riga.Cells[i].Value = d.intero == 1;
+          riga.Cells[i].Style.BackColor = d.intero == 0 ? Color.Lime : d.intero == 1 ? Color.Red : d.intero == 2 ? Color.Yellow : Color.LightGray;
+        }
+        else
+          riga.Cells[i].Value = record.getDescrizioneDato(c.intero, 1);
+        riga.Cells[i].ToolTipText = record.getDescrizioneDato(c.intero, 0);
+      }
+    }
+
+    public void setCurrentRecord(IDatiRecord record)
+    {
+      int r = righe.IndexOf(record);
+      if (r >= 0 && griglia.Columns.Count > 0)
+        griglia.CurrentCell = griglia.Rows[r].Cells[griglia.CurrentCell != null ? griglia.CurrentCell.ColumnIndex : 0];
+    }
+
+    private void griglia_CurrentCellChanged(object sender, EventArgs e)
+    {
+      if (caricamento || griglia.CurrentCell == null || griglia.CurrentCell.RowIndex >= righe.Count)
+        return;
+      CDGridControlCurrentRowChanged?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), (IDatiRecord)righe[griglia.CurrentCell.RowIndex], null));
+    }
+
+    private void griglia_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+    {
+      if (caricamento || e.RowIndex < 0 || e.RowIndex >= righe.Count)
+        return;
+      DatoMgd c = (DatoMgd)colonne[e.ColumnIndex];
+      object valore = griglia.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+      DatoMgd d = new DatoMgd(c.intero);
+      d.stringa = Convert.ToString(valore, CultureInfo.CurrentCulture);
+      if (valore is bool b)
+        d.intero = b ? 1 : 0;
+      else if (double.TryParse(d.stringa, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out double x))
+        d.reale = x;
+      else if (c.tipo == 2 || c.tipo == 3)
+        d = null;
+      if (d == null || ((IDatiRecord)righe[e.RowIndex]).setDato(d) == 0)
+        System.Media.SystemSounds.Beep.Play();
+      caricamento = true;
+      ScriviRiga(e.RowIndex);
+      caricamento = false;
+    }
+  }
+}
