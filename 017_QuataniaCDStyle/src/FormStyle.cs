@@ -11,7 +11,7 @@ using Quatania.CDTranslatorMgd;
 
 namespace Quatania.CDStyle
 {
-	public partial class FormStyle : Quatania.CDDockLibrary.FormDockBase
+	public partial class FormStyle : FormDockBase
 	{
 		/// <summary>
 		/// Delegati e eventi per la comunicazione con CDStyle Control

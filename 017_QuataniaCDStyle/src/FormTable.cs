@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Quatania.CDStyle
 {
-	public class FormTable : Quatania.CDDockLibrary.FormDockBase
+	public class FormTable : FormDockBase
 	{
 		public delegate void SeriePointSelected(IChartSeriePoint point);
 		public delegate void SeriePointModified(IChartSeriePoint point);
