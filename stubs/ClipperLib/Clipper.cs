@@ -1,7 +1,8 @@
 // Stand-in for the polygon clipping library ClipperLib (Clipper 4/5 API) that 017's
 // SerieOperation calls: the polygons are handed on to the Clipper2 package. Only the calls of the
-// first commit are here. The solution's outer rings have positive area and start at their vertex
-// of least X (least Y among equals), so a ring built on a polyline runs along it from its start.
+// first commit are here. As in Clipper 4/5, collinear vertices are dropped. The solution's outer
+// rings have positive area and start at their vertex of least X (least Y among equals), so a ring
+// built on a polyline runs along it from its start.
 using System.Collections.Generic;
 using System.Linq;
 using Clipper2Lib;
@@ -44,7 +45,7 @@ namespace ClipperLib
     public bool Execute(ClipType clipType, List<List<IntPoint>> solution, PolyFillType subjFillType, PolyFillType clipFillType)
     {
       solution.Clear();
-      Clipper64 c = new Clipper64();
+      Clipper64 c = new Clipper64 { PreserveCollinear = false };
       c.AddSubject(soggetti);
       c.AddClip(ritagli);
       Paths64 risultato = new Paths64();

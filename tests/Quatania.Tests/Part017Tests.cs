@@ -1,0 +1,77 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Quatania.CDChartElements;
+using Quatania.CDStyle;
+using Quatania.GenericDatoMgd;
+using Quatania.GenericForms;
+using Xunit;
+
+namespace Quatania.Tests
+{
+  public class Part017Tests
+  {
+    private class Gruppo : IChartProcedureGroup
+    {
+      public List<IChartProcedure> Lista = new List<IChartProcedure>();
+      public string Name { get { return "Stato attuale"; } }
+      public string GroupName { get { return "Scenario Corrente"; } }
+      public IEnumerable Procedures { get { return Lista; } }
+      public IEnumerator GetEnumerator() { return Lista.GetEnumerator(); }
+    }
+
+    private static IChartSerie Serie(string codice, params double[] xy)
+    {
+      return Part016Tests.Procedura(codice, CDChartType.Polyline, xy)[0];
+    }
+
+    private static IChartSerie Stati(string codice, params object[] xs)
+    {
+      IChartSerie s = Serie(codice);
+      for (int i = 0; i < xs.Length; i += 2)
+      {
+        IChartSeriePoint p = ChartElementFactory.CreateChartSeriePoint();
+        p.XValue = (double)xs[i];
+        p.PointState = (ChartPointState)xs[i + 1];
+        s.AddPoint(p);
+      }
+      return s;
+    }
+
+    private static double[] Punti(IChartSerie s)
+    {
+      return Enumerable.Range(0, s.Count()).SelectMany(i => new[] { s[i].XValue, s[i].YValue }).Select(v => System.Math.Round(v, 3)).ToArray();
+    }
+
+    [Fact]
+    public void LaAndLogicaVaVeraDoveUnaSerieLoE()
+    {
+      IChartSerie a = Stati("S1", 0.0, ChartPointState.CPS_FALSE, 100.0, ChartPointState.CPS_TRUE, 200.0, ChartPointState.CPS_FALSE);
+      IChartSerie b = Stati("S2", 0.0, ChartPointState.CPS_FALSE, 150.0, ChartPointState.CPS_TRUE, 200.0, ChartPointState.CPS_FALSE);
+      b.GroupName = "G";
+      IChartSerie and = SerieOperation.LogicAnd(new List<IChartSerie> { a, b });
+      Assert.Equal("#LAND#S1#S2(G)", and.Code);
+      Assert.Equal(new[] { 0.0, 100, 150, 200 }, Enumerable.Range(0, and.Count()).Select(i => and[i].XValue));
+      Assert.Equal(new[] { ChartPointState.CPS_FALSE, ChartPointState.CPS_TRUE, ChartPointState.CPS_TRUE, ChartPointState.CPS_FALSE },
+        Enumerable.Range(0, and.Count()).Select(i => and[i].PointState).ToArray());
+      Assert.Equal(Color.Red.ToArgb(), and[1].Color.ToArgb());
+    }
+
+    [Fact]
+    public void GliInviluppiSeguonoIlMinimoEIlMassimoDelleSerie()
+    {
+      IChartSerie a = Serie("A", 0, 10, 100, 20, 200, 10);
+      IChartSerie b = Serie("B", 0, 15, 100, 5, 200, 15);
+      IChartSerie min = SerieOperation.SearchULSerie(new List<IChartSerie> { a, b }, true);
+      Assert.Equal("#LLIMIT#A#B", min.Code);
+      Assert.Equal(new[] { 0, 10, 25, 12.5, 100, 5, 175, 12.5, 200, 10 }, Punti(min));
+      IChartSerie max = SerieOperation.SearchULSerie(new List<IChartSerie> { a, b }, false);
+      Assert.Equal(new[] { 0, 15, 25, 12.5, 100, 20, 175, 12.5, 200, 15 }, Punti(max));
+      Assert.Null(SerieOperation.SearchULSerie(new List<IChartSerie> { a }, true));
+    }
+  }
+}
