@@ -73,5 +73,54 @@ namespace Quatania.Tests
       Assert.Equal(new[] { 0, 15, 25, 12.5, 100, 20, 175, 12.5, 200, 15 }, Punti(max));
       Assert.Null(SerieOperation.SearchULSerie(new List<IChartSerie> { a }, true));
     }
+
+    [Fact]
+    public void UnoStileSalvatoSiRicaricaConLeSerieRiagganciateEQuelleDerivateRicalcolate()
+    {
+      Gruppo g = new Gruppo();
+      IChartProcedure quote = ChartElementFactory.CreateChartProcedure();
+      quote.Name = "Quote";
+      quote.ChartType = CDChartType.Dimensional;
+      quote.AddChartSerie(Serie("A", 0, 10, 100, 20, 200, 10));
+      quote.AddChartSerie(Serie("B", 0, 15, 100, 5, 200, 15));
+      g.Lista.Add(quote);
+      // lo stile come lo compone l'editor: copia della procedura, serie col loro gruppo, una serie derivata
+      IChartStyle stile = ChartElementFactory.CreateChartStyle();
+      stile.Name = "Prova";
+      IChartProcedure copia = ChartElementFactory.CloneChartProcedure(quote);
+      for (int i = 0; i < copia.Count(); i++)
+        copia[i].GroupName = g.GroupName;
+      copia[0].SerieColor = Color.FromArgb(1, 2, 3);
+      IChartSerie minimo = SerieOperation.SearchULSerie(new List<IChartSerie> { copia[0], copia[1] }, true);
+      minimo.Name = "Minimo";
+      copia.AddChartSerie(minimo);
+      stile.AddBand(copia);
+      string dir = Path.Combine(Path.GetTempPath(), "stili017") + Path.DirectorySeparatorChar;
+      Directory.CreateDirectory(dir);
+      using (StreamWriter w = new StreamWriter(dir + "Prova.xml"))
+        new XmlSerializer(typeof(ChartStyle)).Serialize(w, stile);
+
+      // i dati dell'host cambiano dopo il salvataggio
+      quote[1][1].YValue = 0;
+      string[] persi = null;
+      using (CDStyleControl editor = new CDStyleControl())
+      {
+        editor.AddProceduresGroup(g);
+        editor.MissedGroups += (s, gruppi) => persi = gruppi.ToArray();
+        editor.StylesPath = dir;
+        editor.CurrentStyleFileName = "Prova";
+        IChartProcedure letta = editor.CurrentStyle.Procedures.Single();
+        Assert.Equal("Prova", editor.CurrentStyle.Name);
+        Assert.Equal(new[] { "A", "B", "Minimo" }, Enumerable.Range(0, 3).Select(i => letta[i].Name));
+        Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), letta[0].SerieColor.ToArgb());
+        Assert.Equal(0, letta[1][1].YValue);
+        Assert.NotSame(quote[1], letta[1]);
+        Assert.Equal(new double[] { 0, 10, 20, 12, 100, 0, 180, 12, 200, 10 }, Punti(letta[2]));
+        Assert.Equal("#LLIMIT#A(Scenario Corrente)#B(Scenario Corrente)", letta[2].Code);
+        Assert.Equal(0, editor.CurrentStyle.FirstProg);
+        Assert.Equal(200, editor.CurrentStyle.LastProg);
+      }
+      Assert.Null(persi);
+    }
   }
 }
