@@ -439,7 +439,7 @@ namespace Quatania.CDStyle
 							{
 								if (procedure.Name == objectTagData.ProcName)
 								{
-									if (procedure[i].Name == objectTagData.ProcName)
+									if (procedure[i].Name == objectTagData.SerieName)
 									{
 										procedure[i].GroupName = group.GroupName;
 										_currentStyle.Procedures[index].AddChartSerie(procedure[i]);

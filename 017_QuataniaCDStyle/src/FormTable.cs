@@ -86,6 +86,16 @@ namespace Quatania.CDStyle
 				DataRecordProcedure record = (DataRecordProcedure)e.Record;
 				OnSeriePointProgSelected(record.Prog);
 			}
+			// the point of the current cell goes to the properties
+			DataRecordProcedure rec = (DataRecordProcedure)e.Record;
+			if (OnSeriePointSelected != null && e.Dato != null && e.Dato.tipo > 1)
+			{
+				DataRecordProcedure.DataTable cella = rec.Data[e.Dato.tipo - 2];
+				foreach (IChartProcedure proc in _dataTable.Procedures)
+					for (int i = 0; proc.Name == cella.ProcName && i < proc.Count(); i++)
+						if (proc[i].Code == cella.SerieCode && cella.PointIndex < proc[i].Count())
+							OnSeriePointSelected(proc[i][cella.PointIndex]);
+			}
 		}
 
 		protected override void Dispose(bool disposing)

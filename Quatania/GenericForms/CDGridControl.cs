@@ -10,7 +10,8 @@ namespace Quatania.GenericForms
   /// <summary>
   /// Grid of the records of a table: one column per code of getCodiciRecord (tipo 9 = a state,
   /// shown as a check box coloured by the state), one row per record; an edit is written back
-  /// with the record's setDato, a change of current row raises CDGridControlCurrentRowChanged.
+  /// with the record's setDato, a change of current cell raises CDGridControlCurrentRowChanged
+  /// (Dato.tipo = the code of the cell's column).
   /// </summary>
   public class CDGridControl : UserControl
   {
@@ -116,7 +117,8 @@ namespace Quatania.GenericForms
     {
       if (caricamento || griglia.CurrentCell == null || griglia.CurrentCell.RowIndex >= righe.Count)
         return;
-      CDGridControlCurrentRowChanged?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), (IDatiRecord)righe[griglia.CurrentCell.RowIndex], null));
+      DatoMgd colonna = new DatoMgd(((DatoMgd)colonne[griglia.CurrentCell.ColumnIndex]).intero);
+      CDGridControlCurrentRowChanged?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), (IDatiRecord)righe[griglia.CurrentCell.RowIndex], colonna));
     }
 
     private void griglia_CellValueChanged(object sender, DataGridViewCellEventArgs e)

@@ -122,5 +122,75 @@ namespace Quatania.Tests
       }
       Assert.Null(persi);
     }
+
+    [Fact]
+    public void LaModificaInTabellaArrivaAlGraficoEIlPuntoScelto()
+    {
+      IChartProcedure quote = Part016Tests.Procedura("Quote", CDChartType.Polyline, 0, 10, 100, 20);
+      IChartProcedure altre = Part016Tests.Procedura("Altre", CDChartType.Polyline, 50, 1, 100, 2);
+      using (FormTable f = new FormTable())
+      {
+        f.Show();
+        f.UpdateData(new[] { quote, altre });
+        IChartSeriePoint scelto = null;
+        double prog = -1;
+        f.OnSeriePointSelected += p => scelto = p;
+        f.OnSeriePointProgSelected += p => prog = p;
+        DataGridView g = (DataGridView)f.Controls.Find("griglia", true)[0];
+        Assert.Equal(3, g.Rows.Count);
+        Assert.Equal("", g.Rows[1].Cells[1].Value);
+        g.Rows[2].Cells[1].Value = 25.5.ToString();
+        Assert.Equal(25.5, quote[0][1].YValue, 3);
+        g.CurrentCell = g.Rows[2].Cells[2];
+        Assert.Same(altre[0][1], scelto);
+        Assert.Equal(100, prog);
+        f.SelectElement(48);
+        Assert.Equal(1, g.CurrentCell.RowIndex);
+      }
+    }
+
+    [Fact]
+    public void LeProprietaDellaProceduraSiLeggonoESiScrivonoNellaGriglia()
+    {
+      IChartProcedure quote = Part016Tests.Procedura("Quote", CDChartType.Polyline, 0, 10);
+      using (FormProperty f = new FormProperty(new List<string>(), new List<string>()))
+      {
+        f.Show();
+        int modifiche = 0;
+        f.OnPropertyChanged += () => modifiche++;
+        f.SetProcedureProperty(quote);
+        DataGridView g = (DataGridView)f.Controls.Find("griglia", true)[0];
+        DataGridViewRow tipo = g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "Tipo di grafico");
+        Assert.Equal("Polilinea", tipo.Cells[1].Value);
+        tipo.Cells[1].Value = "Barre";
+        Assert.Equal(CDChartType.Bar, quote.ChartType);
+        Assert.Equal("Barre", tipo.Cells[1].Value);
+        Assert.Equal(1, modifiche);
+      }
+    }
+
+    [Fact]
+    public void LaDisposizioneDeiPannelliSiSalvaESiRilegge()
+    {
+      string file = Path.Combine(Path.GetTempPath(), "layout017.xml");
+      File.Delete(file);
+      using (CDStyleControl editor = new CDStyleControl())
+      {
+        editor.LoadState(file);
+        Quatania.CDDockLibrary.DockPanel pannello = editor.Controls.OfType<Quatania.CDDockLibrary.DockPanel>().Single();
+        Assert.Equal(5, pannello.Contents.Count(c => !c.IsHidden));
+        pannello.Contents.OfType<FormTable>().Single().DockState = Quatania.CDDockLibrary.DockState.DockRight;
+        pannello.Contents.OfType<FormGraphic>().Single().Hide();
+        editor.SaveState(file);
+      }
+      using (CDStyleControl editor = new CDStyleControl())
+      {
+        editor.LoadState(file);
+        Quatania.CDDockLibrary.DockPanel pannello = editor.Controls.OfType<Quatania.CDDockLibrary.DockPanel>().Single();
+        Assert.Equal(Quatania.CDDockLibrary.DockState.DockRight, pannello.Contents.OfType<FormTable>().Single().DockState);
+        Assert.True(pannello.Contents.OfType<FormGraphic>().Single().IsHidden);
+        Assert.Equal(Quatania.CDDockLibrary.DockState.DockLeft, pannello.Contents.OfType<FormStyle>().Single().DockState);
+      }
+    }
   }
 }
