@@ -217,6 +217,8 @@ namespace Quatania.CDStyle
 		/// </summary>
 		private void toolStripComboBoxStyles_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			// Mono raises the event also when the selected item is removed (Save of a new style)
+			if (toolStripComboBoxStyles.SelectedItem == null) return;
 			string selectedFile = toolStripComboBoxStyles.SelectedItem.ToString();
 			// Sei in creazione di un nuovo Stile
 			if (selectedFile == _diz.TrMsg("Nuovo..."))

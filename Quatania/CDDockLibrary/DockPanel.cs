@@ -8,7 +8,8 @@ namespace Quatania.CDDockLibrary
 {
   /// <summary>
   /// Hosts DockContent forms: a tab area on each side (shown while it has contents, resized by a
-  /// splitter) round a document tab area, plus floating windows. The layout is saved and read
+  /// splitter; the auto-hide states have their own area, outermost on their side) round a
+  /// document tab area, plus floating windows. The layout is saved and read
   /// back as XML, each content under its persist string.
   /// </summary>
   public class DockPanel : Panel
@@ -34,6 +35,10 @@ namespace Quatania.CDDockLibrary
       Area(DockState.DockBottom, DockStyle.Bottom, 180);
       Area(DockState.DockRight, DockStyle.Right, 220);
       Area(DockState.DockLeft, DockStyle.Left, 220);
+      Area(DockState.DockTopAutoHide, DockStyle.Top, 150);
+      Area(DockState.DockBottomAutoHide, DockStyle.Bottom, 150);
+      Area(DockState.DockRightAutoHide, DockStyle.Right, 200);
+      Area(DockState.DockLeftAutoHide, DockStyle.Left, 200);
     }
 
     private void Area(DockState stato, DockStyle dock, int misura)
@@ -60,20 +65,6 @@ namespace Quatania.CDDockLibrary
       get { return _contents; }
     }
 
-    // lo stato a cui si mostra: gli stati auto-hide stanno sul loro lato
-    private static DockState Area(DockState stato)
-    {
-      switch (stato)
-      {
-        case DockState.DockTopAutoHide: return DockState.DockTop;
-        case DockState.DockLeftAutoHide: return DockState.DockLeft;
-        case DockState.DockBottomAutoHide: return DockState.DockBottom;
-        case DockState.DockRightAutoHide: return DockState.DockRight;
-        case DockState.Unknown: return DockState.Document;
-        default: return stato;
-      }
-    }
-
     internal void Place(DockContent content)
     {
       if (!_contents.Contains(content))
@@ -90,7 +81,7 @@ namespace Quatania.CDDockLibrary
         content.Visible = true;
         return;
       }
-      TabControl tab = _aree[Area(content.DockState)];
+      TabControl tab = _aree[content.DockState == DockState.Unknown ? DockState.Document : content.DockState];
       TabPage page = new TabPage(content.TabText) { Tag = content };
       content.TopLevel = false;
       content.FormBorderStyle = FormBorderStyle.None;

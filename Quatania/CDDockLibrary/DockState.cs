@@ -2,7 +2,7 @@ using System;
 
 namespace Quatania.CDDockLibrary
 {
-  /// <summary>Where a content is shown. The auto-hide states are shown docked on their side.</summary>
+  /// <summary>Where a content is shown. An auto-hide state is shown as a docked area of its own.</summary>
   public enum DockState
   {
     Unknown = 0,
