@@ -22,6 +22,8 @@ namespace Quatania.GenericForms
     private ArrayList colonne = new ArrayList();
     private readonly ArrayList righe = new ArrayList();
     private bool caricamento;
+    // la cella dell'ultimo evento: la prima cella, che la griglia sceglie da sé, non lo solleva
+    private Point ultima;
 
     public CDGridControl()
     {
@@ -83,6 +85,7 @@ namespace Quatania.GenericForms
         int r = griglia.Rows.Add();
         ScriviRiga(r);
       }
+      ultima = Point.Empty;
       caricamento = false;
     }
 
@@ -117,6 +120,10 @@ namespace Quatania.GenericForms
     {
       if (caricamento || griglia.CurrentCell == null || griglia.CurrentCell.RowIndex >= righe.Count)
         return;
+      Point cella = new Point(griglia.CurrentCell.ColumnIndex, griglia.CurrentCell.RowIndex);
+      if (cella == ultima)
+        return;
+      ultima = cella;
       DatoMgd colonna = new DatoMgd(((DatoMgd)colonne[griglia.CurrentCell.ColumnIndex]).intero);
       CDGridControlCurrentRowChanged?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), (IDatiRecord)righe[griglia.CurrentCell.RowIndex], colonna));
     }
