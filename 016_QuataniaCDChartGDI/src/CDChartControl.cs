@@ -249,7 +249,10 @@ namespace Quatania.CDChartControl
       if (_toolTipOn && testo.ToString() != _tipText)
       {
         _tipText = testo.ToString();
-        _toolTip.SetToolTip(this, _tipText);
+        if (_tipText == "")
+          _toolTip.Hide(this);
+        else
+          _toolTip.Show(_tipText, this, e.X + 12, e.Y + 16);
       }
     }
 
