@@ -77,7 +77,7 @@ namespace Quatania.Tests
       Assert.Equal(450f, chart.MouseUp(new Point(450, 300), false, false, ref proc, ref posizione));
       Assert.Same(stati, proc);
       Assert.Equal(1, posizione);
-      Assert.Equal(ChartBandFactoryClass.GetFactory().GetChartBand(quote).GetType(), typeof(PolylineChartBand));
+      Assert.IsType<PolylineChartBand>(ChartBandFactoryClass.GetFactory().GetChartBand(quote));
     }
 
     [Fact]
