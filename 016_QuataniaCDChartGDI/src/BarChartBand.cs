@@ -147,8 +147,8 @@ namespace Quatania.CDChartGDI
                     pen = new Pen(Color.Black);
                 }
                 // A 10x10 square centred on the selected series row at the grabbed progressive.
-                graph.DrawRectangle(pen, (float)_mouseHandlePoint.Value.X - 5.0f, serieHeight * (_selectedSerie * 2 + 1) + serieHeight / 2 - 5, 10, 10);
-                graph.FillRectangle(new SolidBrush(_gripColor), (float)_mouseHandlePoint.Value.X - 5.0f, serieHeight * (_selectedSerie * 2 + 1) + serieHeight / 2 - 5, 10, 10);
+                graph.DrawRectangle(pen, (float)(_mouseHandlePoint.Value.X * _scaleX * _scaleFactor) - 5.0f, serieHeight * (_selectedSerie * 2 + 1) + serieHeight / 2 - 5, 10, 10);
+                graph.FillRectangle(new SolidBrush(_gripColor), (float)(_mouseHandlePoint.Value.X * _scaleX * _scaleFactor) - 5.0f, serieHeight * (_selectedSerie * 2 + 1) + serieHeight / 2 - 5, 10, 10);
             }
             // Restored before base.Draw so the base class works in untransformed coordinates.
             graph.Restore(gState);
