@@ -1,8 +1,8 @@
 namespace Quatania.CDChartElements
 {
   // Parts 016, 017 and 020 name the same values in different words: names with one value are
-  // aliases. In CDChartType the order within one value makes ToString give 017's name, which its
-  // property grid reads.
+  // aliases. The order within one value makes ToString give the name that is compared with it:
+  // 017's in CDChartType (its property grid), the bar band's in ChartPointState (its tooltip).
 
   /// <summary>Kind of band that draws a procedure.</summary>
   public enum CDChartType
@@ -40,21 +40,21 @@ namespace Quatania.CDChartElements
   public enum ChartPointState
   {
     Off = 0,
+    Normal = 0,
+    normalPoint = 0,
+    Valid = 0,
+    CPS_FALSE = 0,
     On = 1,
+    CPS_TRUE = 1,
+    Invalid = 1,
     Error = 2,
+    Deprecated = 2,
+    CPS_NODATA = 2,
+    Undefined = 3,
     DontVisualize = 3,
+    CPS_UNKNOWN = 3,
     Dummy = 4,
     Magnetic = 5,
-    Normal = Off,
-    normalPoint = Off,
-    Valid = Off,
-    Invalid = On,
-    Deprecated = Error,
-    Undefined = DontVisualize,
-    CPS_FALSE = Off,
-    CPS_TRUE = On,
-    CPS_NODATA = Error,
-    CPS_UNKNOWN = DontVisualize,
   }
 
   public enum ChartTextStyle

@@ -78,6 +78,11 @@ namespace Quatania.Tests
       Assert.Same(stati, proc);
       Assert.Equal(1, posizione);
       Assert.IsType<PolylineChartBand>(ChartBandFactoryClass.GetFactory().GetChartBand(quote));
+      // il tooltip della banda a stati dice lo stato del tratto
+      StringBuilder tip = new StringBuilder();
+      for (int y = 200; y < 400 && !tip.ToString().Contains("Stato"); y++)
+        chart.MouseMove(new Point(450, y), false, false, false, false, false, tip);
+      Assert.Equal("[Prog: 450,000] - [Stato: Valido]", tip.ToString());
     }
 
     [Fact]
