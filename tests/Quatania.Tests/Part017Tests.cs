@@ -192,5 +192,25 @@ namespace Quatania.Tests
         Assert.Equal(Quatania.CDDockLibrary.DockState.DockLeft, pannello.Contents.OfType<FormStyle>().Single().DockState);
       }
     }
+
+    [Fact]
+    public void IlColoreDellaSerieVaAllOspiteETornaNellaSerie()
+    {
+      IChartSerie serie = Serie("A", 0, 1);
+      serie.SerieColor = Color.FromArgb(1, 2, 3);
+      using (FormProperty f = new FormProperty(new List<string>(), new List<string>()))
+      {
+        f.Show();
+        string chiesto = null;
+        f.OnColorChanged += e => { chiesto = e.RGBColor; e.RGBColor = "10,20,30"; };
+        f.SetSerieProperty(new List<string> { "Continuous" }, serie);
+        DataGridView g = (DataGridView)f.Controls.Find("griglia", true)[0];
+        int riga = g.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1] is DataGridViewButtonCell).Index;
+        typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+          .Invoke(g, new object[] { new DataGridViewCellEventArgs(1, riga) });
+        Assert.Equal("(0),1,2,3", chiesto);
+        Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), serie.SerieColor.ToArgb());
+      }
+    }
   }
 }
