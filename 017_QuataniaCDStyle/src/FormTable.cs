@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Quatania.CDStyle
 {
-	public class FormTable : Quatania.CDDockLibrary.FormDockBase
+	public class FormTable : FormDockBase
 	{
 		public delegate void SeriePointSelected(IChartSeriePoint point);
 		public delegate void SeriePointModified(IChartSeriePoint point);
@@ -85,6 +85,16 @@ namespace Quatania.CDStyle
 			{
 				DataRecordProcedure record = (DataRecordProcedure)e.Record;
 				OnSeriePointProgSelected(record.Prog);
+			}
+			// the point of the current cell goes to the properties
+			DataRecordProcedure rec = (DataRecordProcedure)e.Record;
+			if (OnSeriePointSelected != null && e.Dato != null && e.Dato.tipo > 1)
+			{
+				DataRecordProcedure.DataTable cella = rec.Data[e.Dato.tipo - 2];
+				foreach (IChartProcedure proc in _dataTable.Procedures)
+					for (int i = 0; proc.Name == cella.ProcName && i < proc.Count(); i++)
+						if (proc[i].Code == cella.SerieCode && cella.PointIndex < proc[i].Count())
+							OnSeriePointSelected(proc[i][cella.PointIndex]);
 			}
 		}
 
