@@ -79,5 +79,14 @@ namespace Quatania.CADInterfaceMgd
 
     public IEnumerator<CADDato> GetEnumerator() { return dati.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return dati.GetEnumerator(); }
+
+    // l'array del primo dato con quel codice
+    public CADDatoArrayMgd GetArray(int codice)
+    {
+      foreach (CADDato d in dati)
+        if (d.Tipo == codice)
+          return d.GetArray();
+      return null;
+    }
   }
 }

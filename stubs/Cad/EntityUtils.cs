@@ -85,6 +85,25 @@ namespace Quatania.CADFactoryMgd
       e.Cancellata = true;
       return 1;
     }
+
+    // INSERT (10032) del blocco: 2 nome del blocco, i dati dati (10 punto, 41 scala, 8 layer, ...) e
+    // gli attributi (66) copiati dalla definizione
+    public int DrawBlockRef(out IBlockRefIDMgd id, ITableRecordIDMgd blocco, CADDatoArrayMgd dati, ITableRecordIDMgd spazio = null)
+    {
+      id = null;
+      CadTableRecord def = (blocco as CadTableRecordID)?.record;
+      if (def == null)
+        return 0;
+      var tutti = new CADDatoArrayMgd();
+      tutti.Add(2, def.Nome);
+      foreach (var d in dati)
+        tutti.Add(CadEntityID.Copia(d));
+      foreach (var a in def.Dati.Where(d => d.Tipo == CadBlockRefID.ATTRIBUTO))
+        tutti.Add(CadBlockRefID.CopiaAttributo(a));
+      DrawEntity(out IEntityIDMgd e, 10032, tutti, spazio);
+      id = e as IBlockRefIDMgd;
+      return 1;
+    }
   }
 
   // filtri di selezione: -4 operatori logici, 0/5020 tipo, 8 layer, 1001 applicazione, 2 nome blocco

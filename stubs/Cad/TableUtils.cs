@@ -89,5 +89,25 @@ namespace Quatania.CADFactoryMgd
       id = rid;
       return 1;
     }
+
+    public int FindTableRecord(out ITableRecordIDMgd id, int tabella, string nome, IDatabaseMgd db = null)
+    {
+      var r = Db(db).TrovaRecord(tabella, nome);
+      id = r == null ? null : new CadTableRecordID(r);
+      return r == null ? 0 : 1;
+    }
+
+    // nomi dei layer (codice 8) che iniziano con il prefisso
+    public int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi)
+    {
+      int n = 0;
+      foreach (var r in CadDrawing.Current.Tabelle)
+        if (r.Tabella == CadDrawing.LAYER_TABLE && r.Nome.StartsWith(prefisso ?? "", System.StringComparison.OrdinalIgnoreCase))
+        {
+          nomi.Add(8, r.Nome);
+          n++;
+        }
+      return n;
+    }
   }
 }
