@@ -84,8 +84,10 @@ namespace Quatania.GenericForms
           DataGridViewComboBoxCell cella = new DataGridViewComboBoxCell();
           ArrayList voci = new ArrayList();
           combo.getLista(voci);
+          // una voce senza testo non è una scelta
           foreach (DatoMgd v in voci)
-            cella.Items.Add(v.stringa);
+            if (!string.IsNullOrEmpty(v.stringa))
+              cella.Items.Add(v.stringa);
           riga.Cells[1] = cella;
         }
         riga.Cells[1].ReadOnly = (flag & FLAG_SOLALETTURA) == FLAG_SOLALETTURA;
