@@ -10,8 +10,8 @@ namespace CdPlayer
     public class VideoData
     {
 
-        string datafile = "https://www.tutorialhost.example/tutorials/video_data.txt";
-        string credits = "https://www.tutorialhost.example/tutorials/credits.txt";
+        string datafile = Properties.Settings.Default.datafile;
+        string credits = Properties.Settings.Default.credits;
         string userTemp = "";
         string userTemp2 = "";
 
