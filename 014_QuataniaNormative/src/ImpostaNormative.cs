@@ -1,5 +1,4 @@
 using Quatania.CDEngineeringMix.Norma;
-using Quatania.CDTranslatorMix;
 using Quatania.CDFoundationMix;
 using Quatania.ProjectManager;
 using Quatania.Normative.Imposta;

@@ -1,0 +1,8 @@
+using System;
+
+namespace Quatania.CDEngineeringMix.DatoMix
+{
+  public class DatoEventArgs : EventArgs
+  {
+  }
+}
