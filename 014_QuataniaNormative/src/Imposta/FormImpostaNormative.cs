@@ -154,6 +154,9 @@ namespace Quatania.Normative.Imposta
 
 			this._corsieSx.ColumnChanged += new System.Data.DataColumnChangeEventHandler(this.dati_ColumnSxChanged);
 			this._corsieDx.ColumnChanged += new System.Data.DataColumnChangeEventHandler(this.dati_ColumnDxChanged);
+			// il valore prima della modifica, che ColumnChanged rimette se la modifica è rifiutata
+			this._corsieSx.ColumnChanging += (s, e) => { if (_controllaValore) _valorePrecedente = e.Row[e.Column].ToString(); };
+			this._corsieDx.ColumnChanging += (s, e) => { if (_controllaValore) _valorePrecedente = e.Row[e.Column].ToString(); };
 		}
 
 		#region Windows Form Designer generated code

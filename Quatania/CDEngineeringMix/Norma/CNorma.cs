@@ -192,13 +192,9 @@ namespace Quatania.CDEngineeringMix.Norma
       return 1;
     }
 
-    // dal controllo dei dati: la modifica è notificata
     public int setDato(DatoMgd dato)
     {
-      int ret = setDato(dato, 1);
-      if (ret == 1)
-        DatoChanged?.Invoke(this, new DatoEventArgs());
-      return ret;
+      return setDato(dato, 1);
     }
 
     // i dati elencati, tranne le corsie (103, 104 e da 10000), col tipo di editor (4 testo, 2 intero, 3 reale)
