@@ -151,8 +151,9 @@ namespace Quatania.GenericForms
         aggiorna();
         return;
       }
-      if ((Flag(campo.intero) & FLAG_SOLALETTURA) == FLAG_SOLALETTURA || !(dizionario is IDatiComplex complex) || complex.setDato(d) == 0)
-        System.Media.SystemSounds.Beep.Play();
+      // un campo in sola lettura, o un valore rifiutato da setDato, torna al valore del dizionario
+      if ((Flag(campo.intero) & FLAG_SOLALETTURA) == 0 && dizionario is IDatiComplex complex)
+        complex.setDato(d);
       aggiorna();
     }
 
