@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Quatania.CDEngineeringMix.Tracciato;
 using Quatania.GenericDatoMgd;
-using Quatania.CDEngineeringMix.DettagliDocumento;
-using Quatania.CDEngineeringMix.BlockFix;
 using CDQtr.Properties;
 
 namespace CDQtr

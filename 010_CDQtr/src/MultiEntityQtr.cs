@@ -307,4 +307,104 @@ namespace CDQtr
 
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]   public string it_parLen_prefix;
     }
+
+    /// <summary>
+    /// Archi: centro (c_), raggio (r_), tangenti (t_), quote su disegno (dis) e in tabella (tab).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct AR_MGD
+    {
+        [MarshalAs(UnmanagedType.I4)] public int c_qc;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)] public string c_simb;
+        [MarshalAs(UnmanagedType.I4)] public int c_tabc;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string c_prefisso;
+        [MarshalAs(UnmanagedType.I4)] public int r_drag;
+        [MarshalAs(UnmanagedType.I4)] public int r_qrag;
+        [MarshalAs(UnmanagedType.R8)] public double r_sco_qrag;
+        [MarshalAs(UnmanagedType.I4)] public int r_qac;
+        [MarshalAs(UnmanagedType.R8)] public double r_sco_qac;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string r_tipolinea;
+        [MarshalAs(UnmanagedType.I4)] public int r_ab_tror;
+        [MarshalAs(UnmanagedType.R8)] public double r_tror;
+        [MarshalAs(UnmanagedType.I4)] public int t_dtang;
+        [MarshalAs(UnmanagedType.I4)] public int t_qtang;
+        [MarshalAs(UnmanagedType.R8)] public double t_sco_qtang;
+        [MarshalAs(UnmanagedType.I4)] public int t_qat;
+        [MarshalAs(UnmanagedType.R8)] public double t_sco_qat;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string t_tipolinea;
+        [MarshalAs(UnmanagedType.R8)] public double t_estensione;
+        [MarshalAs(UnmanagedType.I4)] public int dis;
+        [MarshalAs(UnmanagedType.I4)] public int dis_r;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_rt;
+        [MarshalAs(UnmanagedType.I4)] public int dis_ac;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_act;
+        [MarshalAs(UnmanagedType.I4)] public int dis_t;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_tt;
+        [MarshalAs(UnmanagedType.I4)] public int dis_s;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_st;
+        [MarshalAs(UnmanagedType.I4)] public int dis_f;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_ft;
+        [MarshalAs(UnmanagedType.I4)] public int dis_corda;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string dis_cordat;
+        [MarshalAs(UnmanagedType.I4)] public int tab;
+        [MarshalAs(UnmanagedType.I4)] public int tab_r;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_rt;
+        [MarshalAs(UnmanagedType.I4)] public int tab_ac;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_act;
+        [MarshalAs(UnmanagedType.I4)] public int tab_t;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_tt;
+        [MarshalAs(UnmanagedType.I4)] public int tab_s;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_st;
+        [MarshalAs(UnmanagedType.I4)] public int tab_f;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_ft;
+        [MarshalAs(UnmanagedType.I4)] public int tab_corda;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_cordat;
+        [MarshalAs(UnmanagedType.I4)] public int tab_H;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_Ht;
+        [MarshalAs(UnmanagedType.I4)] public int tab_v1;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_v1t;
+        [MarshalAs(UnmanagedType.I4)] public int tab_f20m;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string tab_f20mt;
+        [MarshalAs(UnmanagedType.I4)] public int tab_rifn;
+        [MarshalAs(UnmanagedType.I4)] public int tab_rifc;
+        [MarshalAs(UnmanagedType.I4)] public int tab_rifv;
+    }
+
+    /// <summary>
+    /// Altimetria: livellette (liv_) e vertici (vx_) del profilo.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct ALT_MGD
+    {
+        [MarshalAs(UnmanagedType.R8)] public double offset;
+        [MarshalAs(UnmanagedType.R8)] public double largTacca;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string layer;
+        [MarshalAs(UnmanagedType.I4)] public int liv_dq;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string liv_dqt;
+        [MarshalAs(UnmanagedType.I4)] public int liv_ll;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string liv_llt;
+        [MarshalAs(UnmanagedType.I4)] public int liv_pend;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string liv_pendt;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)] public string vx_simb;
+        [MarshalAs(UnmanagedType.I4)] public int vx_prog;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_progt;
+        [MarshalAs(UnmanagedType.I4)] public int vx_quota;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_quotat;
+        [MarshalAs(UnmanagedType.I4)] public int vx_pendEnt;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_pendEntt;
+        [MarshalAs(UnmanagedType.I4)] public int vx_pendUsc;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_pendUsct;
+        [MarshalAs(UnmanagedType.I4)] public int vx_varPend;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_varPendt;
+        [MarshalAs(UnmanagedType.I4)] public int vx_r;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_rt;
+        [MarshalAs(UnmanagedType.I4)] public int vx_tang;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_tangt;
+        [MarshalAs(UnmanagedType.I4)] public int vx_freccia;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_frecciat;
+        [MarshalAs(UnmanagedType.I4)] public int vx_progi_curva;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_progi_curvat;
+        [MarshalAs(UnmanagedType.I4)] public int vx_progf_curva;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 11)] public string vx_progf_curvat;
+    }
 }

@@ -4,5 +4,7 @@ namespace Quatania.CADInterfaceMgd
   {
     int FindLayerByName(out ILayerIDMgd id, string nome, IDatabaseMgd db = null);
     int AddLayer(out ILayerIDMgd id, string nome, CADDatoArrayMgd props = null, IDatabaseMgd db = null);
+    // aggiunge a nomi (codice 2) i nomi dei record della tabella; il loro numero
+    int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null);
   }
 }

@@ -89,5 +89,17 @@ namespace Quatania.CADFactoryMgd
       id = rid;
       return 1;
     }
+
+    public int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null)
+    {
+      int n = 0;
+      foreach (var r in Db(db).Tabelle)
+        if (r.Tabella == tabella)
+        {
+          nomi.Add(2, r.Nome);
+          n++;
+        }
+      return n;
+    }
   }
 }

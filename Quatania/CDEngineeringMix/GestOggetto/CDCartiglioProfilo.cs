@@ -105,5 +105,10 @@ namespace Quatania.CDEngineeringMix.GestOggetto
       }
       return n;
     }
+
+    public bool Contiene(Point3DMgd p)
+    {
+      return valido && p.x >= xMin && p.x <= xMax && p.y >= yMin && p.y <= yMax;
+    }
   }
 }

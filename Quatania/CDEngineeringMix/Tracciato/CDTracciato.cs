@@ -159,5 +159,22 @@ namespace Quatania.CDEngineeringMix.Tracciato
       x.Add(1040, s.LargDx);
       return CDDatiCad.Disegna(ref s.Id, (int)CdGraphTypesMgd.CD_POLYLINE, s.Layer, sx, dx, CDDatiCad.APP_PD, x);
     }
+
+    public IEntityIDMgd getEntityID()
+    {
+      return Id;
+    }
+
+    // il cartiglio che nei suoi dati (il quarto) porta il nome interno del tracciato
+    public GestOggetto.IGestioneOggettoMgd getCartiglioProfilo()
+    {
+      foreach (IEntityIDMgd id in CDDatiCad.Cerca(CDDatiCad.APP_RR, (int)coreClass.CD_CLS_CARTIGLIO_PROFILO))
+      {
+        CADDatoArrayMgd x = CDDatiCad.XData(id, CDDatiCad.APP_RR, (int)coreClass.CD_CLS_CARTIGLIO_PROFILO);
+        if (x.GetCount() > 3 && x[3].GetStringa() == nomeInterno)
+          return new GestOggetto.CDCartiglioProfilo(id);
+      }
+      return null;
+    }
   }
 }

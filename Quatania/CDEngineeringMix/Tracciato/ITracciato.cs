@@ -15,5 +15,8 @@ namespace Quatania.CDEngineeringMix.Tracciato
     // disegna le sezioni della raccolta; il numero di sezioni disegnate (0: nessuna)
     int DisegnaSezioniPlanimetriche(ISezioniMgd sezioni, int modo);
     int DisegnaSezionePlanimetrica(ISezioneMgd sezione);
+    Quatania.CADInterfaceMgd.IEntityIDMgd getEntityID();
+    // il cartiglio di profilo del tracciato, null se non c'è
+    GestOggetto.IGestioneOggettoMgd getCartiglioProfilo();
   }
 }
