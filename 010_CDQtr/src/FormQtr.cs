@@ -165,6 +165,7 @@ namespace CDQtr
 			
 			// Save the edits of the style being left before reading the new one. If the general
 			// data does not parse, select the previous style again and keep the user's input.
+			updateElementsFromCheck();
 			if (SalvaSRT(this.qtman.Settings.LastSelectedSRT) == 0)//salva lo stile precedentemente modificato
 			{	
 				tscb_stili.Text = this.qtman.Settings.LastSelectedSRT;				
@@ -534,10 +535,11 @@ namespace CDQtr
 				// These values are stored in qtman after the style has already been written by
 				// SalvaSRT above.
 				int ret = 0;
+				if (tc_qtr.SelectedIndex == 0) {
 				int.TryParse(tb_ni_vx.Text, out ret);
 				this.qtman.NI_vx_polasse = ret;
 				int.TryParse(tb_ni_cen.Text, out ret);
-				this.qtman.NI_Arc_Cen = ret;
+				this.qtman.NI_Arc_Cen = ret; }
 				this.qtman.NI_Restart = (ck_restartNum.Checked)?1:0;
 				
 				qtman.Tr.pa_vert_quotav = (tv_polasse.Nodes[0].Checked)?1:0;

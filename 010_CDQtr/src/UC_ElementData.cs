@@ -2628,7 +2628,7 @@ namespace CDQtr
                 // The prefix rows 2–5 allow up to 64 characters, unlike the 11-character default
                 // used by the other text rows. A 64-character prefix is accepted and a
                 // 65-character one is refused.
-                if (this.VerStringLen((string)valore, 64) == 0)
+                if (this.VerStringLen((string)valore, 63) == 0)
                 {
                     return 0;
                 }
@@ -2655,9 +2655,9 @@ namespace CDQtr
         /// <summary>
         /// Returns 1 to accept and 0 to refuse, matching the Edit* routines. A warning box explains
         /// the refusal, since the cell will otherwise just stay in edit mode. With the default of
-        /// 11, an 11-character string passes and a 12-character string fails.
+        /// 10, a 10-character string passes and an 11-character one fails (the buffers keep a null).
         /// </summary>
-        private int VerStringLen(string val, int maxLen = 11)
+        private int VerStringLen(string val, int maxLen = 10)
         {
             // Only an upper bound is checked, so an empty string is accepted and stored.
             if (val.Length > maxLen)
