@@ -6,5 +6,7 @@ namespace Quatania.CADInterfaceMgd
     int AddLayer(out ILayerIDMgd id, string nome, CADDatoArrayMgd props = null, IDatabaseMgd db = null);
     int FindTableRecord(out ITableRecordIDMgd id, int tabella, string nome, IDatabaseMgd db = null);
     int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi);
+    // aggiunge a nomi (codice 2) i nomi dei record della tabella; il loro numero
+    int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null);
   }
 }

@@ -109,5 +109,17 @@ namespace Quatania.CADFactoryMgd
         }
       return n;
     }
+
+    public int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null)
+    {
+      int n = 0;
+      foreach (var r in Db(db).Tabelle)
+        if (r.Tabella == tabella)
+        {
+          nomi.Add(2, r.Nome);
+          n++;
+        }
+      return n;
+    }
   }
 }
