@@ -235,7 +235,7 @@ namespace Quatania.CDBIM_PQ_Set
           }
           if( ps.Values.ElementAt( i ).Value.Extend )
           {
-            dgvData[2, i].Style.BackColor = Color.Red;
+            dgvData[0, i].Style.BackColor = Color.Red;
           }
           else
           {
@@ -332,7 +332,7 @@ namespace Quatania.CDBIM_PQ_Set
     internal bool IsMultiEntity()
     {
       bool res = false;
-      psList.ForEach( t =>
+      psList?.ForEach( t =>
       {
         foreach( var key in t.Values.Keys )
         {

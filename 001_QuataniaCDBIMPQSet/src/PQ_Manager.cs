@@ -7,7 +7,6 @@ using Quatania.GenericDatoMgd;
 using Quatania.CADFactoryMgd;
 using BIM_REGAPPS_MGD;
 using Newtonsoft.Json;
-using Quatania.CADInterfaceMgd.Database.Dimstyle;
 using System.Linq;
 using System.IO;
 using Quatania.CDBIM_Objects;
@@ -591,7 +590,7 @@ namespace Quatania.CDBIM_PQ_Set
 
 
                                     string key = valuestmp[j].Item2;
-                                    valuestmp.RemoveAt(j);
+                                    valuestmp.RemoveAt(j); j--;
                                     values.Remove(values.FirstOrDefault(t => t.Item2 == key));
                                 }
                             }
@@ -996,6 +995,8 @@ namespace Quatania.CDBIM_PQ_Set
                                     curpset.Values[key].Value = datapset[i].GetDouble();
                                 }
                             }
+                            else
+                                i++;
                         }
                         else if (newpset != null)
                         {

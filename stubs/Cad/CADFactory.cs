@@ -12,5 +12,7 @@ namespace Quatania.CADFactoryMgd
     public static IEntityUtilsMgd GetEntityUtils() { return entityUtils; }
     public static IGeneralUtilsMgd GetGeneralUtils() { return generalUtils; }
     public static ITableUtilsMgd GetTableUtils() { return tableUtils; }
+    public static IModelingUtilsMgd GetModelingUtils() { return modelingUtils; }
+    private static readonly ModelingUtils modelingUtils = new ModelingUtils();
   }
 }
