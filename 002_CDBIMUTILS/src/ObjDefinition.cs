@@ -8,7 +8,6 @@ using Quatania.CDBIM_Materials;
 using Quatania.CDBIM_Objects;
 
 using Quatania.CADInterfaceMgd;
-using Quatania.GENERICDATO;
 using Quatania.CDTranslatorMgd;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Quatania.CADInterfaceMgd;
-using Quatania.GENERICDATO;
 using Quatania.CDTranslatorMgd;
 using Quatania.CDBIM_Classifications;
 using Quatania.CDBIM_Materials;

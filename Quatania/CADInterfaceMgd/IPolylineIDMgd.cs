@@ -8,5 +8,8 @@ namespace Quatania.CADInterfaceMgd
   {
     int GetVertexes(CADDatoArrayMgd dati);
     int SetVertexes(CADDatoArrayMgd dati);
+  
+    // trasforma l'entità con la matrice 4x4
+    int TransformBy(double[,] mat);
   }
 }

@@ -26,5 +26,7 @@ namespace Quatania.GenericDatoMgd
     {
       return (DatoMgd)MemberwiseClone();
     }
+  
+    public Point3DMgd punto = new Point3DMgd();
   }
 }

@@ -182,5 +182,20 @@ namespace Quatania.CADFactoryMgd
         e.Dati.Add(Copia(p));
       return 1;
     }
+  
+    // i punti (codice 10) trasformati con la matrice 4x4
+    public int TransformBy(double[,] m)
+    {
+      var e = Entita;
+      if (e == null || m == null)
+        return 0;
+      foreach (var d in e.Dati.Where(d => d.Tipo == 10 && d.TipoFisico == 4).ToList())
+      {
+        var p = d.GetPunto();
+        d.valore = new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
+          m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
+      }
+      return 1;
+    }
   }
 }

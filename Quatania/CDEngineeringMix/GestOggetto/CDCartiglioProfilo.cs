@@ -105,5 +105,12 @@ namespace Quatania.CDEngineeringMix.GestOggetto
       }
       return n;
     }
+  
+    // un cartiglio profilo non è un cartiglio sezione
+    public int caricaDaId(IEntityIDMgd _id) { return 0; }
+    public object getTracciatoAssociato() { return null; }
+    public string getNome() { return ""; }
+    public IGroup GetGruppoICPolilinee() { return new CDGroup(); }
+    public Point3DMgd getOrigine() { return new Point3DMgd(xMin, yMin, 0); }
   }
 }

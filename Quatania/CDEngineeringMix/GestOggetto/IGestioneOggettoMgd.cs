@@ -14,5 +14,17 @@ namespace Quatania.CDEngineeringMix.GestOggetto
     // è fuori dal cartiglio o l'entità non è una sezione del cartiglio
     int caricaSezioneProfilo(ISezioniMgd sezioni, IEntityIDMgd id, double x, double y);
     int DisegnaSezioniProfilo(ISezioniMgd sezioni);
+  
+    public enum TipoOgg
+    {
+      GO_Cartiglio_Sezione = 1,
+    }
+
+    // (CD_LOFT2 di 002) un cartiglio sezione: 1 se l'entità lo è
+    int caricaDaId(IEntityIDMgd id);
+    object getTracciatoAssociato();
+    string getNome();
+    Quatania.CDFoundationMix.Group.IGroup GetGruppoICPolilinee();
+    Point3DMgd getOrigine();
   }
 }

@@ -44,5 +44,11 @@ namespace Quatania.CDEngineeringMix.Sezione
       }
       return 0;
     }
+  
+    public int GetMatrix3DSezTr(out double[,] mat)
+    {
+      mat = null;
+      return 0;
+    }
   }
 }

@@ -18,5 +18,8 @@ namespace Quatania.CDEngineeringMix.Sezione
     // nome e layer in stringa, progressiva e larghezze in reale; 1 se il membro c'è
     int getDato(int membro, DatoMgd dato);
     int setDato(int membro, DatoMgd dato);
+  
+    // (CD_LOFT2 di 002) la matrice 4x4 dal sistema del cartiglio della sezione al disegno
+    int GetMatrix3DSezTr(out double[,] mat);
   }
 }

@@ -18,5 +18,10 @@ namespace Quatania.CDEngineeringMix.Sezione
     IGroup getSezioniGroup();
     // aggiunge una sezione vuota alla raccolta
     ISezioneMgd NuovaSezione();
+  
+    public enum TipoSezione
+    {
+      PLANIMETRICA = coreClass.CD_CLS_SEZ_PLAN,
+    }
   }
 }

@@ -159,5 +159,11 @@ namespace Quatania.CDEngineeringMix.Tracciato
       x.Add(1040, s.LargDx);
       return CDDatiCad.Disegna(ref s.Id, (int)CdGraphTypesMgd.CD_POLYLINE, s.Layer, sx, dx, CDDatiCad.APP_PD, x);
     }
+  
+    // (CD_LOFT2 di 002) le sezioni planimetriche del disegno che appartengono a questo tracciato
+    public int caricaSezioniPlanimetriche(ISezioniMgd sezioni)
+    {
+      return 0;
+    }
   }
 }

@@ -15,5 +15,8 @@ namespace Quatania.CDEngineeringMix.Tracciato
     // disegna le sezioni della raccolta; il numero di sezioni disegnate (0: nessuna)
     int DisegnaSezioniPlanimetriche(ISezioniMgd sezioni, int modo);
     int DisegnaSezionePlanimetrica(ISezioneMgd sezione);
+  
+    // le sezioni planimetriche del tracciato nella raccolta (CD_LOFT2 di 002)
+    int caricaSezioniPlanimetriche(ISezioniMgd sezioni);
   }
 }

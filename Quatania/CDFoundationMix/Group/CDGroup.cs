@@ -20,5 +20,9 @@ namespace Quatania.CDFoundationMix.Group
     }
 
     public IEnumerator GetEnumerator() { return membri.GetEnumerator(); }
+  
+    public void liberaPtr()
+    {
+    }
   }
 }

@@ -10,5 +10,9 @@ namespace Quatania.CDFoundationMix.Group
     }
 
     public object getContenuto() { return contenuto; }
+  
+    // (CD_LOFT2 di 002) dati del membro, per i membri che sono vertici
+    public int getDato(int membro, Quatania.GenericDatoMgd.DatoMgd dato) { return 0; }
+    public int setDato(Quatania.GenericDatoMgd.DatoMgd dato) { return 0; }
   }
 }
