@@ -79,5 +79,14 @@ namespace Quatania.CADInterfaceMgd
 
     public IEnumerator<CADDato> GetEnumerator() { return dati.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return dati.GetEnumerator(); }
+
+    // il valore array del primo dato con quel codice (es. i valori degli attributi)
+    public CADDatoArrayMgd GetArray(int codice)
+    {
+      foreach (var d in dati)
+        if (d.Tipo == codice)
+          return d.GetArray();
+      return null;
+    }
   }
 }

@@ -8,5 +8,6 @@ namespace Quatania.CADInterfaceMgd
     int SSGetEntity(CADDatoArrayMgd result, string mode, CADDatoArrayMgd punti, Point3DMgd pt, CADDatoArrayMgd filtro, int flag = 0);
     int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco);
     int EraseEntity(IEntityIDMgd id);
+    int DrawBlockRef(out IBlockRefIDMgd id, ITableRecordIDMgd blocco, CADDatoArrayMgd dati, ITableRecordIDMgd spazio = null);
   }
 }

@@ -12,5 +12,7 @@ namespace Quatania.CADInterfaceMgd
     int GetReal(string prompt, ref double valore);
     int GetString(int spazi, string prompt, out string valore);
     int GetCurDb(out IDatabaseMgd db);
+    int Zoom(Point3DMgd pt1, Point3DMgd pt2, string opzione);
+    int ReadDbFromFile(out IDatabaseMgd db, string file);
   }
 }

@@ -95,7 +95,7 @@ namespace Quatania.CADFactoryMgd
     {
       if (!ids.TryGetValue(e.Handle, out CadEntityID id))
       {
-        id = new CadEntityID(this, e.Handle);
+        id = e.Tipo == 10032 ? new CadBlockRefID(this, e.Handle) : new CadEntityID(this, e.Handle);
         ids[e.Handle] = id;
       }
       return id;

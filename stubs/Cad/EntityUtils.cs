@@ -85,6 +85,30 @@ namespace Quatania.CADFactoryMgd
       e.Cancellata = true;
       return 1;
     }
+
+    // un INSERT del blocco, con gli attributi delle sue definizioni ATTDEF (valori di default)
+    public int DrawBlockRef(out IBlockRefIDMgd id, ITableRecordIDMgd blocco, CADDatoArrayMgd dati, ITableRecordIDMgd spazio = null)
+    {
+      id = null;
+      var r = (blocco as CadTableRecordID)?.record;
+      if (r == null)
+        return 0;
+      var e = Db.NuovaEntita(10032, dati);
+      e.Imposta(2, 3, r.Nome);
+      var attributi = new CADDatoArrayMgd();
+      foreach (var a in r.Entita.Where(x => x.Tipo == CadBlockID.ATTDEF))
+      {
+        var attributo = new CADDatoArrayMgd();
+        attributo.Add(2, a.Trova(2)?.GetStringa() ?? "");
+        attributo.Add(1, a.Trova(1)?.GetStringa() ?? "");
+        attributo.Add(8, a.Layer);
+        attributi.Add(-1, attributo);
+      }
+      if (attributi.GetCount() > 0)
+        e.Imposta(66, 6, attributi);
+      id = (IBlockRefIDMgd)Db.Id(e);
+      return 1;
+    }
   }
 
   // filtri di selezione: -4 operatori logici, 0/5020 tipo, 8 layer, 1001 applicazione, 2 nome blocco

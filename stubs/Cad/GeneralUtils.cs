@@ -72,5 +72,14 @@ namespace Quatania.CADFactoryMgd
       db = CadDrawing.Current;
       return 1;
     }
+
+    public int Zoom(Point3DMgd pt1, Point3DMgd pt2, string opzione) { return 1; }
+
+    // un file di disegno (.dwg) è un disegno JSON
+    public int ReadDbFromFile(out IDatabaseMgd db, string file)
+    {
+      db = System.IO.File.Exists(file) ? CadDrawing.Load(file) : null;
+      return db == null ? 0 : 1;
+    }
   }
 }

@@ -89,5 +89,35 @@ namespace Quatania.CADFactoryMgd
       id = rid;
       return 1;
     }
+
+    public int FindTableRecord(out ITableRecordIDMgd id, int tabella, string nome, IDatabaseMgd db = null)
+    {
+      var r = Db(db).TrovaRecord(tabella, nome);
+      id = r == null ? null : tabella == CadDrawing.BLOCK_TABLE ? new CadBlockID(r) : new CadTableRecordID(r);
+      return r == null ? 0 : 1;
+    }
+
+    // il disegno sorgente diventa la definizione del blocco: le sue entità, con nuovi handle
+    public int Insert(out IBlockIDMgd id, string nome, IDatabaseMgd sorgente, IDatabaseMgd db, bool conserva)
+    {
+      id = null;
+      if (!(sorgente is CadDrawing src))
+        return 0;
+      var d = Db(db);
+      var r = d.TrovaRecord(CadDrawing.BLOCK_TABLE, nome) ?? d.AggiungiRecord(CadDrawing.BLOCK_TABLE, nome);
+      r.Entita.Clear();
+      foreach (var e in src.Entita)
+      {
+        if (e.Cancellata)
+          continue;
+        var c = d.NuovaEntita(e.Tipo, e.Dati);
+        d.Entita.Remove(c);
+        foreach (var x in e.XData)
+          c.XData[x.Key] = x.Value;
+        r.Entita.Add(c);
+      }
+      id = new CadBlockID(r);
+      return 1;
+    }
   }
 }

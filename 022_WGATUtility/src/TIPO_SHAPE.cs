@@ -1,0 +1,4 @@
+namespace GdtShapeIO
+{
+  public enum TIPO_SHAPE { POINTZ_SHAPE }
+}
