@@ -9,5 +9,8 @@ namespace Quatania.CADInterfaceMgd
   {
     int GetAttributes(CADDatoArrayMgd dati);
     int SetAttributes(CADDatoArrayMgd dati);
+      // esplode il blocco nelle sue entità; trasforma con la matrice 4x4
+    int Explode();
+    int TransformBy(double[,] mat);
   }
 }

@@ -67,5 +67,11 @@ namespace Quatania.CADFactoryMgd
       }
       return 1;
     }
+  
+    // (002, oggetti 3D puntuali) l'esplosione del blocco non è ancora nel sostituto: nulla
+    public int Explode()
+    {
+      return 0;
+    }
   }
 }

@@ -109,6 +109,32 @@ namespace Quatania.CADFactoryMgd
       id = (IBlockRefIDMgd)Db.Id(e);
       return 1;
     }
+
+    // una polilinea (POLYLINE, LWPOLYLINE, 3D POLYLINE) scelta sulla riga di comando
+    public int SelPolyline(string prompt, out IPolylineIDMgd id, out Point3DMgd pt)
+    {
+      id = null;
+      while (true)
+      {
+        int r = SelEntity(prompt, out IEntityIDMgd e, out pt);
+        if (r != CadInput.OK)
+          return r;
+        int tipo = e.GetGraphicalType();
+        if (tipo == 10021 || tipo == 10022 || tipo == 10023)
+        {
+          id = (IPolylineIDMgd)e;
+          return 1;
+        }
+        Console.WriteLine("L'entità non è una polilinea.");
+      }
+    }
+
+    // (002, oggetti 3D puntuali) l'inserimento da un file di disegno non è ancora nel sostituto
+    public int DrawBlockRef(out IBlockRefIDMgd id, string fileDisegno, CADDatoArrayMgd dati)
+    {
+      id = null;
+      return 0;
+    }
   }
 
   // filtri di selezione: -4 operatori logici, 0/5020 tipo, 8 layer, 1001 applicazione, 2 nome blocco

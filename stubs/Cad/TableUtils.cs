@@ -119,5 +119,17 @@ namespace Quatania.CADFactoryMgd
       id = new CadBlockID(r);
       return 1;
     }
+  
+    public int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi)
+    {
+      int n = 0;
+      foreach (var r in CadDrawing.Current.Tabelle)
+        if (r.Tabella == CadDrawing.LAYER_TABLE && r.Nome.StartsWith(prefisso, System.StringComparison.OrdinalIgnoreCase))
+        {
+          nomi.Add(8, r.Nome);
+          n++;
+        }
+      return n;
+    }
   }
 }
