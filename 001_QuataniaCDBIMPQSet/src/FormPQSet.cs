@@ -53,9 +53,9 @@ namespace Quatania.CDBIM_PQ_Set
 
       // Assign mode hides the object type selector and works on the type already set in pqManager.
       splitContainer3.Panel1Collapsed = !pqManager.OnlyManage;
-      cb_IfcObj.DataSource = new BindingSource( CdObjectsManager.ObjectsNames, null );
       cb_IfcObj.DisplayMember = "Value";
       cb_IfcObj.ValueMember   = "Key";
+      cb_IfcObj.DataSource = new BindingSource( CdObjectsManager.ObjectsNames, null );
       tvPQset.ContextMenuStrip = null;
       dgvData.ContextMenuStrip = cmsDGV;
 

@@ -65,9 +65,9 @@ namespace CDBIMUTILS
             InitializeTreeObj();
             od.Visible = false;
             od.CB_obj.DrawMode = od.CB_class.DrawMode = od.CB_stili.DrawMode = DrawMode.Normal;
-            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
             od.CB_obj.DisplayMember = "Value";
             od.CB_obj.ValueMember = "Key";
+            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
 
             // curCls and curStyle come back by reference and act as defaults for objects that have
             // no classification.

@@ -98,9 +98,9 @@ namespace CDBIMUTILS
 
             Text = diz.TrMsg("Definizione singolo Oggetto 3D");
 
-            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
             od.CB_obj.DisplayMember = "Value";
             od.CB_obj.ValueMember = "Key";
+            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
 
             od.CB_obj.DrawMode = od.CB_class.DrawMode = od.CB_stili.DrawMode = DrawMode.Normal;
             
