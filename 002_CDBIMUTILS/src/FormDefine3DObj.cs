@@ -217,7 +217,7 @@ namespace CDBIMUTILS
             // objects.
             foreach (string layer in o3d.LayerList)
             {
-                this.treeObjs.Nodes[0].Nodes.Insert(1, layer, layer, 1, 1);
+                this.treeObjs.Nodes[0].Nodes.Insert(Math.Min(1, this.treeObjs.Nodes[0].Nodes.Count), layer, layer, 1, 1);
             }
 
             this.treeObjs.SelectedNode = this.root;

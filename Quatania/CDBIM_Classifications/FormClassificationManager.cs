@@ -34,12 +34,15 @@ namespace Quatania.CDBIM_Classifications
         Bottone("Elimina", (s, e) => { if (bsCls.Current != null) bsCls.RemoveCurrent(); }),
         Bottone("Imposta corrente", (s, e) => { mgr.SetCurrent((bsCls.Current as Classification)?.Name, (bsSty.Current as UserStyle)?.Name); MostraCorrente(); }));
       FlowLayoutPanel riga2 = Riga();
-      foreach (string campo in new[] { "Name", "Source", "Edition", "EditionDate", "Location" })
+      string[] campi = { "Name", "Source", "Edition", "EditionDate", "Location" };
+      string[] etichette = { "Nome", "Fonte", "Edizione", "Data edizione", "Posizione" };
+      for (int i = 0; i < campi.Length; i++)
       {
+        string campo = campi[i];
         TextBox tb = new TextBox { Name = "tb_" + campo, Width = campo == "Location" ? 200 : 100 };
         tb.DataBindings.Add("Text", bsCls, campo, false, DataSourceUpdateMode.OnPropertyChanged);
         tb.Validated += (s, e) => bsCls.ResetCurrentItem();
-        riga2.Controls.Add(new Label { Text = diz.TrMsg(campo), AutoSize = true });
+        riga2.Controls.Add(new Label { Text = diz.TrMsg(etichette[i]), AutoSize = true });
         riga2.Controls.Add(tb);
       }
       TextBox tb_stile = new TextBox { Name = "tb_stile", Width = 150 };
@@ -71,7 +74,7 @@ namespace Quatania.CDBIM_Classifications
       Controls.Add(riga1);
       Controls.Add(basso);
       MostraCorrente();
-      FormClosing += (s, e) => { if (DialogResult == DialogResult.OK) { Validate(); bsEl.EndEdit(); bsSty.EndEdit(); bsCls.EndEdit(); } };
+      FormClosing += (s, e) => { if (DialogResult == DialogResult.OK) { griglia.EndEdit(); bsEl.EndEdit(); bsSty.EndEdit(); bsCls.EndEdit(); } };
     }
 
     private void MostraCorrente()
