@@ -20,6 +20,7 @@ namespace Quatania.CDBIM_PQ_Set
     private PropertySet ps;
     private QuantitySet qs;
     private readonly bool isPset;
+    private readonly List<string> tipi;
     private readonly TextBox tb_nome = new TextBox { Name = "tb_nome", Width = 300 };
     private readonly DataGridView griglia = new DataGridView { Name = "griglia", Dock = DockStyle.Fill, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
 
@@ -37,10 +38,9 @@ namespace Quatania.CDBIM_PQ_Set
       StartPosition = FormStartPosition.CenterParent;
 
       Dictionary<string, string> campi = isPset ? ps?.Properties : qs?.Quantities;
-      DataGridViewComboBoxColumn colTipo = new DataGridViewComboBoxColumn { Name = "Tipo", HeaderText = diz.TrMsg("Tipo") };
-      colTipo.Items.AddRange((isPset ? tipiProprieta : tipiQuantita).Union(campi?.Values ?? Enumerable.Empty<string>()).ToArray());
+      tipi = (isPset ? tipiProprieta : tipiQuantita).Union(campi?.Values ?? Enumerable.Empty<string>()).ToList();
       griglia.Columns.Add("Campo", diz.TrMsg("Campo"));
-      griglia.Columns.Add(colTipo);
+      griglia.Columns.Add("Tipo", diz.TrMsg("Tipo"));
       tb_nome.Text = isPset ? ps?.Name : qs?.Name;
       if (campi != null)
         foreach (var c in campi)
@@ -50,7 +50,8 @@ namespace Quatania.CDBIM_PQ_Set
       Button b_cancel = new Button { Text = diz.TrMsg("Annulla"), DialogResult = DialogResult.Cancel };
       b_ok.Click += B_ok_Click;
       FlowLayoutPanel alto = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
-      alto.Controls.AddRange(new Control[] { new Label { Text = diz.TrMsg("Nome"), AutoSize = true }, tb_nome });
+      alto.Controls.AddRange(new Control[] { new Label { Text = diz.TrMsg("Nome"), AutoSize = true }, tb_nome,
+        new Label { Text = diz.TrMsg("Tipi: ") + string.Join(", ", tipi), AutoSize = true, MaximumSize = new System.Drawing.Size(480, 0) } });
       FlowLayoutPanel basso = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
       basso.Controls.AddRange(new Control[] { b_cancel, b_ok });
       CancelButton = b_cancel;
@@ -82,10 +83,10 @@ namespace Quatania.CDBIM_PQ_Set
         if (r.IsNewRow)
           continue;
         string campo = (r.Cells[0].Value ?? "").ToString().Trim();
-        string tipo = r.Cells[1].Value as string;
-        if (campo == "" || tipo == null || campi.ContainsKey(campo))
+        string tipo = (r.Cells[1].Value ?? "").ToString().Trim();
+        if (campo == "" || !tipi.Contains(tipo) || campi.ContainsKey(campo))
         {
-          MessageBox.Show(this, diz.TrMsg("Campo mancante, ripetuto o senza tipo!"), "CIVIL Design");
+          MessageBox.Show(this, diz.TrMsg("Campo mancante o ripetuto, o tipo non valido!"), "CIVIL Design");
           return;
         }
         campi.Add(campo, tipo);
