@@ -12,7 +12,9 @@ namespace Quatania.CDBIM_Classifications
   {
     private readonly CdClassificationManager mgr;
     private readonly IDizionarioMgd diz;
-    private readonly BindingSource bsCls, bsSty, bsEl;
+    private readonly BindingSource bsCls, bsSty;
+    private readonly DataGridView griglia = new DataGridView { Name = "griglia", Dock = DockStyle.Fill, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+    private UserStyle stileInGriglia;
     private readonly Label l_corrente = new Label { AutoSize = true };
 
     public FormClassificationManager(CdClassificationManager _mgr, IDizionarioMgd _diz)
@@ -25,7 +27,6 @@ namespace Quatania.CDBIM_Classifications
 
       bsCls = new BindingSource { DataSource = mgr.Classifications };
       bsSty = new BindingSource(bsCls, "UserStyles");
-      bsEl = new BindingSource(bsSty, "Elements");
 
       ComboBox cb_class = new ComboBox { Name = "cb_class", DropDownStyle = ComboBoxStyle.DropDownList, Width = 220, DataSource = bsCls, DisplayMember = "Name" };
       ComboBox cb_stili = new ComboBox { Name = "cb_stili", DropDownStyle = ComboBoxStyle.DropDownList, Width = 220, DataSource = bsSty, DisplayMember = "Name" };
@@ -52,13 +53,12 @@ namespace Quatania.CDBIM_Classifications
         Bottone("Nuovo stile", (s, e) => { if (bsCls.Current != null) { bsSty.Add(new UserStyle { Name = diz.TrMsg("Nuovo stile") }); bsSty.MoveLast(); } }),
         Bottone("Elimina stile", (s, e) => { if (bsSty.Current != null) bsSty.RemoveCurrent(); }));
 
-      DataGridView griglia = new DataGridView { Name = "griglia", Dock = DockStyle.Fill, AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
-      griglia.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Code", HeaderText = diz.TrMsg("Codice") });
-      griglia.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Description", HeaderText = diz.TrMsg("Descrizione") });
-      griglia.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "ObjectLayer", HeaderText = diz.TrMsg("Layer") });
-      griglia.Columns.Add(new DataGridViewComboBoxColumn { DataPropertyName = "ObjectType", HeaderText = diz.TrMsg("Tipo Oggetto"), DataSource = CdObjectsManager.ObjectsNames.ToList(), ValueMember = "Key", DisplayMember = "Value" });
-      griglia.DataSource = bsEl;
-      griglia.DataError += (s, e) => e.ThrowException = false;
+      griglia.Columns.Add("Code", diz.TrMsg("Codice"));
+      griglia.Columns.Add("Description", diz.TrMsg("Descrizione"));
+      griglia.Columns.Add("ObjectLayer", diz.TrMsg("Layer"));
+      griglia.Columns.Add("ObjectType", diz.TrMsg("Tipo Oggetto"));
+      bsSty.CurrentChanged += (s, e) => MostraElementi();
+      MostraElementi();
 
       Button b_ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
       Button b_cancel = new Button { Text = diz.TrMsg("Annulla"), DialogResult = DialogResult.Cancel };
@@ -74,7 +74,46 @@ namespace Quatania.CDBIM_Classifications
       Controls.Add(riga1);
       Controls.Add(basso);
       MostraCorrente();
-      FormClosing += (s, e) => { if (DialogResult == DialogResult.OK) { griglia.EndEdit(); bsEl.EndEdit(); bsSty.EndEdit(); bsCls.EndEdit(); } };
+      FormClosing += (s, e) =>
+      {
+        if (DialogResult == DialogResult.OK && !SalvaElementi())
+          e.Cancel = true;
+      };
+    }
+
+    // the elements of the current style: a row each, the object type by its name
+    private void MostraElementi()
+    {
+      if (!SalvaElementi())
+        return;
+      stileInGriglia = bsSty.Current as UserStyle;
+      griglia.Rows.Clear();
+      griglia.Enabled = stileInGriglia != null;
+      if (stileInGriglia != null)
+        foreach (ClassificationElement el in stileInGriglia.Elements)
+          griglia.Rows.Add(el.Code, el.Description, el.ObjectLayer, CdObjectsManager.GetObjectName(el.ObjectType));
+    }
+
+    private bool SalvaElementi()
+    {
+      griglia.EndEdit();
+      if (stileInGriglia == null)
+        return true;
+      var elementi = new System.Collections.Generic.List<ClassificationElement>();
+      foreach (DataGridViewRow r in griglia.Rows)
+      {
+        if (r.IsNewRow)
+          continue;
+        string[] c = Enumerable.Range(0, 4).Select(i => (r.Cells[i].Value ?? "").ToString().Trim()).ToArray();
+        if (c[0] == "" || !CdObjectsManager.ObjectsNames.ContainsValue(c[3]))
+        {
+          MessageBox.Show(this, diz.TrMsg("Codice mancante o tipo di oggetto sconosciuto!"), "CIVIL Design");
+          return false;
+        }
+        elementi.Add(new ClassificationElement { Code = c[0], Description = c[1], ObjectLayer = c[2], ObjectType = CdObjectsManager.GetObjectType(c[3]) });
+      }
+      stileInGriglia.Elements = elementi;
+      return true;
     }
 
     private void MostraCorrente()
