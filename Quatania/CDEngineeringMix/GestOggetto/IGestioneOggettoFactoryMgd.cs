@@ -15,13 +15,4 @@ namespace Quatania.CDEngineeringMix.GestOggetto
 
     public abstract IGestioneOggettoMgd getGestioneOggetto(int tipo);
   }
-
-  // section frames are not part of the object model yet (CD_LOFT2 of 002): nothing is made
-  internal class GestioneOggettoFactory : IGestioneOggettoFactoryMgd
-  {
-    public override IGestioneOggettoMgd getGestioneOggetto(int tipo)
-    {
-      return null;
-    }
-  }
 }
