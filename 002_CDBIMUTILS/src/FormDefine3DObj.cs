@@ -65,9 +65,9 @@ namespace CDBIMUTILS
             InitializeTreeObj();
             od.Visible = false;
             od.CB_obj.DrawMode = od.CB_class.DrawMode = od.CB_stili.DrawMode = DrawMode.Normal;
-            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
             od.CB_obj.DisplayMember = "Value";
             od.CB_obj.ValueMember = "Key";
+            od.CB_obj.DataSource = new BindingSource(o3d.ObjTypes, null);
 
             // curCls and curStyle come back by reference and act as defaults for objects that have
             // no classification.
@@ -217,7 +217,7 @@ namespace CDBIMUTILS
             // objects.
             foreach (string layer in o3d.LayerList)
             {
-                this.treeObjs.Nodes[0].Nodes.Insert(1, layer, layer, 1, 1);
+                this.treeObjs.Nodes[0].Nodes.Insert(Math.Min(1, this.treeObjs.Nodes[0].Nodes.Count), layer, layer, 1, 1);
             }
 
             this.treeObjs.SelectedNode = this.root;

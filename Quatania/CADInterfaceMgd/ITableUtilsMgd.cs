@@ -8,5 +8,6 @@ namespace Quatania.CADInterfaceMgd
     int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi);
     // aggiunge a nomi (codice 2) i nomi dei record della tabella; il loro numero
     int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null);
+    int Insert(out IBlockIDMgd id, string nome, IDatabaseMgd sorgente, IDatabaseMgd db, bool conserva);
   }
 }

@@ -176,5 +176,11 @@ namespace Quatania.CDEngineeringMix.Tracciato
       }
       return null;
     }
+
+    // (CD_LOFT2 di 002) le sezioni planimetriche del disegno che appartengono a questo tracciato
+    public int caricaSezioniPlanimetriche(ISezioniMgd sezioni)
+    {
+      return 0;
+    }
   }
 }

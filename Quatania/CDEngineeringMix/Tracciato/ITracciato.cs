@@ -18,5 +18,8 @@ namespace Quatania.CDEngineeringMix.Tracciato
     Quatania.CADInterfaceMgd.IEntityIDMgd getEntityID();
     // il cartiglio di profilo del tracciato, null se non c'è
     GestOggetto.IGestioneOggettoMgd getCartiglioProfilo();
+  
+    // le sezioni planimetriche del tracciato nella raccolta (CD_LOFT2 di 002)
+    int caricaSezioniPlanimetriche(ISezioniMgd sezioni);
   }
 }
