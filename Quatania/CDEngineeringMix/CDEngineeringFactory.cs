@@ -19,6 +19,7 @@ namespace Quatania.CDEngineeringMix
       switch ((ICDObjectMgd.CdInterfaceTypes)tipo)
       {
         case ICDObjectMgd.CdInterfaceTypes.CD_IINTF_SEZIONI: return new CDSezioni();
+        case ICDObjectMgd.CdInterfaceTypes.CD_IINTF_STILE_ETICHETTE: return new CDLabels.CDStileEtichette();
       }
       return null;
     }

@@ -10,6 +10,7 @@ namespace Quatania.CDFoundationMix
       CD_ICARTIGLIOPROFILO = 2,
       POLILINEA = 3,
       POLYLINE_ = POLILINEA,
+      CD_IINTF_STILE_ETICHETTE = 60,
     }
 
     void liberaPtr();

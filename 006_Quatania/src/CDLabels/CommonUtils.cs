@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using Quatania.GenericForms;
 using Quatania.CDFoundationMix;
 using System.Runtime.InteropServices;
-using CD_CE_EntityInterface;
-using CADfunctions;
 using System.Windows;
-using CDMessageBox;
 using System.Diagnostics;
 using System.Drawing.Printing;
-using CD_CE_Functions;
 
 namespace Quatania.CDLabels
 {
