@@ -51,6 +51,7 @@ namespace Quatania.Tests
       timer.Dispose();
       foreach (string f in Directory.GetFiles(stiliPath, "Stile*.xml"))
         File.Delete(f);
+      File.Delete(Path.Combine(stiliPath, "..", "CDLabelsApp_Form.xml"));
     }
 
     // tracciato (0,0)-(100,0)-(200,100) da progressiva 0, ambiente attivo dato
