@@ -62,7 +62,8 @@ namespace Quatania.CADFactoryMgd
         result.Add(-1, Db.Id(e));
         n++;
       }
-      return n;
+      // 1 = selezione riuscita (i chiamanti confrontano con 1, > 0, == 0, < 0)
+      return n > 0 ? 1 : 0;
     }
 
     public int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco)
