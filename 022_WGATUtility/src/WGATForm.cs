@@ -536,6 +536,7 @@ namespace WGATUtility
     private void eliminaListaToolStripMenuItem_Click(object sender, EventArgs e)
     {
       lw_outlet.Items.Clear();
+      WgatUti.Outlets.Clear();
     }
     #endregion //LISTVIEW_OUTLET
 
