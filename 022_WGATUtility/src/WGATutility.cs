@@ -25,7 +25,7 @@ namespace WGATUtility
     public enum SCRIPT_TYPE { STREAMS, WATERSHED, STRAHLER, STRAHLER_WITH_BAS }
     public enum MODEL_TYPE { GEOTIFF, ASC }
 
-    public const string XDATA_STRAHLER = "CD-C_STRAHLER";
+    private const string XDATA_STRAHLER = "CD-C_STRAHLER";
 
     private IDizionarioMgd diz;
     private MODEL_TYPE modelType = MODEL_TYPE.GEOTIFF;
