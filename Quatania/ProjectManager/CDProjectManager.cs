@@ -63,5 +63,11 @@ namespace Quatania.ProjectManager
       CadEntity e = CadDrawing.Current.TrovaEntita(v[0].GetStringa() ?? "");
       return e == null ? null : CadDrawing.Current.Id(e);
     }
+
+    // il file del disegno corrente con il suo percorso; un disegno senza nome è nella cartella corrente
+    public string GetCurDocFullFileName()
+    {
+      return Path.GetFullPath(string.IsNullOrEmpty(CadDrawing.Current.FileName) ? "Disegno1.json" : CadDrawing.Current.FileName);
+    }
   }
 }
