@@ -6,10 +6,10 @@ using System.Windows.Forms;
 
 using Quatania.CDTranslatorMgd;
 using Quatania.GenericDatoMgd;
-using Quatania.CDFoundationMgd;
+using Quatania.CDFoundationMix;
 using Quatania.CADFactoryMgd;
 using Quatania.CADInterfaceMgd;
-using Quatania.CDEngineeringMgd;
+using Quatania.CDEngineeringMix;
 
 namespace PointCloudForm
 {
@@ -401,7 +401,7 @@ namespace PointCloudForm
                             ArrayList ptInDistList = new ArrayList( );
                             ArrayList ptList = new ArrayList( );
                             ArrayList planePtDist = new ArrayList( );
-                            getDistancePtInPlane( projectedPtList, ref ptList, coef_b, modulo_vet, ref ptInDistList, ref planePtDist );
+                            getDistancePtInPlane( projectedPtList, ref ptList, coef_a, coef_b, modulo_vet, ref ptInDistList, ref planePtDist );
                             projectedPtList.Clear( );
 
                             if ( ptInDistList.Count > 0 )
@@ -531,7 +531,7 @@ namespace PointCloudForm
         /// <param name="modulo_vet">modulo del vettore normale al punto al piane</param>
         /// <param name="ptInDistList">lista di punti calcolati nel formato ptInDistList[i]= distanza su linea dell'allineamento, ptInDistList[i+1]= distanza dall'allineamento, ptInDistList[i+2]= distanza dal punto di coordinate x=0 e y=0</param>
         /// <param name="planePtDraw">lista di punti in formato DrawPt nelle x e y corrette nell'area di disegno</param>
-        private void getDistancePtInPlane( ArrayList projectedPtList, ref ArrayList ptList, double coef_b, double modulo_vet, ref ArrayList ptInDistList, ref ArrayList planePtDraw )
+        private void getDistancePtInPlane( ArrayList projectedPtList, ref ArrayList ptList, double coef_a, double coef_b, double modulo_vet, ref ArrayList ptInDistList, ref ArrayList planePtDraw )
         {
             double[] projPt = new double[projectedPtList.Count * 3];
             int k = 0;
@@ -539,7 +539,7 @@ namespace PointCloudForm
             {
                 PtData pd = (PtData)projectedPtList[i];
                 //correzione per riportare il centro dei punti nel punto predefinito
-                double x = ( ( pd._pt[0] - _planeCenterPt.x ) * modulo_vet ) / coef_b;
+                double x = ( ( pd._pt[0] - _planeCenterPt.x ) * coef_b - ( pd._pt[1] - _planeCenterPt.y ) * coef_a ) / modulo_vet;
                 // Height is taken relative to the profile elevation at the station, which
                 // get_align_3DPt stored in _planeCenterPt.z.
                 double y = pd._pt[2] - _planeCenterPt.z;

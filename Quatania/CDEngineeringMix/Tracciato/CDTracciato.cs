@@ -159,5 +159,14 @@ namespace Quatania.CDEngineeringMix.Tracciato
       x.Add(1040, s.LargDx);
       return CDDatiCad.Disegna(ref s.Id, (int)CdGraphTypesMgd.CD_POLYLINE, s.Layer, sx, dx, CDDatiCad.APP_PD, x);
     }
+
+    public int getDatiAProg(double pk, Point3DMgd pt, ref double azimut, Point3DMgd ptInc, ref double pendenza)
+    {
+      int r = PuntoAProg(pk, out Point3DMgd p, out azimut);
+      pt.x = p.x;
+      pt.y = p.y;
+      pendenza = 0;
+      return r;
+    }
   }
 }

@@ -15,5 +15,8 @@ namespace Quatania.CDEngineeringMix.Tracciato
     // disegna le sezioni della raccolta; il numero di sezioni disegnate (0: nessuna)
     int DisegnaSezioniPlanimetriche(ISezioniMgd sezioni, int modo);
     int DisegnaSezionePlanimetrica(ISezioneMgd sezione);
+    // punto e azimut (radianti dall'asse x) alla progressiva; ptInc e pendenza il tracciato in
+    // pianta non li ha: ptInc resta com'è, pendenza 0. 0 se la progressiva è fuori
+    int getDatiAProg(double pk, Point3DMgd pt, ref double azimut, Point3DMgd ptInc, ref double pendenza);
   }
 }
