@@ -33,6 +33,7 @@ namespace PointCloudForm
         /// punti in coordinate della finestra, calcolati da Calc
         /// </summary>
         private PointF[] _scr = new PointF[0];
+        private Color[] _col = new Color[0];
 
         public UserControlCleImg( )
         {
@@ -46,9 +47,11 @@ namespace PointCloudForm
         public void Calc( )
         {
             _scr = new PointF[PtDrawList == null ? 0 : PtDrawList.Count];
+            _col = new Color[_scr.Length];
             for ( int i = 0; i < _scr.Length; i++ )
             {
                 DrawPt p = (DrawPt)PtDrawList[i];
+                _col[i] = p._col;
                 _scr[i] = new PointF( (float)( ClientSize.Width / 2.0 + ( p._x * Scale_x - CurChainage ) * ScalaDisegno ), ClientSize.Height / 2F + p._y * Scale_y * ScalaDisegno );
             }
         }
@@ -62,7 +65,7 @@ namespace PointCloudForm
             g.DrawLine( Pens.LightGray, 0, h / 2 + lim, w, h / 2 + lim );
             g.DrawLine( Pens.Blue, w / 2, 0, w / 2, h );
             for ( int i = 0; i < _scr.Length; i++ )
-                using ( SolidBrush b = new SolidBrush( ( (DrawPt)PtDrawList[i] )._col ) )
+                using ( SolidBrush b = new SolidBrush( _col[i] ) )
                     g.FillRectangle( b, _scr[i].X - 1, _scr[i].Y - 1, 3, 3 );
             g.DrawString( TxtOnImg, Font, Brushes.Black, 30, 5 );
         }
