@@ -31,7 +31,7 @@ namespace Quatania.Tests
       timer.Tick += (s, e) =>
       {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-          if (f.Visible && viste.Add(f))
+          if (f.Visible && f.IsHandleCreated && viste.Add(f))
             f.BeginInvoke(new Action(() =>
             {
               FieldInfo t = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -189,16 +189,18 @@ namespace Quatania.Tests
     [Fact]
     public void OpzioniEsportazionePly()
     {
-      LabeledMessageBox m = new LabeledMessageBox();
       finestra = f =>
       {
         Ctl<RadioButton>(f, "rb_numeric").Checked = true;
         Ctl<CheckBox>(f, "pixyFileCompliance").Checked = true;
         Ctl<Button>(f, "btnNo").PerformClick();
       };
-      Assert.Equal(DialogResult.OK, m.ShowDialog());
-      Assert.True(m.IsBinary && m.IsPixyCompliant);
-      Assert.False(Ctl<NumericUpDown>(m, "coordinatePrecisionUpDown").Enabled);
+      using (LabeledMessageBox m = new LabeledMessageBox())
+      {
+        Assert.Equal(DialogResult.OK, m.ShowDialog());
+        Assert.True(m.IsBinary && m.IsPixyCompliant);
+        Assert.False(Ctl<NumericUpDown>(m, "coordinatePrecisionUpDown").Enabled);
+      }
     }
   }
 }

@@ -39,7 +39,7 @@ namespace Quatania.Tests
       timer.Tick += (s, e) =>
       {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-          if (f.Visible && viste.Add(f))
+          if (f.Visible && f.IsHandleCreated && viste.Add(f))
           {
             titoli.Add(f.Text);
             f.BeginInvoke(new Action(() => gestore(f)));
