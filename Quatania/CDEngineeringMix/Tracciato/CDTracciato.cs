@@ -182,5 +182,14 @@ namespace Quatania.CDEngineeringMix.Tracciato
     {
       return 0;
     }
+
+    public int getDatiAProg(double pk, Point3DMgd pt, ref double azimut, Point3DMgd ptInc, ref double pendenza)
+    {
+      int r = PuntoAProg(pk, out Point3DMgd p, out azimut);
+      pt.x = p.x;
+      pt.y = p.y;
+      pendenza = 0;
+      return r;
+    }
   }
 }
