@@ -69,6 +69,8 @@ namespace Quatania.GenericForms
         griglia.Columns.Add(col);
       }
       caricamento = false;
+      // Part 020 (Rot3DForm) shows the records of a table as soon as it is set
+      aggiorna();
     }
 
     // rilegge le righe della tabella
@@ -147,6 +149,112 @@ namespace Quatania.GenericForms
       caricamento = true;
       ScriviRiga(e.RowIndex);
       caricamento = false;
+    }
+
+    // Part 020: edits wrapped in CDGridControlInitChange/EndChange, rows added (the table's addNew)
+    // and removed (Delete key, the table's Remove), a column of kind TIPO_BOTTONE whose double click
+    // raises CDButtonClick (the handler may set Dato.reale, which is written to the record).
+    public const int TIPO_BOTTONE = 10;
+
+    public event DatiTableEventHandler CDButtonClick;
+    public event DatiTableEventHandler CDGridControlInitChange;
+    public event DatiTableEventHandler CDGridControlEndChange;
+
+    public IDatiTable DataTable { get { return tabella; } }
+
+    // the constructor adds the grid last: its handlers come after the ones above
+    protected override void OnControlAdded(ControlEventArgs e)
+    {
+      base.OnControlAdded(e);
+      if (e.Control != griglia)
+        return;
+      griglia.CellBeginEdit += (s, a) => Evento(CDGridControlInitChange, a.RowIndex, new DatoMgd(Codice(a.ColumnIndex)));
+      griglia.CellEndEdit += griglia_CellEndEdit;
+      griglia.CellDoubleClick += griglia_CellDoubleClick;
+      griglia.KeyDown += griglia_KeyDown;
+      griglia.ColumnAdded += (s, a) =>
+      {
+        if (a.Column.Index < colonne.Count && ((DatoMgd)colonne[a.Column.Index]).tipo == TIPO_BOTTONE)
+          a.Column.ToolTipText = Quatania.CDTranslatorMgd.IDizionarioFactoryMgd.getFactory().getDizionario("GenericForms.dll").TrMsg("Doppio clic: scelta sul disegno");
+      };
+    }
+
+    private int Codice(int colonna)
+    {
+      return colonna >= 0 && colonna < colonne.Count ? ((DatoMgd)colonne[colonna]).intero : 0;
+    }
+
+    private void Evento(DatiTableEventHandler evento, int riga, DatoMgd dato)
+    {
+      if (!caricamento && tabella != null)
+        evento?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), riga >= 0 && riga < righe.Count ? (IDatiRecord)righe[riga] : null, dato));
+    }
+
+    // a value typed in the new row adds a record to the table
+    private void griglia_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+    {
+      if (caricamento || tabella == null)
+        return;
+      DatoMgd d = new DatoMgd(Codice(e.ColumnIndex));
+      object valore = griglia.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+      d.stringa = Convert.ToString(valore, CultureInfo.CurrentCulture);
+      double.TryParse(d.stringa, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d.reale);
+      if (e.RowIndex == righe.Count && !griglia.Rows[e.RowIndex].IsNewRow && d.stringa != "")
+      {
+        IDatiRecord record = tabella.addNew();
+        if (record != null)
+        {
+          righe.Add(record);
+          if (record.setDato(d) == 0)
+            System.Media.SystemSounds.Beep.Play();
+          caricamento = true;
+          ScriviRiga(e.RowIndex);
+          caricamento = false;
+        }
+      }
+      Evento(CDGridControlEndChange, e.RowIndex, d);
+    }
+
+    private void griglia_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+    {
+      if (e.RowIndex < 0 || e.RowIndex >= righe.Count || e.ColumnIndex < 0 || ((DatoMgd)colonne[e.ColumnIndex]).tipo != TIPO_BOTTONE)
+        return;
+      griglia.CancelEdit();
+      griglia.EndEdit();
+      IDatiRecord record = (IDatiRecord)righe[e.RowIndex];
+      DatoMgd d = new DatoMgd(Codice(e.ColumnIndex));
+      record.getDato(d.tipo, d);
+      double prima = d.reale;
+      Evento(CDGridControlInitChange, e.RowIndex, d);
+      Evento(CDButtonClick, e.RowIndex, d);
+      if (d.reale != prima)
+      {
+        d.stringa = "";
+        record.setDato(d);
+        caricamento = true;
+        ScriviRiga(e.RowIndex);
+        caricamento = false;
+      }
+      Evento(CDGridControlEndChange, e.RowIndex, d);
+    }
+
+    private void griglia_KeyDown(object sender, KeyEventArgs e)
+    {
+      int r = griglia.CurrentCell == null ? -1 : griglia.CurrentCell.RowIndex;
+      if (e.KeyCode != Keys.Delete || griglia.IsCurrentCellInEditMode || r < 0 || r >= righe.Count)
+        return;
+      e.Handled = true;
+      IDatiRecord record = (IDatiRecord)righe[r];
+      Evento(CDGridControlInitChange, r, new DatoMgd());
+      if (tabella.Remove(record) != 0)
+      {
+        caricamento = true;
+        righe.RemoveAt(r);
+        griglia.Rows.RemoveAt(r);
+        caricamento = false;
+      }
+      if (!caricamento && tabella != null)
+        CDGridControlEndChange?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), record, new DatoMgd()));
     }
   }
 }

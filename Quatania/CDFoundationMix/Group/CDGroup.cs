@@ -20,5 +20,10 @@ namespace Quatania.CDFoundationMix.Group
     }
 
     public IEnumerator GetEnumerator() { return membri.GetEnumerator(); }
+
+    public int getTipo() { return 0; }
+    public event Quatania.GenericForms.DatiTableEventHandler RecordAdded;
+    public event Quatania.GenericForms.DatiTableEventHandler RecordChanged;
+    public event Quatania.GenericForms.DatiTableEventHandler RecordRemoved;
   }
 }

@@ -5,5 +5,9 @@ namespace Quatania.CDFoundationMix.Group
   /// <summary>A group of CD objects: enumerates its IGroupMember.</summary>
   public interface IGroup : IEnumerable
   {
+    int getTipo();
+    event Quatania.GenericForms.DatiTableEventHandler RecordAdded;
+    event Quatania.GenericForms.DatiTableEventHandler RecordChanged;
+    event Quatania.GenericForms.DatiTableEventHandler RecordRemoved;
   }
 }
