@@ -87,7 +87,8 @@ namespace Quatania.Rotatorie3DApp
 				//La show mi consente di interagire con il form e non con il CAD
 				if(SelEntity()!=-1)
 				{
-					_rotForm.Show(new WindowWrapper(_cadHwnd));
+					// Mono makes an owner only of its own windows (the CAD window handle is none of them)
+					_rotForm.Show(Control.FromHandle(_cadHwnd) == null ? null : new WindowWrapper(_cadHwnd));
 				}
 				// Returns 1 even when selection failed and the form is never shown, so no "already
 				// active" warning appears in that case.

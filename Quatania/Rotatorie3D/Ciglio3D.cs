@@ -61,6 +61,8 @@ namespace Quatania.Rotatorie3D
         i++;
       double l = progVertici[i] - progVertici[i - 1];
       double t = l == 0 ? 0 : Math.Max(0, Math.Min(1, (s - progVertici[i - 1]) / l));
+      if (t == 1)
+        return new Point3DMgd(vertici[i].x, vertici[i].y, 0);
       return new Point3DMgd(vertici[i - 1].x + t * (vertici[i].x - vertici[i - 1].x), vertici[i - 1].y + t * (vertici[i].y - vertici[i - 1].y), 0);
     }
 
@@ -202,12 +204,16 @@ namespace Quatania.Rotatorie3D
     }
 
     // progressive dei vertici 3D: i vertici del ciglio e i punti del modo di calcolo
-    internal List<double> Progressive()
+    internal List<double> Progressive(int modo)
     {
       IEnumerable<double> s = progVertici;
-      if (tipoCalcolo != DatiConst.TIPO_CALCOLO_PIANO)
-        s = s.Concat(gruppi[tipoCalcolo].punti.Select(p => p.prog));
-      return s.Where(x => x >= 0 && x <= getLunghezza()).Select(x => Math.Round(x, 6)).Distinct().OrderBy(x => x).ToList();
+      if (modo != DatiConst.TIPO_CALCOLO_PIANO)
+        s = s.Concat(gruppi[modo].punti.Select(p => p.prog));
+      List<double> progs = new List<double>();
+      foreach (double x in s.Where(x => x >= 0 && x <= getLunghezza()).OrderBy(x => x))
+        if (progs.Count == 0 || x - progs[progs.Count - 1] > 1e-6)
+          progs.Add(x);
+      return progs;
     }
 
     internal void RicalcolaVerifica()
@@ -251,8 +257,7 @@ namespace Quatania.Rotatorie3D
       if (modo < 1 || modo > 3 || (modo == DatiConst.TIPO_CALCOLO_PENDENZA && rotatoria.Anello(profRif) == null))
         return null;
       CADDatoArrayMgd arr = new CADDatoArrayMgd();
-      IEnumerable<double> progs = progVertici.Concat(gruppi[modo].punti.Select(p => p.prog));
-      foreach (double s in progs.Where(x => x >= 0 && x <= getLunghezza()).Distinct().OrderBy(x => x))
+      foreach (double s in Progressive(modo))
         arr.Add(10, new Point3DMgd(s, Quota(modo, s), 0));
       return arr;
     }

@@ -118,7 +118,7 @@ namespace Quatania.Rotatorie3D
                                              || (k.tipoCalcolo == DatiConst.TIPO_CALCOLO_PIANO && k.usaPianoParallelo == 1)))
       {
         CADDatoArrayMgd punti = new CADDatoArrayMgd();
-        foreach (double s in c.Progressive())
+        foreach (double s in c.Progressive(c.tipoCalcolo))
         {
           Point3DMgd p = c.Punto(s);
           punti.Add(10, new Point3DMgd(p.x, p.y, c.Quota(s)));
@@ -200,7 +200,7 @@ namespace Quatania.Rotatorie3D
         x.Add(1040, 0.0);
         CDDatiCad.ScriviXData(asse, CDDatiCad.APP_PD, x);
 
-        List<double> progs = c.Progressive();
+        List<double> progs = c.Progressive(c.tipoCalcolo);
         List<double> quote = progs.Select(s => c.Quota(s)).ToList();
         double qMin = quote.Min(), margine = 2, altezza = (quote.Max() - qMin) * scalaVerticale + 2 * margine;
         y -= altezza;
