@@ -169,6 +169,7 @@ namespace Quatania.GenericForms
       if (e.Control != griglia)
         return;
       griglia.CellBeginEdit += (s, a) => Evento(CDGridControlInitChange, a.RowIndex, new DatoMgd(Codice(a.ColumnIndex)));
+      griglia.CellValueChanged += griglia_NuovaRiga;
       griglia.CellEndEdit += griglia_CellEndEdit;
       griglia.CellDoubleClick += griglia_CellDoubleClick;
       griglia.KeyDown += griglia_KeyDown;
@@ -190,29 +191,40 @@ namespace Quatania.GenericForms
         evento?.Invoke(this, new DatiTableEventArgs(tabella.getTipo(), riga >= 0 && riga < righe.Count ? (IDatiRecord)righe[riga] : null, dato));
     }
 
+    private DatoMgd Valore(int riga, int colonna)
+    {
+      DatoMgd d = new DatoMgd(Codice(colonna));
+      d.stringa = Convert.ToString(griglia.Rows[riga].Cells[colonna].Value, CultureInfo.CurrentCulture);
+      double.TryParse(d.stringa, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d.reale);
+      return d;
+    }
+
     // a value typed in the new row adds a record to the table
+    private void griglia_NuovaRiga(object sender, DataGridViewCellEventArgs e)
+    {
+      if (caricamento || tabella == null || e.RowIndex != righe.Count)
+        return;
+      DatoMgd d = Valore(e.RowIndex, e.ColumnIndex);
+      // Mono makes the new row a row of the grid before it writes the value in it
+      if (d.stringa == "" && griglia.IsCurrentCellInEditMode && griglia.EditingControl != null)
+      {
+        d.stringa = griglia.EditingControl.Text;
+        double.TryParse(d.stringa, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d.reale);
+      }
+      IDatiRecord record = d.stringa == "" ? null : tabella.addNew();
+      if (record == null)
+        return;
+      righe.Add(record);
+      if (record.setDato(d) == 0)
+        System.Media.SystemSounds.Beep.Play();
+      caricamento = true;
+      ScriviRiga(e.RowIndex);
+      caricamento = false;
+    }
+
     private void griglia_CellEndEdit(object sender, DataGridViewCellEventArgs e)
     {
-      if (caricamento || tabella == null)
-        return;
-      DatoMgd d = new DatoMgd(Codice(e.ColumnIndex));
-      object valore = griglia.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-      d.stringa = Convert.ToString(valore, CultureInfo.CurrentCulture);
-      double.TryParse(d.stringa, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d.reale);
-      if (e.RowIndex == righe.Count && !griglia.Rows[e.RowIndex].IsNewRow && d.stringa != "")
-      {
-        IDatiRecord record = tabella.addNew();
-        if (record != null)
-        {
-          righe.Add(record);
-          if (record.setDato(d) == 0)
-            System.Media.SystemSounds.Beep.Play();
-          caricamento = true;
-          ScriviRiga(e.RowIndex);
-          caricamento = false;
-        }
-      }
-      Evento(CDGridControlEndChange, e.RowIndex, d);
+      Evento(CDGridControlEndChange, e.RowIndex, Valore(e.RowIndex, e.ColumnIndex));
     }
 
     private void griglia_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
