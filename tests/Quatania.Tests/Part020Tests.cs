@@ -8,6 +8,7 @@ using Quatania.CADFactoryMgd;
 using Quatania.CADInterfaceMgd;
 using Quatania.CDChartElements;
 using Quatania.CDChartGDI;
+using Quatania.CDFoundationMix.Group;
 using Quatania.GenericDatoMgd;
 using Quatania.GenericForms;
 using Quatania.Rotatorie3D;
@@ -175,5 +176,148 @@ namespace Quatania.Tests
       Assert.Equal(2, g.Rows.Count);
       Assert.All(Quote(Ciglio3D(interno)), q => Assert.Equal(100, q));
     }
-  }
+      private static void Seleziona(ComboBox c, string inizio)
+    {
+      c.SelectedIndex = c.Items.Cast<string>().ToList().FindIndex(x => x.StartsWith(inizio));
+    }
+
+    [Fact]
+    public void UnPuntoTrascinatoNelGraficoCambiaLaQuotaEIlCiglio3D()
+    {
+      Rot3DForm f = Apri();
+      DataGridView g = Campo<CDGridControl>(f, "_gridPuntiVertice").DataGridView1;
+      Scrivi(g, 0, 0, "0");
+      Scrivi(g, 0, 1, "100");
+      IChartProcedure proc = Campo<IChartProcedure>(f, "_proceduraCigli");
+      IChartSerie serie = Enumerable.Range(0, proc.Count()).Select(i => proc[i]).Single(x => x.Code == "5051*");
+      Quatania.CDChartControl.CDChartControl grafico = Campo<Quatania.CDChartControl.CDChartControl>(f, "_cdChartControl");
+      typeof(Quatania.CDChartControl.CDChartControl).GetMethod("Chart_EndModifyValue", NP)
+        .Invoke(grafico, new object[] { new ChartEventArgs { Point = serie[0], NewValue = new PointF(0, 99) } });
+      Assert.Equal(99.ToString("F3"), g.Rows[0].Cells[1].Value);
+      Assert.All(Quote(Ciglio3D(interno)), z => Assert.Equal(99, z));
+      Assert.Equal(99, Enumerable.Range(0, proc.Count()).Select(i => proc[i]).Single(x => x.Code == "5051*")[0].YValue);
+    }
+
+    [Fact]
+    public void IlCambioDelModoDiCalcoloRicalcolaLeQuoteDallaPendenzaTrasversale()
+    {
+      Rot3DForm f = Apri("Anello esterno");
+      ComboBox modi = Campo<ComboBox>(f, "comboBoxQuoteDa");
+      Assert.Equal(new[] { "Vertici del profilo", "Piano", "Pendenza trasversale da Anello interno" }, modi.Items.Cast<string>());
+      Seleziona(modi, "Pendenza");
+      Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(100, z));
+      // 10% per i 10 m tra i vertici degli anelli
+      DataGridView g = Campo<CDGridControl>(f, "_gridPuntiRotazione").DataGridView1;
+      Scrivi(g, 0, 0, "0");
+      Scrivi(g, 0, 1, "10");
+      Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(101, z));
+      Seleziona(modi, "Vertici");
+      Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(100.5, z));
+    }
+
+    [Fact]
+    public void IlPianoPassaPerIPuntiOSegueLAnelloDelLatoEIRiferimentiCircolariDannoLaQuotaDiBase()
+    {
+      Disegno();
+      CadEntity marciapiede = Anello(28, 2000, "Marciapiede", 100);
+      IRotatoria3D rot = Rotatorie3DFactory.allocaRotatoria();
+      Assert.Equal(1, rot.disegna(CadDrawing.Current.Id(marciapiede)));
+      ICiglio3D[] cigli = rot.getCigli().Cast<IGroupMember>().Select(m => (ICiglio3D)m.getContenuto()).ToArray();
+      // l'anello esterno sul piano z = 100.5 + 0.1 x per tre punti (vertici 0, 3, 6)
+      IGroup piano = cigli[1].getPunti(DatiConst.TIPO_CALCOLO_PIANO);
+      double lato = cigli[1].getLunghezza() / 12;
+      foreach (double[] pq in new[] { new[] { 0, 103.0 }, new[] { 3 * lato, 100.5 }, new[] { 6 * lato, 98.0 } })
+      {
+        IPuntoCiglio p = (IPuntoCiglio)((IDatiTable)piano).addNew();
+        p.setDato(new DatoMgd(DatiConst.PROG) { reale = pq[0] });
+        p.setDato(new DatoMgd(DatiConst.QUOTA) { reale = pq[1] });
+      }
+      cigli[1].setTipoCalcolo(DatiConst.TIPO_CALCOLO_PIANO);
+      // il marciapiede parallelo al suo anello, 25 cm sopra
+      cigli[2].setTipoCalcolo(DatiConst.TIPO_CALCOLO_PIANO);
+      cigli[2].setUsaPianoParallelo(1);
+      cigli[2].setDiffQuotaPiani(0.25);
+      rot.disegna3D(null);
+      Assert.Equal(esterno.Punti().Select(p => Math.Round(100.5 + 0.1 * p.x, 3)).Concat(new[] { 103.0 }), Quote(Ciglio3D(esterno)));
+      Assert.Equal(marciapiede.Punti().Select(p => Math.Round(100.75 + 0.1 * p.x, 3)).Concat(new[] { 103.55 }), Quote(Ciglio3D(marciapiede)));
+      // interno ed esterno in pendenza l'uno dall'altro
+      cigli[0].setTipoCalcolo(DatiConst.TIPO_CALCOLO_PENDENZA);
+      cigli[0].setProfRif(DatiConst.ESTERNO);
+      cigli[1].setTipoCalcolo(DatiConst.TIPO_CALCOLO_PENDENZA);
+      cigli[1].setProfRif(DatiConst.INTERNO);
+      rot.disegna3D(null);
+      Assert.All(Quote(Ciglio3D(interno)), z => Assert.Equal(100, z));
+      Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(100.5, z));
+    }
+
+    [Fact]
+    public void LaSceltaSulDisegnoDaLaProgressivaDelPuntoSulCiglio()
+    {
+      Rot3DForm f = Apri();
+      DataGridView g = Campo<CDGridControl>(f, "_gridPuntiVertice").DataGridView1;
+      Scrivi(g, 0, 0, "0");
+      Scrivi(g, 0, 1, "101");
+      // a 5 m dal primo vertice lungo il primo lato; il centro non è sul ciglio e la scelta si ripete
+      Point3DMgd a = interno.Punti()[0], b = interno.Punti()[1];
+      double l = Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y));
+      Risposte("0,0", (a.x + 5 * (b.x - a.x) / l).ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + (a.y + 5 * (b.y - a.y) / l).ToString(System.Globalization.CultureInfo.InvariantCulture));
+      typeof(DataGridView).GetMethod("OnCellDoubleClick", NP).Invoke(g, new object[] { new DataGridViewCellEventArgs(0, 0) });
+      Assert.Equal(5.ToString("F3"), g.Rows[0].Cells[0].Value);
+      Assert.Equal(14, Ciglio3D(interno).Punti().Count);
+    }
+
+    [Fact]
+    public void LEsportazioneDisegnaTracciatiECartigliDiProfiloAlPunto()
+    {
+      Rot3DForm f = Apri();
+      Risposte("0,-50");
+      Campo<ToolStripButton>(f, "toolStripButtonEsporta").PerformClick();
+      List<CadEntity> cartigli = CadDrawing.Current.Entita.Where(e => e.Tipo == 10100).ToList();
+      Assert.Equal(2, cartigli.Count);
+      Assert.True(new Quatania.CDEngineeringMix.GestOggetto.CDCartiglioProfilo(CadDrawing.Current.Id(cartigli[0])).isValido());
+      Point3DMgd[] c = cartigli[0].Punti().ToArray();
+      Assert.Equal(new[] { 0, -54, 93.175, -50 }, new[] { c[0].x, c[0].y, Math.Round(c[1].x, 3), c[1].y });
+      List<CadEntity> assi = CadDrawing.Current.Entita.Where(e => e.XData.ContainsKey("CD-CIVIL_DESIGN-CD-PD")).ToList();
+      Assert.Equal(new[] { "Rot1 - Anello interno", "Rot1 - Anello esterno" }, assi.Select(e => e.XData["CD-CIVIL_DESIGN-CD-PD"][1].GetStringa()));
+      Assert.Equal(13, assi[0].Punti().Count);
+      Assert.True(f.Visible);
+    }
+
+    [Fact]
+    public void AggiornaERicaricaRileggonoLaPiantaETengonoIPunti()
+    {
+      Rot3DForm f = Apri();
+      DataGridView g = Campo<CDGridControl>(f, "_gridPuntiVertice").DataGridView1;
+      Scrivi(g, 0, 0, "0");
+      Scrivi(g, 0, 1, "102");
+      CadEntity c3d = Ciglio3D(interno);
+      IRotatoria3D prima = f.Rotatoria;
+      foreach (Point3DMgd p in interno.Punti())
+        p.x += 100;
+      Rotatorie3DMain.Aggiorna(CadDrawing.Current.Id(interno));
+      Assert.NotSame(prima, f.Rotatoria);
+      Assert.Same(c3d, Ciglio3D(interno));
+      Assert.Equal(115, c3d.Punti()[0].x, 6);
+      Assert.All(Quote(c3d), z => Assert.Equal(102, z));
+      // il ricaricamento dal form: l'esterno cambia quota di base
+      esterno.XData[RO] = new CADDatoArrayMgd { { 1070, 5040 }, { 1000, "Rot1" }, { 1070, 2000 }, { 1000, "Anello esterno" }, { 1040, 99.0 } };
+      Campo<ToolStripButton>(f, "toolStripButtonAggiorna").PerformClick();
+      Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(99, z));
+      Assert.Equal(2, CadDrawing.Current.Entita.Count(e => e.Tipo == 10023));
+    }
+
+    [Fact]
+    public void LeImpostazioniCambianoIlLayerDeiCigli3D()
+    {
+      Rot3DForm f = Apri();
+      dialoghi.Enqueue(d =>
+      {
+        ((TextBox)d.Controls.Find("textLayer3D", true)[0]).Text = "R3D";
+        ((Button)d.AcceptButton).PerformClick();
+      });
+      Campo<ToolStripButton>(f, "Impostazioni").PerformClick();
+      Assert.Equal("R3D", Ciglio3D(interno).Layer);
+      Assert.Equal("R3D", Ciglio3D(esterno).Layer);
+    }
+}
 }
