@@ -20,9 +20,14 @@ namespace Quatania.CDFoundationMix.Group
     }
 
     public IEnumerator GetEnumerator() { return membri.GetEnumerator(); }
-  
+
     public void liberaPtr()
     {
     }
+
+    public int getTipo() { return 0; }
+    public event Quatania.GenericForms.DatiTableEventHandler RecordAdded;
+    public event Quatania.GenericForms.DatiTableEventHandler RecordChanged;
+    public event Quatania.GenericForms.DatiTableEventHandler RecordRemoved;
   }
 }
