@@ -83,7 +83,7 @@ namespace CDIFCApp
 
             // Every BIM_OBJ.Type needs a matching name in the objects manager. On a count mismatch
             // the command stops before touching the drawing.
-            if (CDBIM_Objects.CdObjectsManager.ObjectsNames.Count != Enum.GetNames(typeof(BIM_OBJ.Type)).Length)
+            if (Quatania.CDBIM_Objects.CdObjectsManager.ObjectsNames.Count != Enum.GetNames(typeof(BIM_OBJ.Type)).Length)
             {
                 MessageBox.Show(diz.TrMsg("ERRORE INTERO!\n\n REINSTALLARE IL PRODOTTO."), "CIVIL Design", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;

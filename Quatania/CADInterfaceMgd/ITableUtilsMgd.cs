@@ -8,5 +8,7 @@ namespace Quatania.CADInterfaceMgd
     int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi);
     // aggiunge a nomi (codice 2) i nomi dei record della tabella; il loro numero
     int GetTableRecordNames(int tabella, CADDatoArrayMgd nomi, IDatabaseMgd db = null);
+    // aggiunge un record alla tabella (un nome di blocco "*X" è anonimo: il CAD lo numera)
+    int AddTableRecord(out ITableRecordIDMgd id, int tabella, string nome, CADDatoArrayMgd dati, IDatabaseMgd db = null);
   }
 }

@@ -18,6 +18,13 @@ namespace Quatania.ProjectManager
     {
       return utils;
     }
+
+    // tipo di progetto con cui il CAD avvia un comando (l'argomento dei punti di ingresso)
+    public enum ActivationChoiceTypes
+    {
+      CLASSIC_2D_PROJECT = 0,
+      CLASSIC_CIVILDESIGN_PROJECT = 1,
+    }
   }
 
   public class CDProjectUtils

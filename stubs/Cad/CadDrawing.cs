@@ -242,5 +242,12 @@ namespace Quatania.CADFactoryMgd
       }
       return ja;
     }
+
+    public int GetEntityID(out IEntityIDMgd id, string handle)
+    {
+      CadEntity e = TrovaEntita(handle ?? "");
+      id = e == null ? null : Id(e);
+      return e == null ? 0 : 1;
+    }
   }
 }

@@ -121,5 +121,24 @@ namespace Quatania.CADFactoryMgd
         }
       return n;
     }
+
+    // un nome che inizia con "*" (blocco anonimo) riceve il primo numero libero: "*X" diventa "*X1", "*X2"...
+    public int AddTableRecord(out ITableRecordIDMgd id, int tabella, string nome, CADDatoArrayMgd dati, IDatabaseMgd db = null)
+    {
+      var d = Db(db);
+      if (nome.StartsWith("*"))
+      {
+        int n = 1;
+        while (d.TrovaRecord(tabella, nome + n) != null)
+          n++;
+        nome = nome + n;
+      }
+      var r = d.TrovaRecord(tabella, nome) ?? d.AggiungiRecord(tabella, nome);
+      var rid = new CadTableRecordID(r);
+      if (dati != null)
+        rid.SetDato(dati);
+      id = rid;
+      return 1;
+    }
   }
 }

@@ -176,5 +176,25 @@ namespace Quatania.CDEngineeringMix.Tracciato
       }
       return null;
     }
+
+    internal static CDTracciato Vuoto()
+    {
+      return new CDTracciato();
+    }
+
+    public int caricaDaId(IEntityIDMgd id)
+    {
+      CDTracciato t = Carica(id);
+      if (t == null)
+        return 0;
+      Id = t.Id;
+      nome = t.nome;
+      nomeInterno = t.nomeInterno;
+      pkIni = t.pkIni;
+      vertici = t.vertici;
+      prog.Clear();
+      prog.AddRange(t.prog);
+      return 1;
+    }
   }
 }

@@ -18,5 +18,7 @@ namespace Quatania.CDEngineeringMix.Tracciato
     Quatania.CADInterfaceMgd.IEntityIDMgd getEntityID();
     // il cartiglio di profilo del tracciato, null se non c'è
     GestOggetto.IGestioneOggettoMgd getCartiglioProfilo();
+    // carica il tracciato dell'entità; 0 se non è un tracciato
+    int caricaDaId(Quatania.CADInterfaceMgd.IEntityIDMgd id);
   }
 }

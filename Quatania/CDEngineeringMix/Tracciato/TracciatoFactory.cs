@@ -31,5 +31,10 @@ namespace Quatania.CDEngineeringMix.Tracciato
           return null;
       }
     }
+
+    public override ITracciato getTracciato(ITracciatoMgd.TipologiaTracciato tipo)
+    {
+      return CDTracciato.Vuoto();
+    }
   }
 }
