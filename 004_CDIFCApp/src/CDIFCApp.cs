@@ -491,7 +491,7 @@ namespace CDIFCApp
                     // these prefixes are ignored.
                     if (entType == (int)TIPOLOGIA_ETD.ET_POLYLINE || entType == (int)TIPOLOGIA_ETD.ET_3DPOLYLINE)
                     {
-                        objType = (int)BIM_OBJ.Type.POINT;
+                        objType = (int)(entType == (int)TIPOLOGIA_ETD.ET_POLYLINE ? BIM_OBJ.Type.POLYLINE2D : BIM_OBJ.Type.POLYLINE3D);
 
                         POLYLINE_Single_Element item = new POLYLINE_Single_Element(appName); 
                        

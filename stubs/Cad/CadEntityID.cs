@@ -81,7 +81,7 @@ namespace Quatania.CADFactoryMgd
       return corrente == null ? 0 : 1;
     }
 
-    // riempie le richieste (codice senza valore) con i dati dell'entità
+    // riempie le richieste con i dati dell'entità (anche un array già riempito da un'altra entità)
     public int GetDato(CADDatoArrayMgd dati)
     {
       var e = Entita;
@@ -90,8 +90,6 @@ namespace Quatania.CADFactoryMgd
       int n = 0;
       foreach (var d in dati)
       {
-        if (d.TipoFisico != 0)
-          continue;
         var v = d.Tipo == 0 ? new CADDatoArrayMgd.CADDato(0, 3, CadDrawing.NomiTipi.TryGetValue(e.Tipo, out string nome) ? nome : "")
                             : e.Trova(d.Tipo);
         if (v != null)
