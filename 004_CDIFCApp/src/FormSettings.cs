@@ -47,9 +47,7 @@ namespace CDIFCApp
             ClientSize = new Size(430, 400);
 
             cb_representation.DropDownStyle = ComboBoxStyle.DropDownList;
-            cb_representation.DisplayMember = "Value";
-            cb_representation.ValueMember = "Key";
-            cb_representation.DataSource = settings.GetRepresentationStrings().ToList();
+            cb_representation.Items.AddRange(settings.GetRepresentationStrings().Values.ToArray());
             Riga("Rappresentazione 3D", cb_representation);
             cb_ifcVer.DropDownStyle = ComboBoxStyle.DropDownList;
             cb_ifcVer.Items.AddRange(new object[] { "IFC4", "IFC4X1" });
@@ -77,7 +75,7 @@ namespace CDIFCApp
             CancelButton = b_cancel;
             ClientSize = new Size(430, y + 45);
 
-            cb_representation.SelectedValue = settings.RepresentationType;
+            cb_representation.SelectedIndex = settings.GetRepresentationStrings().Keys.ToList().IndexOf(settings.RepresentationType);
             cb_ifcVer.SelectedItem = settings.IfcVer;
             if (cb_ifcVer.SelectedIndex < 0) cb_ifcVer.SelectedIndex = 0;
             nud_pointThick.Value = (decimal)settings.PointThick;
@@ -141,7 +139,7 @@ namespace CDIFCApp
 
         private void b_ok_Click(object sender, EventArgs e)
         {
-            settings.RepresentationType = (int)cb_representation.SelectedValue;
+            settings.RepresentationType = settings.GetRepresentationStrings().Keys.ElementAt(cb_representation.SelectedIndex);
             settings.IfcVer = (string)cb_ifcVer.SelectedItem;
             settings.PointThick = (double)nud_pointThick.Value;
             settings.PolyThick = (double)nud_polyThick.Value;
