@@ -53,9 +53,9 @@ namespace Quatania.CDBIM_PQ_Set
 
       // Assign mode hides the object type selector and works on the type already set in pqManager.
       splitContainer3.Panel1Collapsed = !pqManager.OnlyManage;
-      cb_IfcObj.DataSource = new BindingSource( CdObjectsManager.ObjectsNames, null );
       cb_IfcObj.DisplayMember = "Value";
       cb_IfcObj.ValueMember   = "Key";
+      cb_IfcObj.DataSource = new BindingSource( CdObjectsManager.ObjectsNames, null );
       tvPQset.ContextMenuStrip = null;
       dgvData.ContextMenuStrip = cmsDGV;
 
@@ -235,7 +235,7 @@ namespace Quatania.CDBIM_PQ_Set
           }
           if( ps.Values.ElementAt( i ).Value.Extend )
           {
-            dgvData[2, i].Style.BackColor = Color.Red;
+            dgvData[0, i].Style.BackColor = Color.Red;
           }
           else
           {
@@ -332,7 +332,7 @@ namespace Quatania.CDBIM_PQ_Set
     internal bool IsMultiEntity()
     {
       bool res = false;
-      psList.ForEach( t =>
+      psList?.ForEach( t =>
       {
         foreach( var key in t.Values.Keys )
         {

@@ -77,5 +77,11 @@ namespace Quatania.CADFactoryMgd
         copia.Add(Copia(v));
       return new CADDatoArrayMgd.CADDato(ATTRIBUTO, 6, copia);
     }
+
+    // (002, oggetti 3D puntuali) l'esplosione del blocco non è ancora nel sostituto: nulla
+    public int Explode()
+    {
+      return 0;
+    }
   }
 }

@@ -62,7 +62,8 @@ namespace Quatania.CADFactoryMgd
         result.Add(-1, Db.Id(e));
         n++;
       }
-      return n;
+      // 1 = selezione riuscita (i chiamanti confrontano con 1, > 0, == 0, < 0)
+      return n > 0 ? 1 : 0;
     }
 
     public int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco)
@@ -100,9 +101,44 @@ namespace Quatania.CADFactoryMgd
         tutti.Add(CadEntityID.Copia(d));
       foreach (var a in def.Dati.Where(d => d.Tipo == CadBlockRefID.ATTRIBUTO))
         tutti.Add(CadBlockRefID.CopiaAttributo(a));
+      // definizioni di attributo (ATTDEF) tra le entità del blocco, con il loro valore di default
+      foreach (var a in def.Entita.Where(x => x.Tipo == CadBlockID.ATTDEF))
+      {
+        var attributo = new CADDatoArrayMgd();
+        attributo.Add(2, a.Trova(2)?.GetStringa() ?? "");
+        attributo.Add(1, a.Trova(1)?.GetStringa() ?? "");
+        attributo.Add(8, a.Layer);
+        tutti.Add(CadBlockRefID.ATTRIBUTO, attributo);
+      }
       DrawEntity(out IEntityIDMgd e, 10032, tutti, spazio);
       id = e as IBlockRefIDMgd;
       return 1;
+    }
+
+    // una polilinea (POLYLINE, LWPOLYLINE, 3D POLYLINE) scelta sulla riga di comando
+    public int SelPolyline(string prompt, out IPolylineIDMgd id, out Point3DMgd pt)
+    {
+      id = null;
+      while (true)
+      {
+        int r = SelEntity(prompt, out IEntityIDMgd e, out pt);
+        if (r != CadInput.OK)
+          return r;
+        int tipo = e.GetGraphicalType();
+        if (tipo == 10021 || tipo == 10022 || tipo == 10023)
+        {
+          id = (IPolylineIDMgd)e;
+          return 1;
+        }
+        Console.WriteLine("L'entità non è una polilinea.");
+      }
+    }
+
+    // (002, oggetti 3D puntuali) l'inserimento da un file di disegno non è ancora nel sostituto
+    public int DrawBlockRef(out IBlockRefIDMgd id, string fileDisegno, CADDatoArrayMgd dati)
+    {
+      id = null;
+      return 0;
     }
   }
 

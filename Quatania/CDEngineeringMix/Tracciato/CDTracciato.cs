@@ -177,6 +177,12 @@ namespace Quatania.CDEngineeringMix.Tracciato
       return null;
     }
 
+    // (CD_LOFT2 di 002) le sezioni planimetriche del disegno che appartengono a questo tracciato
+    public int caricaSezioniPlanimetriche(ISezioniMgd sezioni)
+    {
+      return 0;
+    }
+
     internal static CDTracciato Vuoto()
     {
       return new CDTracciato();

@@ -18,6 +18,9 @@ namespace Quatania.CDEngineeringMix.Tracciato
     Quatania.CADInterfaceMgd.IEntityIDMgd getEntityID();
     // il cartiglio di profilo del tracciato, null se non c'è
     GestOggetto.IGestioneOggettoMgd getCartiglioProfilo();
+  
+    // le sezioni planimetriche del tracciato nella raccolta (CD_LOFT2 di 002)
+    int caricaSezioniPlanimetriche(ISezioniMgd sezioni);
     // carica il tracciato dell'entità; 0 se non è un tracciato
     int caricaDaId(Quatania.CADInterfaceMgd.IEntityIDMgd id);
   }
