@@ -534,7 +534,7 @@ namespace CDIFCApp
             }
             else if (e.Node == trNode)
             {
-                this.splitContainer3.Panel2Collapsed = true;
+                this.splitContainer3.Panel2Collapsed = false;
                 UC_AlignmentSet uc = new UC_AlignmentSet(diz);
                 uc.Dock = DockStyle.Fill;
                 this.splitContainer3.Panel2.Controls.Add(uc);

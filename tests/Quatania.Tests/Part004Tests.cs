@@ -153,6 +153,7 @@ namespace Quatania.Tests
       Prepara(sw.ToString(), "2", "A1 A2 B1");
       var messaggi = new List<string>();
       List<string> tracciati = null;
+      FormMain main = null;
       using (Pilota(messaggi, f =>
       {
         if (f is FormMain m)
@@ -160,6 +161,10 @@ namespace Quatania.Tests
           var tree = Campo<TreeView>(m, "treeViewEL");
           tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Tracciati");
           tracciati = Righe(m);
+          var pannello = Campo<SplitContainer>(m, "splitContainer3");
+          Assert.False(pannello.Panel2Collapsed);
+          pannello.Panel2.Controls.OfType<UC_AlignmentSet>().Single().Offsets = true;
+          main = m;
           Chiama(m, "listViewEL_ColumnClick", null, new ColumnClickEventArgs(0));
           Esporta(m, ifc);
         }
@@ -170,6 +175,7 @@ namespace Quatania.Tests
 
       Assert.Empty(messaggi);
       Assert.Equal(new[] { "Asse 1" }, tracciati);
+      Assert.True(main.getSettings().Alignment_offset);
       string testo = File.ReadAllText(ifc);
       Assert.Contains("FILE_SCHEMA(('IFC4X1'));", testo);
       Assert.Contains("('Mario Rossi'),('Studio')", testo);
