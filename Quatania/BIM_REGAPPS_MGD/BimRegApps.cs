@@ -9,5 +9,7 @@ namespace BIM_REGAPPS_MGD
     public const string CD_BIM_CLASSIFICATION = "CD_BIM_CLASSIFICATION";
     public const string CD_BIM_MATERIAL = "CD_BIM_MATERIAL";
     public const string CD_BIM_VOLUME = "CD_BIM_VOLUME";
+    // il tipo (CD-C_NETWORKS[4]) di un elemento di rete tecnologica che è un collegamento
+    public const string LINK = "LINK";
   }
 }

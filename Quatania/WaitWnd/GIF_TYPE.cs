@@ -6,5 +6,6 @@ namespace WaitWnd
     IMAGE_TAMBURO,
     IMAGE_SCRITTURA,
     IMAGE_SOLIDI3D,
+    Stile001,
   }
 }

@@ -191,5 +191,25 @@ namespace Quatania.CDEngineeringMix.Tracciato
       pendenza = 0;
       return r;
     }
+
+    internal static CDTracciato Vuoto()
+    {
+      return new CDTracciato();
+    }
+
+    public int caricaDaId(IEntityIDMgd id)
+    {
+      CDTracciato t = Carica(id);
+      if (t == null)
+        return 0;
+      Id = t.Id;
+      nome = t.nome;
+      nomeInterno = t.nomeInterno;
+      pkIni = t.pkIni;
+      vertici = t.vertici;
+      prog.Clear();
+      prog.AddRange(t.prog);
+      return 1;
+    }
   }
 }

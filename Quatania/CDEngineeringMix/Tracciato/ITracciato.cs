@@ -24,5 +24,7 @@ namespace Quatania.CDEngineeringMix.Tracciato
     // punto e azimut (radianti dall'asse x) alla progressiva; ptInc e pendenza il tracciato in
     // pianta non li ha: ptInc resta com'è, pendenza 0. 0 se la progressiva è fuori
     int getDatiAProg(double pk, Point3DMgd pt, ref double azimut, Point3DMgd ptInc, ref double pendenza);
+    // carica il tracciato dell'entità; 0 se non è un tracciato
+    int caricaDaId(Quatania.CADInterfaceMgd.IEntityIDMgd id);
   }
 }
