@@ -85,5 +85,8 @@ namespace Quatania.CDEngineeringMix
       }
       return ScriviXData(id, app, xdati);
     }
+
+    // i cartigli delle sezioni (CD_LOFT2 di 002)
+    public const string APP_SE = "CD-CIVIL_DESIGN-CD-SE";
   }
 }

@@ -30,6 +30,7 @@ namespace Quatania.CDEngineeringMix
       switch (tipo)
       {
         case ICDObjectMgd.CdInterfaceTypes.CD_ICARTIGLIOPROFILO: return new CDCartiglioProfilo(id);
+        case ICDObjectMgd.CdInterfaceTypes.POLILINEA: return new CDGeometryMix.CDPolilinea(id);
       }
       return null;
     }

@@ -15,5 +15,6 @@ namespace Quatania.CDFoundationMix
     CD_CLS_SEZ_NLONG = 5103,
     CD_CLS_SEZ_PROF = 5104,
     CD_CLS_SEZ_PROF1 = 5105,
+    CD_CLS_CARTIGLIO_SEZIONE = 5040,
   }
 }

@@ -62,7 +62,8 @@ namespace Quatania.CADFactoryMgd
         result.Add(-1, Db.Id(e));
         n++;
       }
-      return n;
+      // 1 (come il CAD) se qualcosa è stato selezionato: i chiamanti confrontano con 1
+      return n > 0 ? 1 : 0;
     }
 
     public int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco)

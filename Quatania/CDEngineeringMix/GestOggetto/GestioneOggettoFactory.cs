@@ -1,11 +1,11 @@
 namespace Quatania.CDEngineeringMix.GestOggetto
 {
-  // section frames are not part of the object model yet (CD_LOFT2 of 002): nothing is made
   internal class GestioneOggettoFactory : IGestioneOggettoFactoryMgd
   {
+    // un cartiglio sezione, da caricare con caricaDaId
     public override IGestioneOggettoMgd getGestioneOggetto(int tipo)
     {
-      return null;
+      return tipo == (int)IGestioneOggettoMgd.TipoOgg.GO_Cartiglio_Sezione ? new CDCartiglioSezione() : null;
     }
   }
 }

@@ -1,3 +1,4 @@
+using System;
 using Quatania.CADInterfaceMgd;
 using Quatania.CDFoundationMix;
 using Quatania.GenericDatoMgd;
@@ -45,10 +46,18 @@ namespace Quatania.CDEngineeringMix.Sezione
       return 0;
     }
   
+    // dal sistema del cartiglio (x distanza dall'asse, positiva a destra nel verso delle
+    // progressive; y quota) al disegno, nel punto del tracciato alla progressiva della sezione
     public int GetMatrix3DSezTr(out double[,] mat)
     {
       mat = null;
-      return 0;
+      if (Asse == null || Asse.PuntoAProg(Prog, out Point3DMgd p, out double a) == 0)
+        return 0;
+      mat = new double[,] { { Math.Sin(a), 0, Math.Cos(a), p.x }, { -Math.Cos(a), 0, Math.Sin(a), p.y }, { 0, 1, 0, 0 }, { 0, 0, 0, 1 } };
+      return 1;
     }
+
+    // il tracciato delle sezioni caricate da caricaSezioniPlanimetriche
+    public Tracciato.CDTracciato Asse;
   }
 }

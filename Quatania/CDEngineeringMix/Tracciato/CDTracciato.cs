@@ -180,7 +180,23 @@ namespace Quatania.CDEngineeringMix.Tracciato
     // (CD_LOFT2 di 002) le sezioni planimetriche del disegno che appartengono a questo tracciato
     public int caricaSezioniPlanimetriche(ISezioniMgd sezioni)
     {
-      return 0;
+      int n = 0;
+      foreach (IEntityIDMgd id in CDDatiCad.Cerca(CDDatiCad.APP_PD, (int)coreClass.CD_CLS_SEZ))
+      {
+        CADDatoArrayMgd x = CDDatiCad.XData(id, CDDatiCad.APP_PD, (int)coreClass.CD_CLS_SEZ);
+        if (x.GetCount() < 6 || x[2].GetStringa() != nomeInterno)
+          continue;
+        CDSezione s = (CDSezione)sezioni.NuovaSezione();
+        s.Id = id;
+        s.Nome = x[1].GetStringa();
+        s.Prog = x[3].GetDouble();
+        s.LargSx = x[4].GetDouble();
+        s.LargDx = x[5].GetDouble();
+        s.Layer = CDDatiCad.Layer(id);
+        s.Asse = this;
+        n++;
+      }
+      return n;
     }
   }
 }
