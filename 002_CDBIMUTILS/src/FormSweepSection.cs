@@ -65,6 +65,8 @@ namespace CDBIMUTILS
       List<Point3DMgd> p = v[0].GetArray().Cast<CADDatoArrayMgd.CADDato>().Select(d => d.GetPunto()).ToList();
       if (p.Count < 2)
         return 0;
+      if (!layer.StartsWith("BIM_"))
+        layer = "BIM_" + layer;
 
       string layerPercorso = "";
       percorso.GetLayer(ref layerPercorso);
