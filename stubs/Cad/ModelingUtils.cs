@@ -12,16 +12,19 @@ namespace Quatania.CADFactoryMgd
 {
   public class ModelingUtils : IModelingUtilsMgd
   {
-    // area of the faces and volume they enclose (divergence theorem over a fan of triangles)
+    // area of the faces and volume they enclose (divergence theorem over a fan of triangles); an
+    // open mesh encloses none
     public int GetQuantities(IEntityIDMgd id, ref double area, ref double volume)
     {
       CadEntity e = (id as CadEntityID)?.Entita;
       if (e == null)
         return 0;
       double a = 0, v = 0;
+      var facce = new List<List<Point3DMgd>>();
       foreach (var f in e.Dati.Where(d => d.Tipo == 94 && d.TipoFisico == 6))
       {
         List<Point3DMgd> p = f.GetArray().Where(d => d.Tipo == 10).Select(d => d.GetPunto()).ToList();
+        facce.Add(p);
         for (int i = 1; i + 1 < p.Count; i++)
         {
           double[] u = { p[i].x - p[0].x, p[i].y - p[0].y, p[i].z - p[0].z };
@@ -34,7 +37,7 @@ namespace Quatania.CADFactoryMgd
         }
       }
       area = a;
-      volume = Math.Abs(v);
+      volume = Chiuso(facce) ? Math.Abs(v) : 0;
       return 1;
     }
 

@@ -39,12 +39,12 @@ namespace Quatania.Tests
       return E(10024, layer, xyz.Concat(xyz.Skip(xyz.Length - 3)).ToArray());
     }
 
-    // tetraedro chiuso (volume 1/6) e due triangoli aperti
-    private static string[] Facce(string layer, bool chiuse)
+    // tetraedro chiuso (volume 1/6) e due triangoli aperti (10x10, in pendenza dz)
+    private static string[] Facce(string layer, bool chiuse, double dz = 0)
     {
       var f = chiuse
         ? new[] { Faccia(layer, 0, 0, 0, 0, 1, 0, 1, 0, 0), Faccia(layer, 0, 0, 0, 1, 0, 0, 0, 0, 1), Faccia(layer, 0, 0, 0, 0, 0, 1, 0, 1, 0), Faccia(layer, 1, 0, 0, 0, 1, 0, 0, 0, 1) }
-        : new[] { Faccia(layer, 0, 0, 0, 10, 0, 0, 10, 10, 0), Faccia(layer, 0, 0, 0, 10, 10, 0, 0, 10, 0) };
+        : new[] { Faccia(layer, 0, 0, 0, 10, 0, dz, 10, 10, 2 * dz), Faccia(layer, 0, 0, 0, 10, 10, 2 * dz, 0, 10, dz) };
       return f.Select(e => e.Handle).ToArray();
     }
 
@@ -68,7 +68,7 @@ namespace Quatania.Tests
     public void FacceInMeshSulLayerBimConColoreEDatiBim()
     {
       Layer("3D_TERRENO", 62, 3);
-      Bim.Risposte(string.Join(" ", Facce("3D_TERRENO", false)));
+      Bim.Risposte(string.Join(" ", Facce("3D_TERRENO", false, 1)));
       Program.CD3dftomesh();
 
       CadEntity mesh = Nuove(10044).Single();
@@ -76,7 +76,7 @@ namespace Quatania.Tests
       Assert.Equal(2, mesh.Dati.Count(d => d.Tipo == 94));
       Assert.Equal("1|0|0||{||}", Bim.Xd(mesh, "CD_BIM"));
       Assert.Equal(3, Db.TrovaRecord(CadDrawing.LAYER_TABLE, "BIM_3D_TERRENO").Dati.Single(d => d.Tipo == 62).GetIntero());
-      Assert.Equal(new[] { 100.0, 0 }, Quantita(mesh));
+      Assert.Equal(new[] { Math.Round(100 * Math.Sqrt(1.02), 6), 0 }, Quantita(mesh));
     }
 
     [Fact]
@@ -130,6 +130,19 @@ namespace Quatania.Tests
       Assert.Equal("BIM_3D_PIANO", solido.Layer);
       Assert.Equal(50.0, Quantita(solido)[1], 6);
       Assert.NotNull(Bim.Xd(solido, "CD_BIM"));
+    }
+
+    [Fact]
+    public void OltreDuemilacinquecentoFacceChiedeConferma()
+    {
+      Layer("3D_A");
+      string[] f = Enumerable.Range(0, 1251).SelectMany(i => Facce("3D_A", false)).ToArray();
+      string msg = null;
+      Bim.Risponde("No", t => msg = t);
+      Bim.Risposte("0.5", string.Join(" ", f));
+      Program.CD3dftosolidthick();
+      Assert.StartsWith("L'operazione potrebbe richiedere molto tempo!", msg);
+      Assert.Null(Db.TrovaRecord(CadDrawing.LAYER_TABLE, "BIM_3D_A"));
     }
 
     // due rettangoli chiusi 2x1 a quota 0 e 5 sul layer SEZ_A, due linee sul layer SEZ_B
