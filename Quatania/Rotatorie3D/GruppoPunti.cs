@@ -112,5 +112,9 @@ namespace Quatania.Rotatorie3D
     {
       return ciglio.getDescrizione();
     }
+
+    public void liberaPtr()
+    {
+    }
   }
 }
