@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using Quatania.GenericDatoMgd ;
-using Quatania.projectManager ;
-using Quatania.CADMgd;
+using Quatania.ProjectManager ;
 
 namespace MissionMgr
 {

@@ -1,12 +1,8 @@
 using System;
-using Quatania.projectManager;
-using Quatania.TranslatorMgd;
+using Quatania.ProjectManager;
+using Quatania.CDTranslatorMgd;
 using Quatania.GenericDatoMgd;
 using Quatania.CADInterfaceMgd;
-using Quatania.FMInterfaceMgd;
-using Quatania.CADMgd;
-using Quatania.ProModelerUIMgd;
-using Quatania.ENGINEERING;
 using System.Xml.Serialization;
 using System.Xml;
 

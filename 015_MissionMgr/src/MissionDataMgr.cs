@@ -1941,6 +1941,9 @@ namespace MissionMgr
                 if (realonline > space_leg)
                 {
                     curLeg_pnts.Add(count = count + 1, pt3d);
+                    // a segment longer than a leg is a leg of its own
+                    if (count == 0)
+                        curLeg_pnts.Add(count = count + 1, leg_pnts[index = index + 1]);
                     break;
                 }
                 index = index + 1;

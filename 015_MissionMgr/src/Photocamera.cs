@@ -1,7 +1,6 @@
 using System;
 using Quatania.GenericDatoMgd;
-using Quatania.projectManager;
-using Quatania.CADMgd;
+using Quatania.ProjectManager;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using ExifLib;

@@ -1,8 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Quatania.GenericDatoMgd;
-using Quatania.projectManager;
-using Quatania.CADMgd;
+using Quatania.ProjectManager;
 using System.Windows.Forms;
 
 namespace MissionMgr

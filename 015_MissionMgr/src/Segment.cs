@@ -1,6 +1,5 @@
 using Quatania.GenericDatoMgd ;
-using Quatania.projectManager ;
-using Quatania.CADMgd;
+using Quatania.ProjectManager ;
 
 namespace MissionMgr
 {

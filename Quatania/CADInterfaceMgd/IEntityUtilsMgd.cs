@@ -9,5 +9,7 @@ namespace Quatania.CADInterfaceMgd
     int DrawEntity(out IEntityIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco);
     int EraseEntity(IEntityIDMgd id);
     int DrawBlockRef(out IBlockRefIDMgd id, ITableRecordIDMgd blocco, CADDatoArrayMgd dati, ITableRecordIDMgd spazio = null);
+    int SelPolyline(string prompt, out IPolylineIDMgd id, out Point3DMgd pt);
+    int DrawPolyline(out IPolylineIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco);
   }
 }

@@ -12,5 +12,6 @@ namespace Quatania.CADInterfaceMgd
     int GetReal(string prompt, ref double valore);
     int GetString(int spazi, string prompt, out string valore);
     int GetCurDb(out IDatabaseMgd db);
+    int ReadDbFromFile(out IDatabaseMgd db, string file);
   }
 }

@@ -8,5 +8,8 @@ namespace Quatania.CADInterfaceMgd
   {
     int GetVertexes(CADDatoArrayMgd dati);
     int SetVertexes(CADDatoArrayMgd dati);
+    int EraseVertex(int indice);
+    // matrice 4x4 di rototraslazione applicata ai vertici
+    int TransformBy(double[,] matrice);
   }
 }

@@ -9,5 +9,7 @@ namespace Quatania.CADInterfaceMgd
 
   public interface ILayerIDMgd : ITableRecordIDMgd
   {
+    int GetIsLocked(ref bool bloccato);
+    int SetIsLocked(bool bloccato);
   }
 }

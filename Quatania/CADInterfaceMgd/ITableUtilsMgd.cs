@@ -6,5 +6,6 @@ namespace Quatania.CADInterfaceMgd
     int AddLayer(out ILayerIDMgd id, string nome, CADDatoArrayMgd props = null, IDatabaseMgd db = null);
     int FindTableRecord(out ITableRecordIDMgd id, int tabella, string nome, IDatabaseMgd db = null);
     int FindLayerNamesByNamePrefix(string prefisso, CADDatoArrayMgd nomi);
+    int Insert(out IBlockIDMgd id, string nome, IDatabaseMgd origine, IDatabaseMgd destinazione, bool sovrascrivi);
   }
 }

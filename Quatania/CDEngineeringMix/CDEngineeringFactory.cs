@@ -29,6 +29,7 @@ namespace Quatania.CDEngineeringMix
       switch (tipo)
       {
         case ICDObjectMgd.CdInterfaceTypes.CD_ICARTIGLIOPROFILO: return new CDCartiglioProfilo(id);
+        case ICDObjectMgd.CdInterfaceTypes.POLILINEA: return id is IPolylineIDMgd p ? new CDGeometryMix.CDPolilinea(p) : null;
       }
       return null;
     }
@@ -40,6 +41,14 @@ namespace Quatania.CDEngineeringMix
 
     public virtual void Dispose()
     {
+    }
+
+    // la polilinea (o, se dati, i vertici di fence) drappeggiata sulle 3DFACE del layer dtm: i
+    // vertici e i punti in cui attraversa i lati delle facce, con la quota della faccia; i punti
+    // fuori dal modello sono lasciati. 1 se ci sono punti.
+    public static int PolyOnModel(IPolylineIDMgd route, CADDatoArrayMgd fence, string dtmlayer, string filtername, int model, CADDatoArrayMgd outPts)
+    {
+      return ModelloDtm.Drappeggia(route, fence, dtmlayer, outPts);
     }
   }
 }

@@ -17,5 +17,11 @@ namespace Quatania.CDFoundationMix
     bool isValido();
     int isA(int tipo);
     bool isPtrEqual(ICDObjectMgd altro);
+
+    // dati dei membri degli oggetti CD (getDato)
+    public enum CdMemberIds
+    {
+      POLY_LENGTH = 1,
+    }
   }
 }

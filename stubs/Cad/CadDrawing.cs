@@ -105,7 +105,10 @@ namespace Quatania.CADFactoryMgd
     {
       var e = new CadEntity { Handle = (prossimoHandle++).ToString("X"), Tipo = tipo };
       foreach (var d in dati)
-        e.Dati.Add(new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore));
+        if (d.Tipo == -3 && d.TipoFisico == 6)
+          XDataDaDati(e, d.GetArray());
+        else
+          e.Dati.Add(new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore));
       if (e.Trova(8) == null)
         e.Layer = "0";
       if (TrovaRecord(LAYER_TABLE, e.Layer) == null)
@@ -241,6 +244,24 @@ namespace Quatania.CADFactoryMgd
         ja.Add(new JArray(d.Tipo, v));
       }
       return ja;
+    }
+
+    public int GetEntityID(out IEntityIDMgd id, string handle)
+    {
+      var e = TrovaEntita(handle);
+      id = e == null ? null : Id(e);
+      return e == null ? 0 : 1;
+    }
+
+    // dati xdata (-3): 1001 nome dell'applicazione seguito dai suoi dati
+    internal static void XDataDaDati(CadEntity e, CADDatoArrayMgd xdata)
+    {
+      CADDatoArrayMgd corrente = null;
+      foreach (var d in xdata)
+        if (d.Tipo == 1001)
+          e.XData[d.GetStringa()] = corrente = new CADDatoArrayMgd();
+        else
+          corrente?.Add(new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore));
     }
   }
 }

@@ -179,7 +179,37 @@ namespace Quatania.CADFactoryMgd
       foreach (var d in altri)
         e.Dati.Add(d);
       foreach (var p in punti)
-        e.Dati.Add(Copia(p));
+        e.Dati.Add(new CADDatoArrayMgd.CADDato(10, p.TipoFisico, p.valore));
+      return 1;
+    }
+
+    // toglie il vertice di quell'indice (0 se non c'è)
+    public int EraseVertex(int indice)
+    {
+      var e = Entita;
+      var vertici = e?.Dati.Where(d => d.Tipo == 10).ToList();
+      if (vertici == null || indice < 0 || indice >= vertici.Count)
+        return 0;
+      var altri = e.Dati.Where(d => d != vertici[indice]).ToList();
+      e.Dati.Clear();
+      foreach (var d in altri)
+        e.Dati.Add(d);
+      return 1;
+    }
+
+    // applica la matrice 4x4 a tutti i punti dell'entità
+    public int TransformBy(double[,] m)
+    {
+      var e = Entita;
+      if (e == null)
+        return 0;
+      foreach (var d in e.Dati.Where(d => d.TipoFisico == 4))
+      {
+        var p = d.GetPunto();
+        d.valore = new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
+                                                 m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3],
+                                                 m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
+      }
       return 1;
     }
   }

@@ -104,6 +104,38 @@ namespace Quatania.CADFactoryMgd
       id = e as IBlockRefIDMgd;
       return 1;
     }
+
+    // come SelEntity; un'entità che non è una polilinea dà 0 e id null
+    public int SelPolyline(string prompt, out IPolylineIDMgd id, out Point3DMgd pt)
+    {
+      id = null;
+      int r = SelEntity(prompt, out IEntityIDMgd e, out pt);
+      if (r != 1)
+        return r;
+      int tipo = e.GetGraphicalType();
+      if (tipo != 10021 && tipo != 10022 && tipo != 10023)
+      {
+        Console.WriteLine("L'entità non è una polilinea.");
+        return 0;
+      }
+      id = e as IPolylineIDMgd;
+      return 1;
+    }
+
+    // 10: array dei vertici (ognuno diventa un punto di codice 10); -3 xdata; gli altri come sono
+    public int DrawPolyline(out IPolylineIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco)
+    {
+      var tutti = new CADDatoArrayMgd();
+      foreach (var d in dati)
+        if (d.Tipo == 10 && d.TipoFisico == 6)
+          foreach (var v in d.GetArray())
+            tutti.Add(10, v.GetPunto());
+        else
+          tutti.Add(CadEntityID.Copia(d));
+      DrawEntity(out IEntityIDMgd e, tipo, tutti, blocco);
+      id = e as IPolylineIDMgd;
+      return 1;
+    }
   }
 
   // filtri di selezione: -4 operatori logici, 0/5020 tipo, 8 layer, 1001 applicazione, 2 nome blocco

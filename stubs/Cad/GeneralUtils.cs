@@ -22,7 +22,7 @@ namespace Quatania.CADFactoryMgd
           return r;
         pt = CadInput.Punto(riga);
         if (pt != null)
-          return 1;
+          return 5100;
         Console.WriteLine("Punto non valido (x,y[,z]).");
       }
     }
@@ -70,6 +70,16 @@ namespace Quatania.CADFactoryMgd
     public int GetCurDb(out IDatabaseMgd db)
     {
       db = CadDrawing.Current;
+      return 1;
+    }
+
+    // i file .dwg qui sono disegni nel formato JSON del disegno
+    public int ReadDbFromFile(out IDatabaseMgd db, string file)
+    {
+      db = null;
+      if (!System.IO.File.Exists(file))
+        return 0;
+      db = CadDrawing.Load(file);
       return 1;
     }
   }

@@ -1,9 +1,10 @@
 // Stand-in for the CAD program's table utilities: layers and other table records of the drawing.
+using System.Linq;
 using Quatania.CADInterfaceMgd;
 
 namespace Quatania.CADFactoryMgd
 {
-  public class CadTableRecordID : ILayerIDMgd
+  public class CadTableRecordID : ILayerIDMgd, IBlockIDMgd
   {
     internal readonly CadTableRecord record;
 
@@ -64,6 +65,23 @@ namespace Quatania.CADFactoryMgd
       }
       return 1;
     }
+
+    // layer bloccato: bit 4 del codice 70, come nelle tabelle del CAD
+    public int GetIsLocked(ref bool bloccato)
+    {
+      bloccato = (record.Dati.FirstOrDefault(d => d.Tipo == 70)?.GetIntero() & 4) == 4;
+      return 1;
+    }
+
+    public int SetIsLocked(bool bloccato)
+    {
+      bool ora = false;
+      GetIsLocked(ref ora);
+      int flag = (record.Dati.FirstOrDefault(d => d.Tipo == 70)?.GetIntero() ?? 0) & ~4;
+      var dati = new CADDatoArrayMgd();
+      dati.Add(70, bloccato ? flag | 4 : flag);
+      return SetDato(dati);
+    }
   }
 
   public class TableUtils : ITableUtilsMgd
@@ -108,6 +126,27 @@ namespace Quatania.CADFactoryMgd
           n++;
         }
       return n;
+    }
+
+    // il disegno origine diventa il blocco di quel nome nel disegno destinazione
+    public int Insert(out IBlockIDMgd id, string nome, IDatabaseMgd origine, IDatabaseMgd destinazione, bool sovrascrivi)
+    {
+      id = null;
+      var src = origine as CadDrawing;
+      if (src == null)
+        return 0;
+      var dst = Db(destinazione);
+      var r = dst.TrovaRecord(CadDrawing.BLOCK_TABLE, nome);
+      if (r != null && !sovrascrivi)
+      {
+        id = new CadTableRecordID(r);
+        return 1;
+      }
+      r = r ?? dst.AggiungiRecord(CadDrawing.BLOCK_TABLE, nome);
+      r.Entita.Clear();
+      r.Entita.AddRange(src.Entita.Where(e => !e.Cancellata));
+      id = new CadTableRecordID(r);
+      return 1;
     }
   }
 }
