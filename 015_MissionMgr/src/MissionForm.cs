@@ -239,7 +239,8 @@ namespace MissionMgr
             Point3DMgd ini = null, end = null;
             double angletri = 0;
             int direction = 0;
-            if (new DrawCad(_diz).GetLine(ref ini, ref end, out double angdir, ref angletri, ref direction) > 0)
+            new DrawCad(_diz).GetLine(ref ini, ref end, out double angdir, ref angletri, ref direction);
+            if (ini != null)
                 Direzione(ini, end, angdir, angletri, direction);
         }
 
@@ -249,7 +250,8 @@ namespace MissionMgr
             double angletri = 0;
             int direction = 0;
             IEntityIDMgd linea = null;
-            if (new DrawCad(_diz).GetLine2Pt(ref linea, ref ini, ref end, out double angdir, ref angletri, ref direction) > 0)
+            new DrawCad(_diz).GetLine2Pt(ref linea, ref ini, ref end, out double angdir, ref angletri, ref direction);
+            if (ini != null)
             {
                 _data.Directionline = linea;
                 Direzione(ini, end, angdir, angletri, direction);

@@ -93,7 +93,7 @@ namespace Quatania.CADFactoryMgd
         if (d.TipoFisico != 0)
           continue;
         var v = d.Tipo == 0 ? new CADDatoArrayMgd.CADDato(0, 3, CadDrawing.NomiTipi.TryGetValue(e.Tipo, out string nome) ? nome : "")
-                            : e.Trova(d.Tipo);
+                            : e.Trova(d.Tipo) ?? Calcolato(e, d.Tipo);
         if (v != null)
         {
           d.TipoFisico = v.TipoFisico;
@@ -211,6 +211,18 @@ namespace Quatania.CADFactoryMgd
                                                  m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
       }
       return 1;
+    }
+
+    // dati che il CAD calcola: 43 area delle polilinee (chiuse sul primo vertice)
+    private static CADDatoArrayMgd.CADDato Calcolato(CadEntity e, int codice)
+    {
+      if (codice != 43 || e.Tipo < 10021 || e.Tipo > 10023)
+        return null;
+      var p = e.Punti();
+      double area = 0;
+      for (int i = 0; i < p.Count; i++)
+        area += p[i].x * p[(i + 1) % p.Count].y - p[(i + 1) % p.Count].x * p[i].y;
+      return new CADDatoArrayMgd.CADDato(43, 2, System.Math.Abs(area) / 2);
     }
   }
 }
