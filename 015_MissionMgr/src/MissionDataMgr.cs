@@ -1850,6 +1850,12 @@ namespace MissionMgr
             {
                 origpolyfence = Routepoly.GetArray(10);
             }
+            // the positions were sampled on the drawn route: move them to the heights of the vertex list
+            Point3DMgd firstpos = new Point3DMgd();
+            ValueType alfa0 = calcmethodisgood;
+            drone_clone?.XYdaProgsuPoli(0, firstpos, ref alfa0);
+            if (origpolyfence.GetCount() > 0)
+                legpositions.ForEach(c => c._pt.z += origpolyfence[0].GetPunto().z - firstpos.z);
 
             //divide drone route in legs based on leg time distances
             double nextlegpos = spacebetmodels;

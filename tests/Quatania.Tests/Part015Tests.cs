@@ -217,8 +217,13 @@ namespace Quatania.Tests
       List<Point3DMgd> p = SulLayer("DRONE-ROTTA3D", 10023).Single().Punti();
       Assert.True(p.Count > SulLayer("DRONE-ROTTA", 10022)[0].Punti().Count);
       Assert.All(p, v => Assert.Equal(200 + 0.1 * (v.x - X0 + 50), v.z, 2));
-      // tratte di 240 m
-      Assert.True(int.Parse(Risultati.Split('\r', '\n')[0].Split(' ')[1]) >= 2);
+      // tratte di 240 m, che insieme fanno la rotta 3D
+      string[] righe = Risultati.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+      Assert.True(righe.Length >= 3);
+      double l = 0;
+      for (int i = 1; i < p.Count; i++)
+        l += Math.Sqrt(Math.Pow(p[i].x - p[i - 1].x, 2) + Math.Pow(p[i].y - p[i - 1].y, 2) + Math.Pow(p[i].z - p[i - 1].z, 2));
+      Assert.Equal(l, righe.Skip(1).Sum(r => double.Parse(r.Split(' ')[r.Split(' ').Length - 2], System.Globalization.CultureInfo.InvariantCulture)), 1);
     }
 
     [Fact]
