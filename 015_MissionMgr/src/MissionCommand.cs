@@ -19,7 +19,8 @@ namespace MissionMgr
 
             string cartella = CDProjectManager.Utils().GetCDPath().TrimEnd('\\', '/');
             MissionDataMgr data = new MissionDataMgr(MissionForm.BLOCCO, 2, 2, cartella, MissionForm.APPNAME, "Missione 1");
-            new MissionForm(diz, data).ShowDialog();
+            using (MissionForm f = new MissionForm(diz, data))
+                f.ShowDialog();
         }
     }
 }

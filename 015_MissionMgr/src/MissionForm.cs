@@ -407,7 +407,8 @@ namespace MissionMgr
         {
             Leggi();
             string handle = _data.Routeasciihandle;
-            new SurvImagesForm(_diz, _data, Testo("textLayerImmagini"), (int)Numero("textTrasparenza"), _data.Appname, ref handle).ShowDialog();
+            using (SurvImagesForm f = new SurvImagesForm(_diz, _data, Testo("textLayerImmagini"), (int)Numero("textTrasparenza"), _data.Appname, ref handle))
+                f.ShowDialog();
             if (_data.Imagecenters != null)
                 Mostra(string.Format("{0}: {1} ({2})", _diz.TrMsg("Immagini del rilievo"), _data.Imagecenters.Count, _data.SistIn));
         }
