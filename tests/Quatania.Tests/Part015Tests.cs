@@ -26,6 +26,7 @@ namespace Quatania.Tests
     private MissionForm form;
     private CadEntity area, linea;
     private bool occupato;
+    private readonly Dictionary<string, string> testi = new Dictionary<string, string>();
 
     // alla finestra aperta più in alto la prossima azione (o Chiudi/Annulla se non ce ne sono);
     // ai messaggi OK, annotandoli
@@ -47,7 +48,7 @@ namespace Quatania.Tests
           occupato = true;
           if (f is MissionForm m)
             form = m;
-          Action<Form> azione = azioni.Count > 0 ? azioni.Dequeue() : x => ((Button)x.CancelButton).PerformClick();
+          Action<Form> azione = azioni.Count > 0 ? azioni.Dequeue() : Chiudi;
           f.BeginInvoke((Action)(() =>
           {
             occupato = false;
@@ -56,6 +57,24 @@ namespace Quatania.Tests
         }
       };
       timer.Start();
+    }
+
+    // la finestra della missione lascia i testi dei suoi campi
+    private void Chiudi(Form f)
+    {
+      if (f is MissionForm)
+        Testi(f);
+      ((Button)f.CancelButton).PerformClick();
+    }
+
+    private void Testi(Control c)
+    {
+      foreach (Control x in c.Controls)
+      {
+        if (x is TextBox)
+          testi[x.Name] = x.Text;
+        Testi(x);
+      }
     }
 
     public void Dispose()
@@ -107,7 +126,7 @@ namespace Quatania.Tests
       MissionCommand.Start(0);
     }
 
-    private string Risultati { get { return form.Controls.Find("textRisultati", true)[0].Text; } }
+    private string Risultati { get { return testi["textRisultati"]; } }
 
     private static List<CadEntity> SulLayer(string layer, int tipo)
     {
@@ -268,7 +287,7 @@ namespace Quatania.Tests
       Esegui();
       Assert.Equal(new[] { 90.0, 100 }, new[] { form.Data.FieldOfView, form.Data.Mission_elev });
       Assert.Equal(h, form.Data.Routeasciihandle);
-      Assert.Equal("100", form.Controls.Find("textQuota", true)[0].Text);
+      Assert.Equal("100", testi["textQuota"]);
     }
 
     [Fact]
@@ -309,7 +328,7 @@ namespace Quatania.Tests
       azioni.Enqueue(f => Campi(f, "textFov=30", "textQuota=20", "textFocale=5", "textNome=X", "textFile=" + file));
       Premi("buttonApri");
       Esegui();
-      Assert.Equal(new[] { "Prova", "90", "100", "10", "0.8" }, new[] { "textNome", "textFov", "textQuota", "textFocale", "textSovrappFront" }.Select(n => form.Controls.Find(n, true)[0].Text));
+      Assert.Equal(new[] { "Prova", "90", "100", "10", "0.8" }, new[] { "textNome", "textFov", "textQuota", "textFocale", "textSovrappFront" }.Select(n => testi[n]));
       Assert.Equal(0.3, form.Data.Stream_overlap);
     }
 
