@@ -14,11 +14,13 @@ classi=$(sed -n 's/^ *public class \(Part[A-Za-z0-9]*Tests\).*/\1/p' tests/Quata
 rc=0
 for c in $classi; do
   echo "== $c"
-  timeout 600 xvfb-run -a mono "$RUNNER" bin/Quatania.Tests.dll -noshadow -class "Quatania.Tests.$c" "$@" > bin/TestClass.txt 2>&1 || { rc=1; echo "$c: FAILED (exit $?)" | tee -a bin/TestResult.txt; }
+  r=0
+  timeout 600 xvfb-run -a mono "$RUNNER" bin/Quatania.Tests.dll -noshadow -class "Quatania.Tests.$c" "$@" > bin/TestClass.txt 2>&1 || r=$?
+  [ $r -eq 0 ] || { rc=1; echo "$c: FAILED (exit $r)" | tee -a bin/TestResult.txt; }
   grep -E "\[FAIL\]|Total:" bin/TestClass.txt | tee -a bin/TestResult.txt || true
   grep -q "\[FAIL\]" bin/TestClass.txt && cat bin/TestClass.txt
 done
 awk '/Total: [0-9]+, Errors/ { gsub(",", ""); t += $3; f += $5 + $7; s += $9 }
-  /: FAILED/ { f++ }
-  END { printf "xunit: %d passed, %d failed, %d skipped\n", t - f - s, f, s }' bin/TestResult.txt
+  /: FAILED \(exit/ && !/\(exit 1\)/ { c++ }
+  END { printf "xunit: %d passed, %d failed, %d skipped\n", t - f - s, f + c, s }' bin/TestResult.txt
 exit $rc

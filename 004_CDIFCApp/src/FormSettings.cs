@@ -131,7 +131,7 @@ namespace CDIFCApp
             if (FormChiamante != null) FormChiamante.Opacity = 0;
             Opacity = 0;
             Point3DMgd pt;
-            if (CADFactory.GetGeneralUtils().GetPoint(null, diz.TrMsg("\nSelezionare il punto:"), out pt) == 1)
+            if (CADFactory.GetGeneralUtils().GetPoint(null, diz.TrMsg("\nSelezionare il punto:"), out pt) > 0)
                 MostraPunto(xyz, pt);
             if (FormChiamante != null) FormChiamante.Opacity = 1;
             Opacity = 1;

@@ -50,7 +50,7 @@ namespace PointCloudForm
                 gu.Prompt( diz.TrMsg( "La sezione tipo deve essere una polilinea di almeno 3 vertici." ) + "\n" );
                 return;
             }
-            if ( gu.GetPoint( null, diz.TrMsg( "Punto dell'asse sulla quota del profilo: " ), out Point3DMgd asse ) != 1 )
+            if ( gu.GetPoint( null, diz.TrMsg( "Punto dell'asse sulla quota del profilo: " ), out Point3DMgd asse ) <= 0 )
                 return;
             cd._secpolylist = new ArrayList( );
             cd._secpolyBulges = new ArrayList( );

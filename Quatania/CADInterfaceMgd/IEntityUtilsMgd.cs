@@ -12,5 +12,6 @@ namespace Quatania.CADInterfaceMgd
     int SelPolyline(string prompt, out IPolylineIDMgd id, out Point3DMgd pt);
     // inserisce il blocco del file di disegno
     int DrawBlockRef(out IBlockRefIDMgd id, string fileDisegno, CADDatoArrayMgd dati);
+    int DrawPolyline(out IPolylineIDMgd id, int tipo, CADDatoArrayMgd dati, ITableRecordIDMgd blocco);
   }
 }

@@ -11,5 +11,6 @@ namespace Quatania.CADInterfaceMgd
   
     // trasforma l'entità con la matrice 4x4
     int TransformBy(double[,] mat);
+    int EraseVertex(int indice);
   }
 }

@@ -43,5 +43,13 @@ namespace Quatania.CDEngineeringMix
     public virtual void Dispose()
     {
     }
+
+    // la polilinea (o, se dati, i vertici di fence) drappeggiata sulle 3DFACE del layer dtm: i
+    // vertici e i punti in cui attraversa i lati delle facce, con la quota della faccia; i punti
+    // fuori dal modello sono lasciati. 1 se ci sono punti.
+    public static int PolyOnModel(IPolylineIDMgd route, CADDatoArrayMgd fence, string dtmlayer, string filtername, int model, CADDatoArrayMgd outPts)
+    {
+      return ModelloDtm.Drappeggia(route, fence, dtmlayer, outPts);
+    }
   }
 }

@@ -3,6 +3,6 @@ namespace Quatania.CDGeometryMix
   /// <summary>Members of the 2D alignment geometry read through getDato.</summary>
   public enum ITracciati2DMember
   {
-    LeftHandRef = 1,
+    LeftHandRef = 2,
   }
 }

@@ -91,7 +91,7 @@ namespace Quatania.CADFactoryMgd
       foreach (var d in dati)
       {
         var v = d.Tipo == 0 ? new CADDatoArrayMgd.CADDato(0, 3, CadDrawing.NomiTipi.TryGetValue(e.Tipo, out string nome) ? nome : "")
-                            : e.Trova(d.Tipo);
+                            : e.Trova(d.Tipo) ?? Calcolato(e, d.Tipo);
         if (v != null)
         {
           d.TipoFisico = v.TipoFisico;
@@ -177,7 +177,7 @@ namespace Quatania.CADFactoryMgd
       foreach (var d in altri)
         e.Dati.Add(d);
       foreach (var p in punti)
-        e.Dati.Add(Copia(p));
+        e.Dati.Add(new CADDatoArrayMgd.CADDato(10, p.TipoFisico, p.valore));
       return 1;
     }
   
@@ -194,6 +194,32 @@ namespace Quatania.CADFactoryMgd
           m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
       }
       return 1;
+    }
+
+    // toglie il vertice di quell'indice (0 se non c'è)
+    public int EraseVertex(int indice)
+    {
+      var e = Entita;
+      var vertici = e?.Dati.Where(d => d.Tipo == 10).ToList();
+      if (vertici == null || indice < 0 || indice >= vertici.Count)
+        return 0;
+      var altri = e.Dati.Where(d => d != vertici[indice]).ToList();
+      e.Dati.Clear();
+      foreach (var d in altri)
+        e.Dati.Add(d);
+      return 1;
+    }
+
+    // dati che il CAD calcola: 43 area delle polilinee (chiuse sul primo vertice)
+    private static CADDatoArrayMgd.CADDato Calcolato(CadEntity e, int codice)
+    {
+      if (codice != 43 || e.Tipo < 10021 || e.Tipo > 10023)
+        return null;
+      var p = e.Punti();
+      double area = 0;
+      for (int i = 0; i < p.Count; i++)
+        area += p[i].x * p[(i + 1) % p.Count].y - p[(i + 1) % p.Count].x * p[i].y;
+      return new CADDatoArrayMgd.CADDato(43, 2, System.Math.Abs(area) / 2);
     }
   }
 }

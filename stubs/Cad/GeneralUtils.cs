@@ -22,7 +22,7 @@ namespace Quatania.CADFactoryMgd
           return r;
         pt = CadInput.Punto(riga);
         if (pt != null)
-          return 1;
+          return 5100;
         Console.WriteLine("Punto non valido (x,y[,z]).");
       }
     }

@@ -1,9 +1,10 @@
 // Stand-in for the CAD program's table utilities: layers and other table records of the drawing.
+using System.Linq;
 using Quatania.CADInterfaceMgd;
 
 namespace Quatania.CADFactoryMgd
 {
-  public class CadTableRecordID : ILayerIDMgd
+  public class CadTableRecordID : ILayerIDMgd, IBlockIDMgd
   {
     internal readonly CadTableRecord record;
 
@@ -63,6 +64,23 @@ namespace Quatania.CADFactoryMgd
         }
       }
       return 1;
+    }
+
+    // layer bloccato: bit 4 del codice 70, come nelle tabelle del CAD
+    public int GetIsLocked(ref bool bloccato)
+    {
+      bloccato = (record.Dati.FirstOrDefault(d => d.Tipo == 70)?.GetIntero() & 4) == 4;
+      return 1;
+    }
+
+    public int SetIsLocked(bool bloccato)
+    {
+      bool ora = false;
+      GetIsLocked(ref ora);
+      int flag = (record.Dati.FirstOrDefault(d => d.Tipo == 70)?.GetIntero() ?? 0) & ~4;
+      var dati = new CADDatoArrayMgd();
+      dati.Add(70, bloccato ? flag | 4 : flag);
+      return SetDato(dati);
     }
   }
 
