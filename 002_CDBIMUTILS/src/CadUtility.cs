@@ -260,7 +260,7 @@ namespace CDBIMUTILS
             // The XData layout must match the read in LoadObjects3D: [0] app name, [1] obj type,
             // [2] length, [3] readonly, [4] IFC GUID, then a braced list that here holds the
             // alignment name.
-            if (obj3D_ID.IsValid())
+            if (obj3D_ID != null && obj3D_ID.IsValid())
             {
 
                 CADDatoArrayMgd xdatoArray = new CADDatoArrayMgd();
@@ -290,6 +290,25 @@ namespace CDBIMUTILS
         public static void DeleteObj3D(List<Model3DElement> els)
         {
             var eu = CADFactory.GetEntityUtils();
+            // the objects that FormCreating3DObj built from these faces: CD_BIM objects on
+            // BIM_<layer> with the name of one of their alignments in braces
+            Model3D m = new Model3D();
+            foreach (Model3DElement el in els)
+                m.TracNames[el.TracInternalName] = "";
+            m.LoadTracNames();
+            List<string> nomi = m.TracNames.Select(t => t.Value == "" ? t.Key : t.Value).ToList();
+            CADDatoArrayMgd filter = new CADDatoArrayMgd();
+            filter.Add(1001, BimRegApps.CD_BIM);
+            filter.Add(8, "BIM_" + els[0].Layer);
+            CADDatoArrayMgd ents = new CADDatoArrayMgd();
+            eu.SSGetEntity(ents, "X", new CADDatoArrayMgd(), null, filter);
+            foreach (CADDatoArrayMgd.CADDato cadDato in ents)
+            {
+                CADDatoArrayMgd xds = new CADDatoArrayMgd();
+                cadDato.GetEntityID().GetXData(BimRegApps.CD_BIM, xds);
+                if (xds.GetCount() >= 8 && nomi.Contains(xds[6].GetStringa()))
+                    eu.EraseEntity(cadDato.GetEntityID());
+            }
         }
 
         public static int LoadObjects3D(ref Objects3D o3d, 

@@ -78,10 +78,68 @@ namespace Quatania.CADFactoryMgd
       return new CADDatoArrayMgd.CADDato(ATTRIBUTO, 6, copia);
     }
 
-    // (002, oggetti 3D puntuali) l'esplosione del blocco non è ancora nel sostituto: nulla
+    // le entità del blocco copiate nel disegno, portate dal punto (10), rotazione (50, radianti) e
+    // scala (41) del riferimento e dalle trasformazioni ricevute; il layer 0 prende quello del riferimento
     public int Explode()
     {
-      return 0;
+      var e = Entita;
+      var def = e == null ? null : db.TrovaRecord(CadDrawing.BLOCK_TABLE, e.Trova(2)?.GetStringa());
+      if (def == null)
+        return 0;
+      var p = e.Trova(10)?.GetPunto() ?? new GenericDatoMgd.Point3DMgd();
+      var s = e.Trova(41)?.GetPunto() ?? new GenericDatoMgd.Point3DMgd(1, 1, 1);
+      double r = e.Trova(50)?.GetDouble() ?? 0, c = System.Math.Cos(r), sn = System.Math.Sin(r);
+      var m = new double[,] { { c * s.x, -sn * s.y, 0, p.x }, { sn * s.x, c * s.y, 0, p.y }, { 0, 0, s.z, p.z }, { 0, 0, 0, 1 } };
+      if (trasformazione != null)
+        m = Prodotto(trasformazione, m);
+      foreach (var b in def.Entita.Where(x => x.Tipo != CadBlockID.ATTDEF))
+      {
+        var n = db.NuovaEntita(b.Tipo, Trasforma(b.Dati, m));
+        if (n.Layer == "0")
+          n.Layer = e.Layer;
+        foreach (var x in b.XData)
+          n.XData[x.Key] = Trasforma(x.Value, null);
+      }
+      return 1;
+    }
+
+    private double[,] trasformazione;
+
+    // la trasformazione si applica al riferimento intero: la usa l'esplosione
+    public new int TransformBy(double[,] m)
+    {
+      if (Entita == null || m == null)
+        return 0;
+      trasformazione = trasformazione == null ? m : Prodotto(m, trasformazione);
+      return 1;
+    }
+
+    private static double[,] Prodotto(double[,] a, double[,] b)
+    {
+      var r = new double[4, 4];
+      for (int i = 0; i < 4; i++)
+        for (int j = 0; j < 4; j++)
+          for (int k = 0; k < 4; k++)
+            r[i, j] += a[i, k] * b[k, j];
+      return r;
+    }
+
+    // copia dei dati con i punti (anche nelle facce, 94) trasformati
+    private static CADDatoArrayMgd Trasforma(CADDatoArrayMgd dati, double[,] m)
+    {
+      var r = new CADDatoArrayMgd();
+      foreach (var d in dati)
+      {
+        var p = d.GetPunto();
+        if (d.TipoFisico == 6)
+          r.Add(d.Tipo, Trasforma(d.GetArray(), m));
+        else if (p != null && m != null)
+          r.Add(d.Tipo, new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
+            m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]));
+        else
+          r.Add(Copia(d));
+      }
+      return r;
     }
   }
 }

@@ -110,7 +110,9 @@ namespace Quatania.CADFactoryMgd
       if (e == null)
         return 0;
       foreach (var d in dati)
-        if (d.TipoFisico != 0)
+        if (d.Tipo == -3 && d.TipoFisico == 6)
+          SetXData(d.GetArray()); // -3: gli xdati, come in SetXData
+        else if (d.TipoFisico != 0)
           e.Imposta(d.Tipo, d.TipoFisico, d.valore);
       return 1;
     }

@@ -133,11 +133,21 @@ namespace Quatania.CADFactoryMgd
       }
     }
 
-    // (002, oggetti 3D puntuali) l'inserimento da un file di disegno non è ancora nel sostituto
+    // il blocco che porta il nome del file (le entità del file di disegno), definito al primo inserimento
     public int DrawBlockRef(out IBlockRefIDMgd id, string fileDisegno, CADDatoArrayMgd dati)
     {
       id = null;
-      return 0;
+      string nome = System.IO.Path.GetFileNameWithoutExtension((fileDisegno ?? "").Replace('\\', '/'));
+      CadTableRecord def = Db.TrovaRecord(CadDrawing.BLOCK_TABLE, nome);
+      if (def == null)
+      {
+        if (!System.IO.File.Exists(fileDisegno))
+          return 0;
+        CadDrawing file = CadDrawing.Load(fileDisegno);
+        def = Db.AggiungiRecord(CadDrawing.BLOCK_TABLE, nome);
+        def.Entita.AddRange(file.Entita);
+      }
+      return DrawBlockRef(out id, new CadBlockID(def), dati);
     }
   }
 
