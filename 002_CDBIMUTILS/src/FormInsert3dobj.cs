@@ -24,11 +24,11 @@ namespace CDBIMUTILS
       StartPosition = FormStartPosition.CenterScreen;
       ClientSize = new System.Drawing.Size(420, 200);
       rb_oggetto = Scelta("rb_oggetto", diz.TrMsg("Oggetto su punti o blocchi"), 12, true);
-      cb_oggetti = Lista("cb_oggetti", 12, pObjs.Objs.Where(t => t.Value.SpecialType == SinglePointObject.SPECIAL_POINT_OBJ_TYPE.NONE).Select(t => t.Key).ToArray());
+      cb_oggetti = Lista("cb_oggetti", 12, pObjs.Objs.Where(t => t.Value.SpecialType == SinglePointObject.SPECIAL_POINT_OBJ_TYPE.NONE).Select(t => t.Key).OrderBy(k => k).ToArray());
       rb_attributo = Scelta("rb_attributo", diz.TrMsg("Oggetto dall'attributo del punto"), 48, false);
       cb_attributo = Lista("cb_attributo", 48, new[] { diz.TrMsg("Simbolo (PUNTO0)"), diz.TrMsg("Codice (PUNTO5)"), diz.TrMsg("Progressiva (PUNTO6)") });
       rb_speciale = Scelta("rb_speciale", diz.TrMsg("Oggetto speciale"), 84, false);
-      cb_speciali = Lista("cb_speciali", 84, pObjs.Objs.Where(t => t.Value.SpecialType != SinglePointObject.SPECIAL_POINT_OBJ_TYPE.NONE).Select(t => t.Key).ToArray());
+      cb_speciali = Lista("cb_speciali", 84, pObjs.Objs.Where(t => t.Value.SpecialType != SinglePointObject.SPECIAL_POINT_OBJ_TYPE.NONE).Select(t => t.Key).OrderBy(k => k).ToArray());
       var ok = new Button { Name = "btn_ok", Text = "OK", Left = 240, Top = 160, DialogResult = DialogResult.OK };
       var annulla = new Button { Name = "btn_annulla", Text = diz.TrMsg("Annulla"), Left = 330, Top = 160, DialogResult = DialogResult.Cancel };
       ok.Click += (s, e) =>
