@@ -659,9 +659,9 @@ namespace CDBIMUTILS
                     return;
                 WaitWndFun wwf = new WaitWndFun(idiz.TrMsg("Importazione oggetti...\nAttendere..."), GIF_TYPE.IMAGE_SCRITTURA, Color.Empty, Color.Empty);
                 wwf.Show();
-                // -1 is reported as a vertex count mismatch between the two polylines. Other
+                // -2 is reported as a vertex count mismatch between the two polylines. Other
                 // results are not reported.
-                if (CadUtility.InsertSpecialObject3D_Sleeper(specObj, polyIdLeft, polyIdRight) == -1)
+                if (CadUtility.InsertSpecialObject3D_Sleeper(specObj, polyIdLeft, polyIdRight) == -2)
                     System.Windows.Forms.MessageBox.Show(null, idiz.TrMsg("Le polilinee devono avere lo stesso numero di vertici!"), idiz.TrMsg("Attenzione"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 // The prompt is cleared, then the wait window is closed, before the display is
                 // redrawn.
