@@ -83,7 +83,7 @@ namespace CDIFCApp
 
             // Every BIM_OBJ.Type needs a matching name in the objects manager. On a count mismatch
             // the command stops before touching the drawing.
-            if (CDBIM_Objects.CdObjectsManager.ObjectsNames.Count != Enum.GetNames(typeof(BIM_OBJ.Type)).Length)
+            if (Quatania.CDBIM_Objects.CdObjectsManager.ObjectsNames.Count != Enum.GetNames(typeof(BIM_OBJ.Type)).Length)
             {
                 MessageBox.Show(diz.TrMsg("ERRORE INTERO!\n\n REINSTALLARE IL PRODOTTO."), "CIVIL Design", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -491,7 +491,7 @@ namespace CDIFCApp
                     // these prefixes are ignored.
                     if (entType == (int)TIPOLOGIA_ETD.ET_POLYLINE || entType == (int)TIPOLOGIA_ETD.ET_3DPOLYLINE)
                     {
-                        objType = (int)BIM_OBJ.Type.POINT;
+                        objType = (int)(entType == (int)TIPOLOGIA_ETD.ET_POLYLINE ? BIM_OBJ.Type.POLYLINE2D : BIM_OBJ.Type.POLYLINE3D);
 
                         POLYLINE_Single_Element item = new POLYLINE_Single_Element(appName); 
                        

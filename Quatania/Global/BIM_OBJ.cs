@@ -9,4 +9,9 @@ public static class BIM_OBJ
     SUBGRADE, ROADLAYERS, POLYLINE2D, POLYLINE3D, POINT, ALIGNMENT, BEARING, SLEEPER, BALLAST, TENDON,
     RAILING, BEAM, DECK, TENDONANCHOR, TRACK, CABLE, CABLEFITTING, CABLECARRIER, CABLECARRIERFITTING
   }
+
+  // prefissi dei layer degli oggetti BIM, fognature e tombini (il nome sotto cui sono archiviati)
+  public const string BIM_ = "BIM_";
+  public const string BIM_SEWER3D = "BIM_SEWER3D";
+  public const string BIM_CULVERT3D = "BIM_CULVERT3D";
 }

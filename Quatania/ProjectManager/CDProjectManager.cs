@@ -18,6 +18,13 @@ namespace Quatania.ProjectManager
     {
       return utils;
     }
+
+    // tipo di progetto con cui il CAD avvia un comando (l'argomento dei punti di ingresso)
+    public enum ActivationChoiceTypes
+    {
+      CLASSIC_2D_PROJECT = 0,
+      CLASSIC_CIVILDESIGN_PROJECT = 1,
+    }
   }
 
   public class CDProjectUtils
@@ -62,6 +69,12 @@ namespace Quatania.ProjectManager
         return null;
       CadEntity e = CadDrawing.Current.TrovaEntita(v[0].GetStringa() ?? "");
       return e == null ? null : CadDrawing.Current.Id(e);
+    }
+
+    // il file del disegno corrente con il suo percorso; un disegno senza nome è nella cartella corrente
+    public string GetCurDocFullFileName()
+    {
+      return Path.GetFullPath(string.IsNullOrEmpty(CadDrawing.Current.FileName) ? "Disegno1.json" : CadDrawing.Current.FileName);
     }
   }
 }

@@ -182,5 +182,34 @@ namespace Quatania.CDEngineeringMix.Tracciato
     {
       return 0;
     }
+
+    public int getDatiAProg(double pk, Point3DMgd pt, ref double azimut, Point3DMgd ptInc, ref double pendenza)
+    {
+      int r = PuntoAProg(pk, out Point3DMgd p, out azimut);
+      pt.x = p.x;
+      pt.y = p.y;
+      pendenza = 0;
+      return r;
+    }
+
+    internal static CDTracciato Vuoto()
+    {
+      return new CDTracciato();
+    }
+
+    public int caricaDaId(IEntityIDMgd id)
+    {
+      CDTracciato t = Carica(id);
+      if (t == null)
+        return 0;
+      Id = t.Id;
+      nome = t.nome;
+      nomeInterno = t.nomeInterno;
+      pkIni = t.pkIni;
+      vertici = t.vertici;
+      prog.Clear();
+      prog.AddRange(t.prog);
+      return 1;
+    }
   }
 }
