@@ -16,5 +16,6 @@ namespace Quatania.CDFoundationMix
     CD_CLS_SEZ_PROF = 5104,
     CD_CLS_SEZ_PROF1 = 5105,
     CD_CLS_PROFILO = 5031,
+    CD_CLS_CARTIGLIO_SEZIONE = 5040,
   }
 }
