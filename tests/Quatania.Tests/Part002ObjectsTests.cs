@@ -94,7 +94,7 @@ namespace Quatania.Tests
       Assert.Equal(2, pali.Length);
       Assert.Equal("9.85 4.85 1", Str(Primo(pali[0])));
       Assert.Equal("20.15 -0.15 2", Str(Primo(pali[1])));  // (-0.15,-0.15) turned by 90°
-      Assert.Single(CadDrawing.Current.Entita.Where(e => e.Tipo == 10032 && !e.Cancellata));
+      Assert.Single(CadDrawing.Current.Entita, e => e.Tipo == 10032 && !e.Cancellata);
     }
 
     [Fact]
