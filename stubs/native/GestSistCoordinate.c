@@ -2,46 +2,14 @@
    (015). InizializzaDesc takes a system code (see TestDll2005.c: "WGS84", "UTM32N", EPSG 4326,
    326zz, 327zz) and fills its description and projection string; -1 for a code it does not know.
    Strings are UTF-16 buffers of at least 128 characters. */
-#include <stdint.h>
-#include <string.h>
-#include <ctype.h>
-#include <stdlib.h>
 #include <stdio.h>
-
-static void to_ascii(const uint16_t *w, char *s, int n)
-{
-    int i = 0;
-    for (; w && w[i] && i < n - 1; i++) s[i] = (char)toupper(w[i] & 0x7f);
-    s[i] = 0;
-}
+#include "sistemi.h"
 
 static void to_wide(const char *s, uint16_t *w)
 {
     int i = 0;
     for (; s[i] && i < 127; i++) w[i] = (uint16_t)(unsigned char)s[i];
     w[i] = 0;
-}
-
-/* 0 geographic, +zone north, -zone south; 99 unknown (as in TestDll2005.c) */
-static int parse_system(const char *s)
-{
-    const char *p = strncmp(s, "EPSG:", 5) == 0 ? s + 5 : s;
-    if (*p && strspn(p, "0123456789") == strlen(p)) {
-        long c = atol(p);
-        if (c == 4326) return 0;
-        if (c > 32600 && c <= 32660) return (int)(c - 32600);
-        if (c > 32700 && c <= 32760) return -(int)(c - 32700);
-        return 99;
-    }
-    if ((p = strstr(s, "UTM")) != NULL) {
-        int zone;
-        for (p += 3; *p && !isdigit((unsigned char)*p); p++) ;
-        zone = atoi(p);
-        if (zone < 1 || zone > 60) return 99;
-        while (isdigit((unsigned char)*p) || *p == ' ') p++;
-        return *p == 'S' ? -zone : zone;
-    }
-    return strcmp(s, "WGS84") == 0 ? 0 : 99;
 }
 
 int InizializzaDesc(uint16_t *Codice, uint16_t *Descrizione, uint16_t *cod_proj)

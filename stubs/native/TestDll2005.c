@@ -4,11 +4,8 @@
    latitude in degrees; UTM zones on WGS84, "UTM32N", "WGS84 UTM 33S", EPSG 326zz / 327zz, x east
    and y north in metres. Heights pass unchanged (no geoid grids here: the geoid settings are only
    recorded). Strings come as UTF-16. */
-#include <stdint.h>
-#include <string.h>
-#include <ctype.h>
-#include <stdlib.h>
 #include <math.h>
+#include "sistemi.h"
 
 typedef struct { double x, y, z; } PtMgd;
 
@@ -16,35 +13,12 @@ typedef struct { char code[64]; char grid[260]; int interp, unit, set; } Geoid;
 static Geoid geoids[2];
 static int loaded;
 
-static void to_ascii(const uint16_t *w, char *s, int n)
-{
-    int i = 0;
-    for (; w && w[i] && i < n - 1; i++) s[i] = (char)toupper(w[i] & 0x7f);
-    s[i] = 0;
-}
-
 /* 0 geographic, +zone north, -zone south; 99 unknown */
-static int parse_system(const uint16_t *w)
+static int parse_system_w(const uint16_t *w)
 {
-    char s[64], *p;
+    char s[64];
     to_ascii(w, s, sizeof s);
-    p = strncmp(s, "EPSG:", 5) == 0 ? s + 5 : s;
-    if (*p && strspn(p, "0123456789") == strlen(p)) {
-        long c = atol(p);
-        if (c == 4326) return 0;
-        if (c > 32600 && c <= 32660) return (int)(c - 32600);
-        if (c > 32700 && c <= 32760) return -(int)(c - 32700);
-        return 99;
-    }
-    if ((p = strstr(s, "UTM")) != NULL) {
-        int zone;
-        for (p += 3; *p && !isdigit((unsigned char)*p); p++) ;
-        zone = atoi(p);
-        if (zone < 1 || zone > 60) return 99;
-        while (isdigit((unsigned char)*p) || *p == ' ') p++;
-        return *p == 'S' ? -zone : zone;
-    }
-    return strcmp(s, "WGS84") == 0 ? 0 : 99;
+    return parse_system(s);
 }
 
 /* Transverse Mercator on WGS84 (Krueger series, third order in n) */
@@ -103,7 +77,7 @@ int LoadTrasLibs(void) { loaded = 1; return 1; }
 
 int TrasformaPtArrayOnGeoids(const uint16_t *sistemaIn, const uint16_t *sistemaOut, int n, PtMgd *pts)
 {
-    int in = parse_system(sistemaIn), out = parse_system(sistemaOut), i;
+    int in = parse_system_w(sistemaIn), out = parse_system_w(sistemaOut), i;
     if (in == 99 || out == 99 || n < 0 || (n > 0 && !pts)) return 0;
     for (i = 0; i < n; i++) {
         double lon = pts[i].x, lat = pts[i].y;
