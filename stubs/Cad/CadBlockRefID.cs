@@ -1,5 +1,7 @@
 // Stand-in for the CAD program's block references (INSERT entities): the attributes are kept in the
 // entity's data, one item of code 66 per attribute, holding its tag (2), value (1) and layer (8).
+// A block's attribute definitions are ATTDEF entities among its entities (2 tag, 1 default value,
+// 8 layer).
 using System.Collections.Generic;
 using System.Linq;
 using Quatania.CADInterfaceMgd;
@@ -9,6 +11,7 @@ namespace Quatania.CADFactoryMgd
   public class CadBlockRefID : CadEntityID, IBlockRefIDMgd
   {
     public const int ATTRIBUTO = 66;
+    public const int ATTDEF = 10033;
 
     public CadBlockRefID(CadDrawing d, string h) : base(d, h)
     {
@@ -69,15 +72,6 @@ namespace Quatania.CADFactoryMgd
       return 1;
     }
 
-    // copia degli attributi di una definizione di blocco per un nuovo inserimento
-    internal static CADDatoArrayMgd.CADDato CopiaAttributo(CADDatoArrayMgd.CADDato a)
-    {
-      var copia = new CADDatoArrayMgd();
-      foreach (var v in a.GetArray())
-        copia.Add(Copia(v));
-      return new CADDatoArrayMgd.CADDato(ATTRIBUTO, 6, copia);
-    }
-
     // le entità del blocco copiate nel disegno, portate dal punto (10), rotazione (50, radianti) e
     // scala (41) del riferimento e dalle trasformazioni ricevute; il layer 0 prende quello del riferimento
     public int Explode()
@@ -92,7 +86,7 @@ namespace Quatania.CADFactoryMgd
       var m = new double[,] { { c * s.x, -sn * s.y, 0, p.x }, { sn * s.x, c * s.y, 0, p.y }, { 0, 0, s.z, p.z }, { 0, 0, 0, 1 } };
       if (trasformazione != null)
         m = Prodotto(trasformazione, m);
-      foreach (var b in def.Entita.Where(x => x.Tipo != CadBlockID.ATTDEF))
+      foreach (var b in def.Entita.Where(x => x.Tipo != ATTDEF))
       {
         var n = db.NuovaEntita(b.Tipo, Trasforma(b.Dati, m));
         if (n.Layer == "0")
@@ -134,8 +128,7 @@ namespace Quatania.CADFactoryMgd
         if (d.TipoFisico == 6)
           r.Add(d.Tipo, Trasforma(d.GetArray(), m));
         else if (p != null && m != null)
-          r.Add(d.Tipo, new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
-            m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]));
+          r.Add(d.Tipo, Trasforma(m, p));
         else
           r.Add(Copia(d));
       }

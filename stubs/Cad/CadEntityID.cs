@@ -190,12 +190,15 @@ namespace Quatania.CADFactoryMgd
       if (e == null || m == null)
         return 0;
       foreach (var d in e.Dati.Where(d => d.Tipo == 10 && d.TipoFisico == 4).ToList())
-      {
-        var p = d.GetPunto();
-        d.valore = new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
-          m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
-      }
+        d.valore = Trasforma(m, d.GetPunto());
       return 1;
+    }
+
+    // il punto trasformato con la matrice 4x4
+    internal static GenericDatoMgd.Point3DMgd Trasforma(double[,] m, GenericDatoMgd.Point3DMgd p)
+    {
+      return new GenericDatoMgd.Point3DMgd(m[0, 0] * p.x + m[0, 1] * p.y + m[0, 2] * p.z + m[0, 3],
+        m[1, 0] * p.x + m[1, 1] * p.y + m[1, 2] * p.z + m[1, 3], m[2, 0] * p.x + m[2, 1] * p.y + m[2, 2] * p.z + m[2, 3]);
     }
 
     // toglie il vertice di quell'indice (0 se non c'è)

@@ -88,7 +88,7 @@ namespace Quatania.CADFactoryMgd
     }
 
     // INSERT (10032) del blocco: 2 nome del blocco, i dati dati (10 punto, 41 scala, 8 layer, ...) e
-    // gli attributi (66) copiati dalla definizione
+    // gli attributi (66) dalle definizioni ATTDEF tra le entità del blocco, con il loro valore di default
     public int DrawBlockRef(out IBlockRefIDMgd id, ITableRecordIDMgd blocco, CADDatoArrayMgd dati, ITableRecordIDMgd spazio = null)
     {
       id = null;
@@ -99,10 +99,7 @@ namespace Quatania.CADFactoryMgd
       tutti.Add(2, def.Nome);
       foreach (var d in dati)
         tutti.Add(CadEntityID.Copia(d));
-      foreach (var a in def.Dati.Where(d => d.Tipo == CadBlockRefID.ATTRIBUTO))
-        tutti.Add(CadBlockRefID.CopiaAttributo(a));
-      // definizioni di attributo (ATTDEF) tra le entità del blocco, con il loro valore di default
-      foreach (var a in def.Entita.Where(x => x.Tipo == CadBlockID.ATTDEF))
+      foreach (var a in def.Entita.Where(x => x.Tipo == CadBlockRefID.ATTDEF))
       {
         var attributo = new CADDatoArrayMgd();
         attributo.Add(2, a.Trova(2)?.GetStringa() ?? "");
@@ -161,7 +158,7 @@ namespace Quatania.CADFactoryMgd
         def = Db.AggiungiRecord(CadDrawing.BLOCK_TABLE, nome);
         def.Entita.AddRange(file.Entita);
       }
-      return DrawBlockRef(out id, new CadBlockID(def), dati);
+      return DrawBlockRef(out id, new CadTableRecordID(def), dati);
     }
   }
 

@@ -111,7 +111,7 @@ namespace Quatania.CADFactoryMgd
     public int FindTableRecord(out ITableRecordIDMgd id, int tabella, string nome, IDatabaseMgd db = null)
     {
       var r = Db(db).TrovaRecord(tabella, nome);
-      id = r == null ? null : tabella == CadDrawing.BLOCK_TABLE ? new CadBlockID(r) : new CadTableRecordID(r);
+      id = r == null ? null : new CadTableRecordID(r);
       return r == null ? 0 : 1;
     }
 
@@ -134,7 +134,7 @@ namespace Quatania.CADFactoryMgd
           c.XData[x.Key] = x.Value;
         r.Entita.Add(c);
       }
-      id = new CadBlockID(r);
+      id = new CadTableRecordID(r);
       return 1;
     }
 
@@ -175,7 +175,7 @@ namespace Quatania.CADFactoryMgd
         nome = nome + n;
       }
       var r = d.TrovaRecord(tabella, nome) ?? d.AggiungiRecord(tabella, nome);
-      var rid = tabella == CadDrawing.BLOCK_TABLE ? new CadBlockID(r) : new CadTableRecordID(r);
+      var rid = new CadTableRecordID(r);
       if (dati != null)
         rid.SetDato(dati);
       id = rid;
