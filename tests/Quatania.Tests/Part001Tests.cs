@@ -96,7 +96,7 @@ namespace Quatania.Tests
     {
       AllApertura(x => x.GetType().Name.Contains("MessageBox"), f =>
       {
-        testo?.Invoke((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+        testo?.Invoke(MessaggiMono.Testo(f));
         Tutti(f).OfType<Button>().First(b => b.Text == bottone).PerformClick();
       });
     }

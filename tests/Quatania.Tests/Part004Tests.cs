@@ -73,10 +73,10 @@ namespace Quatania.Tests
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
           if (f.Visible && f.IsHandleCreated && viste.Add(f))
           {
-            FieldInfo testo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            string testo = MessaggiMono.Testo(f);
             if (testo != null)
             {
-              messaggi.Add((string)testo.GetValue(f));
+              messaggi.Add(testo);
               f.BeginInvoke(new Action(f.Close));
             }
             else

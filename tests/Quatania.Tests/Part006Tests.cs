@@ -38,7 +38,7 @@ namespace Quatania.Tests
                 try { scenario?.Invoke(f); } finally { f.Close(); }
                 return;
               }
-              string testo = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+              string testo = MessaggiMono.Testo(f);
               messaggi.Add(testo);
               f.DialogResult = testo.EndsWith("?") ? DialogResult.Yes : DialogResult.OK;
             }));

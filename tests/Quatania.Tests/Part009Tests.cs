@@ -74,7 +74,7 @@ namespace Quatania.Tests
         if (!(f is FormSezioniBase))
         {
           // il testo del messaggio di Mono
-          string testo = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+          string testo = MessaggiMono.Testo(f);
           messaggi.Add(testo);
           f.DialogResult = testo.EndsWith("?") ? DialogResult.Yes : DialogResult.OK;
           return;

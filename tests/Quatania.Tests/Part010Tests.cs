@@ -36,10 +36,10 @@ namespace Quatania.Tests
         Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
         if (f == null || !inCorso.Add(f))
           return;
-        FieldInfo testo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+        string testo = MessaggiMono.Testo(f);
         if (testo != null)
         {
-          messaggi.Add((string)testo.GetValue(f));
+          messaggi.Add(testo);
           f.DialogResult = DialogResult.OK;
         }
         else if (azioni.Count > 0)

@@ -34,10 +34,10 @@ namespace Quatania.Tests
           if (f.Visible && f.IsHandleCreated && viste.Add(f))
             f.BeginInvoke(new Action(() =>
             {
-              FieldInfo t = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+              string t = MessaggiMono.Testo(f);
               if (t != null)
               {
-                messaggi.Add((string)t.GetValue(f));
+                messaggi.Add(t);
                 f.DialogResult = DialogResult.OK;
               }
               else

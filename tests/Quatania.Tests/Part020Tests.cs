@@ -34,10 +34,10 @@ namespace Quatania.Tests
         Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.IsHandleCreated && x.Visible && x.Modal && !(x is WaitForm));
         if (f == null)
           return;
-        FieldInfo testo = f.GetType().GetField("msgbox_text", NP);
+        string testo = MessaggiMono.Testo(f);
         if (testo != null)
         {
-          messaggi.Add((string)testo.GetValue(f));
+          messaggi.Add(testo);
           f.DialogResult = DialogResult.OK;
         }
         else if (dialoghi.Count > 0)

@@ -52,10 +52,10 @@ namespace Quatania.Tests
         if (f == null || f == ultima)
           return;
         ultima = f;
-        FieldInfo testo = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+        string testo = MessaggiMono.Testo(f);
         if (testo != null)
         {
-          messaggi.Add((string)testo.GetValue(f));
+          messaggi.Add(testo);
           f.DialogResult = DialogResult.OK;
         }
         else if (azioni.Count > 0)
