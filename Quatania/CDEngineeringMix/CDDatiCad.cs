@@ -88,5 +88,40 @@ namespace Quatania.CDEngineeringMix
 
     // i cartigli delle sezioni (CD_LOFT2 di 002)
     public const string APP_SE = "CD-CIVIL_DESIGN-CD-SE";
+
+    // distanza in pianta
+    public static double Distanza(Point3DMgd a, Point3DMgd b)
+    {
+      return System.Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y));
+    }
+
+    // progressiva di ogni vertice dall'inizio, in pianta
+    public static List<double> Progressive(List<Point3DMgd> v)
+    {
+      List<double> prog = new List<double> { 0 };
+      for (int i = 1; i < v.Count; i++)
+        prog.Add(prog[i - 1] + Distanza(v[i - 1], v[i]));
+      return prog;
+    }
+
+    // il punto dei segmenti più vicino a pt: la sua progressiva in s; restituisce la distanza
+    public static double Proietta(List<Point3DMgd> v, List<double> prog, Point3DMgd pt, out double s)
+    {
+      double minimo = double.MaxValue;
+      s = 0;
+      for (int i = 1; i < v.Count; i++)
+      {
+        Point3DMgd a = v[i - 1], b = v[i];
+        double l = prog[i] - prog[i - 1];
+        double t = l == 0 ? 0 : System.Math.Max(0, System.Math.Min(1, ((pt.x - a.x) * (b.x - a.x) + (pt.y - a.y) * (b.y - a.y)) / (l * l)));
+        double d = Distanza(pt, new Point3DMgd(a.x + t * (b.x - a.x), a.y + t * (b.y - a.y), 0));
+        if (d < minimo)
+        {
+          minimo = d;
+          s = prog[i - 1] + t * l;
+        }
+      }
+      return minimo;
+    }
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quatania.CADInterfaceMgd;
+using Quatania.CDEngineeringMix;
 using Quatania.CDFoundationMix.Group;
 using Quatania.CDTranslatorMgd;
 using Quatania.GenericDatoMgd;
@@ -44,14 +45,7 @@ namespace Quatania.Rotatorie3D
     internal void Geometria(List<Point3DMgd> v)
     {
       vertici = v;
-      progVertici = new List<double> { 0 };
-      for (int i = 1; i < v.Count; i++)
-        progVertici.Add(progVertici[i - 1] + Distanza(v[i - 1], v[i]));
-    }
-
-    private static double Distanza(Point3DMgd a, Point3DMgd b)
-    {
-      return Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y));
+      progVertici = CDDatiCad.Progressive(v);
     }
 
     internal Point3DMgd Punto(double s)
@@ -69,21 +63,7 @@ namespace Quatania.Rotatorie3D
     // progressiva del punto del ciglio più vicino a pt; restituisce la distanza
     internal double Proietta(Point3DMgd pt, out double s)
     {
-      double minimo = double.MaxValue;
-      s = 0;
-      for (int i = 1; i < vertici.Count; i++)
-      {
-        Point3DMgd a = vertici[i - 1], b = vertici[i];
-        double l = progVertici[i] - progVertici[i - 1];
-        double t = l == 0 ? 0 : Math.Max(0, Math.Min(1, ((pt.x - a.x) * (b.x - a.x) + (pt.y - a.y) * (b.y - a.y)) / (l * l)));
-        double d = Distanza(pt, new Point3DMgd(a.x + t * (b.x - a.x), a.y + t * (b.y - a.y), 0));
-        if (d < minimo)
-        {
-          minimo = d;
-          s = progVertici[i - 1] + t * l;
-        }
-      }
-      return minimo;
+      return CDDatiCad.Proietta(vertici, progVertici, pt, out s);
     }
 
     // valore dei punti del gruppo interpolato lungo la progressiva (costante oltre gli estremi)

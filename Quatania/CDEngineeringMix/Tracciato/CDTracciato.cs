@@ -20,7 +20,7 @@ namespace Quatania.CDEngineeringMix.Tracciato
     private double pkIni;
     private List<Point3DMgd> vertici;
     // progressiva di ogni vertice dall'inizio
-    private readonly List<double> prog = new List<double> { 0 };
+    private List<double> prog;
 
     private CDTracciato()
     {
@@ -34,10 +34,7 @@ namespace Quatania.CDEngineeringMix.Tracciato
       List<Point3DMgd> v = x == null ? null : CDDatiCad.Vertici(id);
       if (v == null || v.Count < 2 || x.GetCount() < 4)
         return null;
-      CDTracciato t = new CDTracciato { Id = id, nome = x[1].GetStringa(), nomeInterno = x[2].GetStringa(), pkIni = x[3].GetDouble(), vertici = v };
-      for (int i = 1; i < v.Count; i++)
-        t.prog.Add(t.prog[i - 1] + Distanza(v[i - 1], v[i]));
-      return t;
+      return new CDTracciato { Id = id, nome = x[1].GetStringa(), nomeInterno = x[2].GetStringa(), pkIni = x[3].GetDouble(), vertici = v, prog = CDDatiCad.Progressive(v) };
     }
 
     public static CDTracciato CercaPerNomeInterno(string nomeInterno)
@@ -49,11 +46,6 @@ namespace Quatania.CDEngineeringMix.Tracciato
           return t;
       }
       return null;
-    }
-
-    private static double Distanza(Point3DMgd a, Point3DMgd b)
-    {
-      return Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y));
     }
 
     public int getDato(DatoMgd dato)
@@ -70,19 +62,8 @@ namespace Quatania.CDEngineeringMix.Tracciato
 
     public int getDatiSuPunto(Point3DMgd pt, ref double pk)
     {
-      double minimo = double.MaxValue;
-      for (int i = 1; i < vertici.Count; i++)
-      {
-        Point3DMgd a = vertici[i - 1], b = vertici[i];
-        double l = prog[i] - prog[i - 1];
-        double t = l == 0 ? 0 : Math.Max(0, Math.Min(1, ((pt.x - a.x) * (b.x - a.x) + (pt.y - a.y) * (b.y - a.y)) / (l * l)));
-        double d = Distanza(pt, new Point3DMgd(a.x + t * (b.x - a.x), a.y + t * (b.y - a.y), 0));
-        if (d < minimo)
-        {
-          minimo = d;
-          pk = pkIni + prog[i - 1] + t * l;
-        }
-      }
+      CDDatiCad.Proietta(vertici, prog, pt, out double s);
+      pk = pkIni + s;
       return 1;
     }
 
@@ -223,8 +204,7 @@ namespace Quatania.CDEngineeringMix.Tracciato
       nomeInterno = t.nomeInterno;
       pkIni = t.pkIni;
       vertici = t.vertici;
-      prog.Clear();
-      prog.AddRange(t.prog);
+      prog = t.prog;
       return 1;
     }
   }
