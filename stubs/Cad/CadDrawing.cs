@@ -44,9 +44,16 @@ namespace Quatania.CADFactoryMgd
       }
     }
 
+    // i codici dei punti, nel loro ordine: LINE 10 inizio e 11 fine, 3DFACE i vertici 10, 11, 12, 13,
+    // le altre entità i vertici 10
+    public int[] CodiciPunti()
+    {
+      return Tipo == 10020 || Tipo == 10024 ? new[] { 10, 11, 12, 13 } : new[] { 10 };
+    }
+
     public List<Point3DMgd> Punti()
     {
-      return Dati.Where(d => d.Tipo == 10).Select(d => d.GetPunto()).ToList();
+      return CodiciPunti().SelectMany(c => Dati.Where(d => d.Tipo == c)).Select(d => d.GetPunto()).ToList();
     }
   }
 
@@ -82,7 +89,7 @@ namespace Quatania.CADFactoryMgd
 
     public CadDrawing()
     {
-      AggiungiRecord(LAYER_TABLE, "0");
+      AggiungiLayer("0");
     }
 
     public CadEntity TrovaEntita(string handle)
@@ -111,8 +118,7 @@ namespace Quatania.CADFactoryMgd
           e.Dati.Add(new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore));
       if (e.Trova(8) == null)
         e.Layer = "0";
-      if (TrovaRecord(LAYER_TABLE, e.Layer) == null)
-        AggiungiRecord(LAYER_TABLE, e.Layer);
+      AggiungiLayer(e.Layer);
       Entita.Add(e);
       return e;
     }
@@ -120,6 +126,13 @@ namespace Quatania.CADFactoryMgd
     public CadTableRecord TrovaRecord(int tabella, string nome)
     {
       return Tabelle.FirstOrDefault(t => t.Tabella == tabella && string.Equals(t.Nome, nome, StringComparison.OrdinalIgnoreCase));
+    }
+
+    // il layer che un'entità usa ha il suo record: se manca, col colore 7, come nel CAD
+    private void AggiungiLayer(string nome)
+    {
+      if (TrovaRecord(LAYER_TABLE, nome) == null)
+        AggiungiRecord(LAYER_TABLE, nome).Dati.Add(62, 7);
     }
 
     public CadTableRecord AggiungiRecord(int tabella, string nome)
@@ -145,8 +158,8 @@ namespace Quatania.CADFactoryMgd
         foreach (JObject je in (JArray)jt["entities"] ?? new JArray())
           r.Entita.Add(d.LeggiEntita(je));
       }
-      if (d.TrovaRecord(LAYER_TABLE, "0") == null)
-        d.AggiungiRecord(LAYER_TABLE, "0");
+      foreach (string layer in d.Entita.Concat(d.Tabelle.SelectMany(t => t.Entita)).Select(e => e.Layer).Prepend("0").ToList())
+        d.AggiungiLayer(layer);
       foreach (var p in (JObject)o["variables"] ?? new JObject())
         d.Variabili[p.Key] = d.LeggiDati((JArray)p.Value);
       foreach (var e in d.Entita.Concat(d.Tabelle.SelectMany(t => t.Entita)))

@@ -147,7 +147,7 @@ namespace Quatania.CADFactoryMgd
       return new CADDatoArrayMgd.CADDato(d.Tipo, d.TipoFisico, d.valore);
     }
 
-    // vertici: i punti di codice 10 dell'entità, come un elemento di codice 10 con l'array dei punti
+    // vertici: i punti dell'entità (CadEntity.Punti), come un elemento di codice 10 con l'array dei punti
     public int GetVertexes(CADDatoArrayMgd dati)
     {
       var e = Entita;
@@ -167,29 +167,30 @@ namespace Quatania.CADFactoryMgd
       return 1;
     }
 
-    // sostituisce i punti di codice 10 con quelli dell'array di codice 10
+    // sostituisce i punti dell'entità con quelli dell'array di codice 10, nei codici del suo tipo
     public int SetVertexes(CADDatoArrayMgd dati)
     {
       var e = Entita;
       var punti = dati.FirstOrDefault(d => d.Tipo == 10 && d.TipoFisico == 6)?.GetArray();
       if (e == null || punti == null)
         return 0;
-      var altri = e.Dati.Where(d => d.Tipo != 10).ToList();
+      int[] codici = e.CodiciPunti();
+      var altri = e.Dati.Where(d => !codici.Contains(d.Tipo)).ToList();
       e.Dati.Clear();
       foreach (var d in altri)
         e.Dati.Add(d);
-      foreach (var p in punti)
-        e.Dati.Add(new CADDatoArrayMgd.CADDato(10, p.TipoFisico, p.valore));
+      for (int i = 0; i < punti.GetCount(); i++)
+        e.Dati.Add(new CADDatoArrayMgd.CADDato(codici[System.Math.Min(i, codici.Length - 1)], punti[i].TipoFisico, punti[i].valore));
       return 1;
     }
   
-    // i punti (codice 10) trasformati con la matrice 4x4
+    // i punti trasformati con la matrice 4x4
     public int TransformBy(double[,] m)
     {
       var e = Entita;
       if (e == null || m == null)
         return 0;
-      foreach (var d in e.Dati.Where(d => d.Tipo == 10 && d.TipoFisico == 4).ToList())
+      foreach (var d in e.Dati.Where(d => e.CodiciPunti().Contains(d.Tipo) && d.TipoFisico == 4).ToList())
         d.valore = Trasforma(m, d.GetPunto());
       return 1;
     }

@@ -30,7 +30,7 @@ namespace Quatania.Tests
       CADDatoArrayMgd d = new CADDatoArrayMgd();
       d.Add(8, layer);
       for (int i = 0; i < xyz.Length; i += 3)
-        d.Add(10, new Point3DMgd(xyz[i], xyz[i + 1], xyz[i + 2]));
+        d.Add(tipo == 10024 ? 10 + i / 3 : 10, new Point3DMgd(xyz[i], xyz[i + 1], xyz[i + 2]));
       return Db.NuovaEntita(tipo, d);
     }
 
@@ -77,6 +77,21 @@ namespace Quatania.Tests
       Assert.Equal("1|0|0||{||}", Bim.Xd(mesh, "CD_BIM"));
       Assert.Equal(3, Db.TrovaRecord(CadDrawing.LAYER_TABLE, "BIM_3D_TERRENO").Dati.Single(d => d.Tipo == 62).GetIntero());
       Assert.Equal(new[] { Math.Round(100 * Math.Sqrt(1.02), 6), 0 }, Quantita(mesh));
+    }
+
+    // a drawing read from its file: 3DFACEs with corners 10 to 13 on a layer the layer table lacks
+    [Fact]
+    public void FacceDiUnDisegnoLettoMesh()
+    {
+      string f = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "facce002.json");
+      System.IO.File.WriteAllText(f, @"{ ""entities"": [ { ""handle"": ""F1"", ""type"": 10024, ""data"": [[8, ""DTM""],
+        [10, [0, 0, 0]], [11, [10, 0, 0]], [12, [10, 10, 1]], [13, [0, 10, 1]]] } ], ""tables"": [] }");
+      CadDrawing.Current = CadDrawing.Load(f);
+      Bim.Risposte("F1");
+      Program.CD3dftomesh();
+      CadEntity mesh = Nuove(10044).Single();
+      Assert.Equal(new[] { Math.Round(10 * Math.Sqrt(101), 6), 0 }, Quantita(mesh));
+      Assert.Equal(7, Db.TrovaRecord(CadDrawing.LAYER_TABLE, "BIM_DTM").Dati.Single(d => d.Tipo == 62).GetIntero());
     }
 
     [Fact]

@@ -141,8 +141,8 @@ namespace Quatania.Tests
     [Fact]
     public void VolumiCalcolatiSulDtmERiportati()
     {
-      CadEntity f1 = E(10024, "DTM", 10, P(0, 0, 0), 10, P(10, 0, 0), 10, P(10, 10, 0), 10, P(10, 10, 0));
-      E(10024, "DTM", 10, P(0, 0, 0), 10, P(10, 10, 0), 10, P(0, 10, 0), 10, P(0, 10, 0));
+      CadEntity f1 = E(10024, "DTM", 10, P(0, 0, 0), 11, P(10, 0, 0), 12, P(10, 10, 0), 13, P(10, 10, 0));
+      E(10024, "DTM", 10, P(0, 0, 0), 11, P(10, 10, 0), 12, P(0, 10, 0), 13, P(0, 10, 0));
       CadEntity mesh = E(10044, "BIM_PIATTAFORMA",
         94, Faccia(P(2, 2, 0), P(4, 2, 2), P(4, 4, 2), P(2, 4, 0)),          // fill: 1 m on 4 m²
         94, Faccia(P(6, 2, -0.5), P(8, 2, -0.5), P(8, 4, -0.5), P(6, 4, -0.5)), // cut: 0.5 m on 4 m²
@@ -164,7 +164,7 @@ namespace Quatania.Tests
     [Fact]
     public void MeshFuoriDalDtmEvidenziataEPrecedentiCancellati()
     {
-      CadEntity f1 = E(10024, "DTM", 10, P(0, 0, 0), 10, P(10, 0, 0), 10, P(10, 10, 0), 10, P(10, 10, 0));
+      CadEntity f1 = E(10024, "DTM", 10, P(0, 0, 0), 11, P(10, 0, 0), 12, P(10, 10, 0), 13, P(10, 10, 0));
       CadEntity vecchio = E(10044, "CD-VOLUMI");
       Bim.XData(vecchio, "CD_BIM_VOLUME", "Mesh");
       CadEntity mesh = E(10044, "BIM_PIATTAFORMA", 94, Faccia(P(20, 0, 1), P(30, 0, 1), P(30, 10, 1)));
@@ -185,7 +185,7 @@ namespace Quatania.Tests
         c.Add(62, 5);
         CADFactory.GetTableUtils().AddLayer(out ILayerIDMgd lid, l, c);
         foreach (double prog in new[] { 100.0, 120.0 })
-          Bim.XData(E(10024, l, 10, P(prog, 0, 0), 10, P(prog + 20, 0, 0), 10, P(prog + 20, 5, 0), 10, P(prog + 20, 5, 0)),
+          Bim.XData(E(10024, l, 10, P(prog, 0, 0), 11, P(prog + 20, 0, 0), 12, P(prog + 20, 5, 0), 13, P(prog + 20, 5, 0)),
                     "CD-C_SEZAUT3DT1", 1, "CORPO", prog, 1, prog);
       }
       Bim.XData(E(10022, "ASSE", 10, P(0, 0, 0), 10, P(200, 0, 0)), "CD-CIVIL_DESIGN-CD-PD", 5001, "Asse 1", "T1", 0.0);

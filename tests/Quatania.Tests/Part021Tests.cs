@@ -25,14 +25,18 @@ namespace Quatania.Tests
     private Exception errore;
     private CadEntity asse;
 
-    // tracciato (0,0)-(100,0)-(200,100) e un ostacolo all'interno della curva, sul layer OSTACOLI
+    // tracciato (0,0)-(100,0)-(200,100) e un ostacolo all'interno della curva, sul layer OSTACOLI:
+    // la polilinea data, o la LINE (90,20)-(110,20)
     private void Disegno(params double[] ostacolo)
     {
       CadDrawing.Current = new CadDrawing { FileName = Path.Combine(Path.GetTempPath(), "p021", "d.json") };
       Directory.CreateDirectory(Path.GetDirectoryName(CadDrawing.Current.FileName));
       asse = Entita(new[] { 0.0, 0, 100, 0, 200, 100 }, "ASSE");
       asse.XData[PD] = new CADDatoArrayMgd { { 1070, 5001 }, { 1000, "Asse 1" }, { 1000, "T1" }, { 1040, 0.0 } };
-      Entita(ostacolo.Length > 0 ? ostacolo : new[] { 90.0, 20, 110, 20 }, "OSTACOLI");
+      if (ostacolo.Length > 0)
+        Entita(ostacolo, "OSTACOLI");
+      else
+        CadDrawing.Current.NuovaEntita(10020, new CADDatoArrayMgd { { 8, "OSTACOLI" }, { 10, new Point3DMgd(90, 20, 0) }, { 11, new Point3DMgd(110, 20, 0) } });
     }
 
     private static CadEntity Entita(double[] xy, string layer)
@@ -159,7 +163,7 @@ namespace Quatania.Tests
       int n = f.disegnaVerifiche();
       StazioneVisibilita[] s = calcolo.getStazioni();
       int libere = s.Count(x => x.Visibile);
-      Assert.Equal(libere, Disegnate(10020, 3).Count);
+      Assert.Equal(libere, Disegnate(10020, 3).Count(e => e.Punti().Count == 2 && e.Trova(11) != null));
       Assert.Equal(s.Count(x => x.DistanzaVisibile > 0), Disegnate(10020, 2).Count);
       Assert.Equal(s.Length - libere, Disegnate(10029, 1).Count);
       List<CadEntity> esito = Disegnate(10022, 3).Concat(Disegnate(10022, 1)).ToList();

@@ -144,7 +144,7 @@ namespace Quatania.CDEngineeringMix.Visibilita
     {
       CADDatoArrayMgd dati = new CADDatoArrayMgd { { 8, LAYER }, { 62, colore } };
       for (int i = 0; i < xy.Length; i += 2)
-        dati.Add(10, new Point3DMgd(xy[i], xy[i + 1], 0));
+        dati.Add(tipo == 10020 ? 10 + i / 2 : 10, new Point3DMgd(xy[i], xy[i + 1], 0));
       if (spessore >= 0)
         dati.Add(43, spessore);
       return CADFactory.GetEntityUtils().DrawEntity(out IEntityIDMgd id, tipo, dati, null) == 1 ? 1 : 0;
