@@ -703,10 +703,10 @@ namespace CDBIMUTILS
                 Point3DMgd mid = new Point3DMgd((p1.x + p2.x) / 2, (p1.y + p2.y) / 2, (p1.z + p2.z) / 2);
                 //
                 double dot = Math.Sqrt(Math.Pow(p2.x - p1.x, 2) + Math.Pow(p2.y - p1.y, 2));
-                // Sign fix-up: Atan only covers -90..90 degrees, so when difx is negative (or zero
-                // with dify negative) PI is added. Example: p1=(0,0), p2=(-1,1) gives Atan(-1)=-45
+                // Sign fix-up: Atan only covers -90..90 degrees, so when difx is negative PI is
+                // added. Example: p1=(0,0), p2=(-1,1) gives Atan(-1)=-45
                 // degrees, plus 180 = 135 degrees. When difx is zero the division gives ±infinity
-                // and Atan returns ±90 degrees, which the branches then keep or turn.
+                // and Atan returns ±90 degrees, which is kept.
                 double theta = Math.Atan((p2.y - p1.y) / (p2.x - p1.x));
                 double difx = p2.x-p1.x;
                 double dify = p2.y-p1.y;
@@ -715,7 +715,7 @@ namespace CDBIMUTILS
                 {
                     theta = Math.PI + theta;
                 }
-                else if (difx <= 0 & dify < 0)
+                else if (difx < 0 & dify < 0)
                 {
                     theta = Math.PI + theta;
                 }

@@ -78,12 +78,14 @@ namespace CDBIMUTILS
         idLayer.GetDato(colore);
       tUtils.AddLayer(out idLayer, layer, colore);
 
-      // a ogni vertice il profilo sta sul piano verticale perpendicolare alla direzione media dei lati
+      // a ogni vertice il profilo sta sul piano verticale perpendicolare alla direzione media dei lati,
+      // allargato di 1/cos(metà della deviazione) (la somma dei versori dei lati è lunga n cos)
       CADDatoArrayMgd sezioniPosate = new CADDatoArrayMgd();
       double lung = 0;
       for (int i = 0; i < p.Count; i++)
       {
         double tx = 0, ty = 0;
+        int n = 0;
         for (int j = Math.Max(1, i); j <= Math.Min(p.Count - 1, i + 1); j++)
         {
           double dx = p[j].x - p[j - 1].x, dy = p[j].y - p[j - 1].y, l = Math.Sqrt(dx * dx + dy * dy);
@@ -91,6 +93,7 @@ namespace CDBIMUTILS
           {
             tx += dx / l;
             ty += dy / l;
+            n++;
           }
         }
         double lt = Math.Sqrt(tx * tx + ty * ty);
@@ -102,7 +105,7 @@ namespace CDBIMUTILS
         dati.Add(8, layer);
         dati.Add(70, 1);
         foreach (double[] q in profilo)
-          dati.Add(10, new Point3DMgd(p[i].x + q[0] * ty / lt, p[i].y - q[0] * tx / lt, p[i].z + q[1]));
+          dati.Add(10, new Point3DMgd(p[i].x + q[0] * ty * n / (lt * lt), p[i].y - q[0] * tx * n / (lt * lt), p[i].z + q[1]));
         IEntityIDMgd idSez;
         eUtils.DrawEntity(out idSez, 10023, dati, null);
         sezioniPosate.Add(sezioniPosate.GetCount(), idSez);

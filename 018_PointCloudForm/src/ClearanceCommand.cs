@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Quatania.CADFactoryMgd;
 using Quatania.CADInterfaceMgd;
 using Quatania.CDEngineeringMix.Profilo;
@@ -74,10 +75,17 @@ namespace PointCloudForm
                 gu.Prompt( diz.TrMsg( "L'ampiezza della banda deve essere positiva." ) + "\n" );
                 return;
             }
-            if ( gu.GetString( 0, diz.TrMsg( "Limiti delle fasce di distanza [m] <0;0.5;1>: " ), out string limiti ) != 1 )
-                return;
+            string limiti;
+            while ( true )
+            {
+                if ( gu.GetString( 0, diz.TrMsg( "Limiti delle fasce di distanza [m] <0;0.5;1>: " ), out limiti ) != 1 )
+                    return;
+                if ( ( limiti = limiti == "" ? "0;0.5;1" : limiti ).Split( ';' ).All( s => double.TryParse( s, NumberStyles.Float, CultureInfo.InvariantCulture, out _ ) ) )
+                    break;
+                gu.Prompt( diz.TrMsg( "I limiti delle fasce devono essere numeri separati da ';'." ) + "\n" );
+            }
             double da = -1e9;
-            foreach ( string s in ( limiti == "" ? "0;0.5;1" : limiti ).Split( ';' ) )
+            foreach ( string s in limiti.Split( ';' ) )
             {
                 double a = double.Parse( s, CultureInfo.InvariantCulture );
                 cd._colors.Add( new ColorData( da, a, _colori[cd._colors.Count % _colori.Length] ) );

@@ -206,7 +206,13 @@ namespace Quatania.Rotatorie3D
     public double getLunghezza() { return progVertici[progVertici.Count - 1]; }
     public int getCodiceEnum() { return codice; }
     public int getTipoCalcolo() { return tipoCalcolo; }
-    public void setTipoCalcolo(int _tipoCalcolo) { tipoCalcolo = _tipoCalcolo; }
+    // il gruppo del modo di calcolo si vede sul grafico (la finestra non lo lascia nascondere)
+    public void setTipoCalcolo(int _tipoCalcolo)
+    {
+      tipoCalcolo = _tipoCalcolo;
+      if (tipoCalcolo >= 1 && tipoCalcolo <= 4)
+        visualizza[tipoCalcolo] = 1;
+    }
     public void setProfRif(int _codice) { profRif = _codice; }
     public ICiglio3D getCiglioRif() { return rotatoria.Anello(profRif); }
 

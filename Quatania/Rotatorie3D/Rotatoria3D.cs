@@ -95,9 +95,12 @@ namespace Quatania.Rotatorie3D
       string layer = "";
       if (c.id3D.GetLayer(ref layer) == 1)
         layer3D = layer;
+      CADDatoArrayMgd colore = new CADDatoArrayMgd(62);
+      if (c.id3D.GetDato(colore) == 1)
+        colore3D = colore[0].GetIntero();
       if (x.GetCount() < 7)
         return;
-      c.tipoCalcolo = x[3].GetIntero();
+      c.setTipoCalcolo(x[3].GetIntero());
       c.profRif = x[4].GetIntero();
       c.usaPianoParallelo = x[5].GetIntero();
       c.diffQuotaPiani = x[6].GetDouble();

@@ -315,6 +315,8 @@ namespace Quatania.Tests
       CadEntity solido = Nuove(10042).Single();
       Assert.Equal("BIM_MURI", solido.Layer);
       Assert.Equal("0|10|0||{||}", Bim.Xd(solido, "CD_BIM"));
+      // allargato all'angolo di 90°: 0.3 m² per i 10 m dell'asse
+      Assert.Equal(3, Quantita(solido)[1], 6);
       Assert.Equal(6, Db.TrovaRecord(CadDrawing.LAYER_TABLE, "BIM_MURI").Dati.Single(d => d.Tipo == 62).GetIntero());
       Assert.Empty(Nuove(10023));
     }

@@ -131,6 +131,15 @@ namespace Quatania.Tests
       Program.CDInsert3DObj();
       Assert.Equal("Le polilinee devono avere lo stesso numero di vertici!", msg);
       Assert.Equal(2, Nuove("BIM_TRAVERSINE").Length);
+
+      // rails along x, the right one 1.5 m towards -y and 0.5 m lower: the sleeper falls towards it
+      sx = E(10023, "BINARI", 10, P(0, 0, 2), 10, P(1, 0, 2));
+      dx = E(10023, "BINARI", 10, P(0, -1.5, 1.5), 10, P(1, -1.5, 1.5));
+      Bim.Risposte(sx.Handle, dx.Handle);
+      Scelta("rb_speciale", "cb_speciali", "TRAVERSINA");
+      Program.CDInsert3DObj();
+      var v = Nuove("BIM_TRAVERSINE")[2].Dati.Where(d => d.Tipo == 94).SelectMany(d => d.GetArray().Select(x => x.GetPunto())).ToList();
+      Assert.True(v.Where(p => p.y < -0.75).Max(p => p.z) < v.Where(p => p.y > -0.75).Max(p => p.z));
     }
 
     private static string Str(Point3DMgd p, string f = "0.###")

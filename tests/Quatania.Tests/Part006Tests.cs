@@ -133,6 +133,12 @@ namespace Quatania.Tests
         g.BeginEdit(true);
         g.EditingControl.Text = "20";
         g.EndEdit();
+        // il nome di un altro stile: rifiutato, la riga torna al nome di prima
+        g.CurrentCell = g[0, g.CurrentCell.RowIndex];
+        g.BeginEdit(true);
+        g.EditingControl.Text = "Progressive 25";
+        g.EndEdit();
+        Assert.Equal(new[] { "Progressive 100", "Progressive 25", "Stile 1" }, Nomi(f));
         f.Size = new System.Drawing.Size(700, 333);
       };
       CDLabelsApp_cmd.run();
@@ -152,7 +158,7 @@ namespace Quatania.Tests
       CDLabelsApp_cmd.run();
       Assert.Equal(new[] { "Progressive 100", "Progressive 25", "Stile 1" }, nomi);
       Assert.Equal(new System.Drawing.Size(700, 333), misura);
-      Assert.Equal("Per utilizzare questo comando e' necessario attivare un tracciato.", messaggi.Single());
+      Assert.Equal(new[] { "Impossibile salvare lo stile Progressive 25", "Per utilizzare questo comando e' necessario attivare un tracciato." }, messaggi);
       Assert.Equal(Enumerable.Range(0, 13).Select(i => "Pk " + (i * 20) + ".00"), Testi().Select(e => e.Trova(1).GetStringa()));
     }
 

@@ -72,6 +72,7 @@ namespace Quatania.Tests
     // tracciato lungo x da 0 a 100 poi a (200,100); profilo da quota 100 con pendenza 1/20;
     // sezione tipo 4 x 4 con l'asse in (500,0); nuvola lungo il tracciato fino a x 60, un punto a
     // metro (x 0.5, 1.5, ...) a y -3, 0, 3 e quota profilo + 1 e + 5, colore 10,20,30; le risposte del comando
+    // (i limiti "0;abc" rifiutati e chiesti di nuovo)
     private string Prepara(string colori)
     {
       CadDrawing.Current = new CadDrawing();
@@ -85,7 +86,7 @@ namespace Quatania.Tests
             sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2} 10 20 30\n", x, y, 100 + x / 20.0 + h);
       string file = Path.Combine(dir, "nuvola.xyz");
       File.WriteAllText(file, sb.ToString());
-      Queue<string> q = new Queue<string>(new[] { asse.Handle, prof.Handle, sez.Handle, "500,0", file, "2", "0;1.2", colori });
+      Queue<string> q = new Queue<string>(new[] { asse.Handle, prof.Handle, sez.Handle, "500,0", file, "2", "0;abc", "0;1.2", colori });
       CadInput.Sorgente = () => q.Count > 0 ? q.Dequeue() : null;
       return file;
     }

@@ -61,7 +61,7 @@ namespace Quatania.Tests
       esterno = Anello(25, 2000, "Anello esterno", 100.5);
       CADDatoArrayMgd d = new CADDatoArrayMgd();
       d.Add(10, new Point3DMgd(50, 0, 0));
-      d.Add(10, new Point3DMgd(60, 0, 0));
+      d.Add(11, new Point3DMgd(60, 0, 0));
       linea = CadDrawing.Current.NuovaEntita(10020, d);
     }
 
@@ -304,6 +304,33 @@ namespace Quatania.Tests
       Campo<ToolStripButton>(f, "toolStripButtonAggiorna").PerformClick();
       Assert.All(Quote(Ciglio3D(esterno)), z => Assert.Equal(99, z));
       Assert.Equal(2, CadDrawing.Current.Entita.Count(e => e.Tipo == 10023));
+    }
+
+    // riaperto dal file salvato: il gruppo del modo a piano si vede e il colore scelto resta
+    [Fact]
+    public void IlDisegnoRiapertoTieneIlPianoVisibileEIlColore()
+    {
+      Rot3DForm f = Apri("Anello esterno");
+      dialoghi.Enqueue(d =>
+      {
+        ((TextBox)d.Controls.Find("textColore", true)[0]).Text = "3";
+        ((Button)d.AcceptButton).PerformClick();
+      });
+      Campo<ToolStripButton>(f, "Impostazioni").PerformClick();
+      Seleziona(Campo<ComboBox>(f, "comboBoxQuoteDa"), "Piano");
+      f.Close();
+      string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rotatoria020.json");
+      CadDrawing.Current.Save(file);
+      CadDrawing.Current = CadDrawing.Load(file);
+      Risposte(esterno.Handle);
+      Rotatorie3DMain.Start();
+      f = Form();
+      Campo<ComboBox>(f, "comboBoxCigli").SelectedItem = "Anello esterno";
+      Assert.True(Campo<CheckBox>(f, "checkBoxPiano").Checked);
+      Assert.True(Campo<CDGridControl>(f, "_gridPuntiPiano").Visible);
+      DatoMgd colore = new DatoMgd(DatiConst.COLORE_3D);
+      f.Rotatoria.getDato(DatiConst.COLORE_3D, colore);
+      Assert.Equal(3, colore.intero);
     }
 
     [Fact]

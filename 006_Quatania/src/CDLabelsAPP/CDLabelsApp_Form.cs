@@ -45,7 +45,15 @@ namespace Quatania.CDLabelsAPP
             griglia = new CDGridControl(stili, 0) { Name = "griglia", Dock = DockStyle.Fill };
             griglia.DataGridView1.AllowUserToAddRows = false;
             griglia.DataGridView1.Columns.Add(new DataGridViewColumn(new CellaRecord()) { Name = "record", Visible = false });
-            griglia.DataGridView1.CellEndEdit += (s, e) => Salva((IDatiRecord)griglia.DataGridView1["record", e.RowIndex].Value);
+            string nomePrima = "";
+            griglia.DataGridView1.CellBeginEdit += (s, e) => nomePrima = ((CDStileEtichette)griglia.DataGridView1["record", e.RowIndex].Value).Nome;
+            griglia.DataGridView1.CellEndEdit += (s, e) =>
+            {
+                CDStileEtichette stile = (CDStileEtichette)griglia.DataGridView1["record", e.RowIndex].Value;
+                // un nome rifiutato torna quello di prima, come le altre modifiche rifiutate
+                if (!Salva(stile) && stile.Nome != nomePrima)
+                    griglia.DataGridView1[e.ColumnIndex, e.RowIndex].Value = nomePrima;
+            };
             stili.Modificato += (s, e) => Ricarica();
 
             FlowLayoutPanel pulsanti = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
@@ -89,10 +97,12 @@ namespace Quatania.CDLabelsAPP
             CommonUtils.espandiColonne_CDGridControl(griglia);
         }
 
-        private void Salva(IDatiRecord stile)
+        private bool Salva(IDatiRecord stile)
         {
-            if (stili.Salva(stile) == 0)
-                MessageBox.Show(diz.TrMsg("Impossibile salvare lo stile") + " " + stile.getDescrizioneRecord(), prodotto, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            if (stili.Salva(stile) != 0)
+                return true;
+            MessageBox.Show(diz.TrMsg("Impossibile salvare lo stile") + " " + stile.getDescrizioneRecord(), prodotto, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            return false;
         }
 
         // gli stili delle righe selezionate
