@@ -210,8 +210,7 @@ namespace Quatania.Rotatorie3D
     public void setTipoCalcolo(int _tipoCalcolo)
     {
       tipoCalcolo = _tipoCalcolo;
-      if (tipoCalcolo >= 1 && tipoCalcolo <= 4)
-        visualizza[tipoCalcolo] = 1;
+      setVisualizzaSuGrafico(DatiConst.GRUPPO_PUNTI + tipoCalcolo, 1);
     }
     public void setProfRif(int _codice) { profRif = _codice; }
     public ICiglio3D getCiglioRif() { return rotatoria.Anello(profRif); }

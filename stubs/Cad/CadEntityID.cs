@@ -190,7 +190,8 @@ namespace Quatania.CADFactoryMgd
       var e = Entita;
       if (e == null || m == null)
         return 0;
-      foreach (var d in e.Dati.Where(d => e.CodiciPunti().Contains(d.Tipo) && d.TipoFisico == 4).ToList())
+      int[] codici = e.CodiciPunti();
+      foreach (var d in e.Dati.Where(d => codici.Contains(d.Tipo) && d.TipoFisico == 4).ToList())
         d.valore = Trasforma(m, d.GetPunto());
       return 1;
     }
