@@ -368,9 +368,12 @@ namespace CDBIMUTILS
                 {
                     if ((CDMaterial)it.Tag == ob.Material)
                     {
-                        string grp = it.Group.Header;
-                        od.LV_materiali.SetGroupState(ListViewGroupCollapse.ListViewGroupState.Expanded | ListViewGroupCollapse.ListViewGroupState.Collapsible, "");
-                        od.LV_materiali.SetGroupState(ListViewGroupCollapse.ListViewGroupState.Collapsible, grp);
+                        if (it.Group != null)
+                        {
+                            string grp = it.Group.Header;
+                            od.LV_materiali.SetGroupState(ListViewGroupCollapse.ListViewGroupState.Expanded | ListViewGroupCollapse.ListViewGroupState.Collapsible, "");
+                            od.LV_materiali.SetGroupState(ListViewGroupCollapse.ListViewGroupState.Collapsible, grp);
+                        }
                         it.Checked = true;
                         it.EnsureVisible();
                         it.BackColor = Color.LightSkyBlue;
