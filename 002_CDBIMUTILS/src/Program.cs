@@ -977,7 +977,7 @@ namespace CDBIMUTILS
                 List<CADDatoArrayMgd> sectionLayerGroup = new List<CADDatoArrayMgd>();
 
                 // Without a layer filter, all selected sections form one loft in selection order.
-                // With a filter, each chosen layer gets its own group in selection order.
+                // With a filter, each chosen layer holding sections gets its own group in selection order.
                 if (retVal == 1 && !oFormCDLoft.FiltroLayer())
                     sectionLayerGroup.Add(section);
                 else if (retVal == 1 && oFormCDLoft.FiltroLayer())
@@ -999,7 +999,8 @@ namespace CDBIMUTILS
                                 datoIndex++;
                             }
                         }
-                        sectionLayerGroup.Add(layNowDatoArr);
+                        if (layNowDatoArr.GetCount() > 0)
+                            sectionLayerGroup.Add(layNowDatoArr);
                     }
                 }
                 // Eseguo LOFT

@@ -198,6 +198,8 @@ namespace Quatania.Tests
         Bim.C<CheckBox>(f, "ck_filtro").Checked = true;
         CheckedListBox l = Bim.C<CheckedListBox>(f, "lista");
         l.SetItemChecked(l.Items.IndexOf("SEZ_B"), true);
+        // un layer scelto senza sezioni non dà un gruppo
+        l.SetItemChecked(l.Items.IndexOf("0"), true);
         Bim.Ok(f);
       });
       Bim.Risposte(string.Join(" ", s));
