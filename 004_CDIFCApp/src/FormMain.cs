@@ -693,9 +693,9 @@ namespace CDIFCApp
                 {
                     POLYLINE_Single_Element pse = (POLYLINE_Single_Element)en;
                     // A point or polyline row stands for a whole layer, so its check is copied to
-                    // every element with that Layer. The match is on Layer alone, so 2D and 3D
-                    // polylines on the same layer end up with the same flag.
-                    ifcMgd.POLYLINE_elements.Where(u => u.Layer == pse.Layer).ToList().ForEach(t => 
+                    // every element with that Layer. The match is on Layer and Is2D, so 2D and 3D
+                    // polylines on the same layer keep their own flags.
+                    ifcMgd.POLYLINE_elements.Where(u => u.Layer == pse.Layer && u.Is2D == pse.Is2D).ToList().ForEach(t => 
                     { t.IsToExport = lvi.Checked; });
                 }
                 else if (en is POINT_Single_Element)
