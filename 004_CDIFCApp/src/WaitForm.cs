@@ -59,7 +59,7 @@ namespace CDIFCApp
             int tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.OBJ3D);
 
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione Oggetti 3D...");
+            SetLabelText(label1, diz.TrMsg("Esportazione Oggetti 3D..."));
 
             // objects 3D
             foreach (OBJ3D_Single_Element el in ifcMgd.OBJ3D_Elements)
@@ -68,7 +68,7 @@ namespace CDIFCApp
                 // when the total equals the number of exported elements.
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType);
+                    SetLabelText(label2, diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType));
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Handle, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                     m_Worker.ReportProgress((int)percentage);
@@ -90,13 +90,13 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.ALIGNMENT);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione tracciati...");
+            SetLabelText(label1, diz.TrMsg("Esportazione tracciati..."));
 
             foreach (ALIGNMENT_Single_Element el in ifcMgd.ALIGNMENT_elements)
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Tracciato: ") + el.Nome;
+                    SetLabelText(label2, diz.TrMsg("Tracciato: ") + el.Nome);
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Handle, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                     m_Worker.ReportProgress((int)percentage);
@@ -115,7 +115,7 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.NET);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione reti tecnologiche...");
+            SetLabelText(label1, diz.TrMsg("Esportazione reti tecnologiche..."));
 
             // Each list is one network. Its container entry comes first, then its elements, then a
             // finalize call.
@@ -130,7 +130,7 @@ namespace CDIFCApp
                         // list with no exportable elements adds no container.
                         if (firstIstance)
                         {
-                            label1.Text = diz.TrMsg("Rete: ") + el.NomeRete;
+                            SetLabelText(label1, diz.TrMsg("Rete: ") + el.NomeRete);
                             // The network name is passed in place of an entity handle.
                             CDIFCApp.unmanagedAddElementToIFCModel((int)IFCELEMENT_TYPE.NET, el.NomeRete, settings);
                             firstIstance = false;
@@ -139,7 +139,7 @@ namespace CDIFCApp
                         int type = (int)el.ElementType;
                         string handle = "";
                         en.GetAsciiHandle(ref handle);
-                        label2.Text = diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType);
+                        SetLabelText(label2, diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType));
                         CDIFCApp.unmanagedAddElementToIFCModel(type, handle, settings);
                         double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                         m_Worker.ReportProgress((int)percentage);
@@ -165,7 +165,7 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.SEWER);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione reti a pelo libero...");
+            SetLabelText(label1, diz.TrMsg("Esportazione reti a pelo libero..."));
 
             foreach (var list in ifcMgd.GetRetiSewer())
             {
@@ -176,7 +176,7 @@ namespace CDIFCApp
                     {
                         if (firstIstance)
                         {
-                            label1.Text = diz.TrMsg("Rete: ") + el.NomeRete;
+                            SetLabelText(label1, diz.TrMsg("Rete: ") + el.NomeRete);
                             CDIFCApp.unmanagedAddElementToIFCModel((int)IFCELEMENT_TYPE.SEWER, el.NomeRete, settings);
                             firstIstance = false;
                         }
@@ -184,7 +184,7 @@ namespace CDIFCApp
                         int type = (int)el.ElementType;
                         string handle = "";
                         en.GetAsciiHandle(ref handle);
-                        label2.Text = diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType);
+                        SetLabelText(label2, diz.TrMsg("Oggetto 3D: ") + CdObjectsManager.GetObjectName(el.ObjType));
                         CDIFCApp.unmanagedAddElementToIFCModel(type, handle, settings);
                         double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                         m_Worker.ReportProgress((int)percentage);
@@ -206,13 +206,13 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.CULVERT);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione tombini idraulici...");
+            SetLabelText(label1, diz.TrMsg("Esportazione tombini idraulici..."));
 
             foreach (CULVERT_Single_Element el in ifcMgd.CULVERT_Elements)
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Tombino idraulico: ") + el.Nome;
+                    SetLabelText(label2, diz.TrMsg("Tombino idraulico: ") + el.Nome);
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Handle, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                     m_Worker.ReportProgress((int)percentage);
@@ -231,13 +231,13 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.DTM);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione DTM...");
+            SetLabelText(label1, diz.TrMsg("Esportazione DTM..."));
 
             foreach (DTM_Single_Element el in ifcMgd.DTM_Elements)
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Layer: ") + el.Layer;
+                    SetLabelText(label2, diz.TrMsg("Layer: ") + el.Layer);
                     // DTM entries are identified by layer name, not by handle.
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Layer, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
@@ -257,13 +257,13 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.POINT);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione Punti...");
+            SetLabelText(label1, diz.TrMsg("Esportazione Punti..."));
 
             foreach (POINT_Single_Element el in ifcMgd.POINT_elements)
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Layer: ") + el.Layer;
+                    SetLabelText(label2, diz.TrMsg("Layer: ") + el.Layer);
                     // Set before each call because the flag varies per point. The last point's
                     // value stays in this copy and is passed with the polylines that follow.
                     settings.isCDPunto = el.IsCDPunto;
@@ -285,7 +285,7 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.POLYLINE2D);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione Polilinee 2D...");
+            SetLabelText(label1, diz.TrMsg("Esportazione Polilinee 2D..."));
             // POLYLINE_elements is split by Is2D into two passes, each with its own total and its
             // own pBar1 step.
             var el2d = ifcMgd.POLYLINE_elements.Where(t => t.Is2D == true).ToList();
@@ -293,7 +293,7 @@ namespace CDIFCApp
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Layer: ") + el.Layer;
+                    SetLabelText(label2, diz.TrMsg("Layer: ") + el.Layer);
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Handle, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                     m_Worker.ReportProgress((int)percentage);
@@ -312,13 +312,13 @@ namespace CDIFCApp
             c_subElements = 1;
             tot_subElements = ifcMgd.GetSubElementNumberToExport(MACRO_ELEMENT.POLYLINE3D);
             SetMacroElementBarPercentage(c_macroElements, tot_macroElements);
-            label1.Text = diz.TrMsg("Esportazione Polilinee 3D...");
+            SetLabelText(label1, diz.TrMsg("Esportazione Polilinee 3D..."));
             var el3d = ifcMgd.POLYLINE_elements.Where(t => t.Is2D == false).ToList();
             foreach (POLYLINE_Single_Element el in el3d)
             {
                 if (el.IsToExport)
                 {
-                    label2.Text = diz.TrMsg("Layer: ") + el.Layer;
+                    SetLabelText(label2, diz.TrMsg("Layer: ") + el.Layer);
                     CDIFCApp.unmanagedAddElementToIFCModel((int)el.ElementType, el.Handle, settings);
                     double percentage = ((double)c_subElements / (double)tot_subElements) * 100;
                     m_Worker.ReportProgress((int)percentage);
@@ -332,8 +332,8 @@ namespace CDIFCApp
             }
 
             // The file itself is written in RunWorkerCompleted.
-            label1.Text = diz.TrMsg("Scrittura file IFC...");
-            label2.Text = "";
+            SetLabelText(label1, diz.TrMsg("Scrittura file IFC..."));
+            SetLabelText(label2, "");
         }
 
         /// <summary>
@@ -394,11 +394,24 @@ namespace CDIFCApp
         /// </summary>
         private void SetMacroElementBarPercentage(int current, int total)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(() => SetMacroElementBarPercentage(current, total)));
+                return;
+            }
             double percentage = ((double)current / (double)total) * 100;
             pBar1.Value = (int)percentage;
             pBar1.CreateGraphics().DrawString(pBar1.Value.ToString() + "%",
                 new Font("Arial", 8.25f, FontStyle.Regular), Brushes.Black,
                 new PointF(pBar1.Width / 2 - 10, pBar1.Height / 2 - 7));
+        }
+
+        private void SetLabelText(Label label, string text)
+        {
+            if (label.InvokeRequired)
+                label.Invoke(new Action(() => label.Text = text));
+            else
+                label.Text = text;
         }
 
         /// <summary>
