@@ -123,7 +123,7 @@ namespace Quatania.Tests
     [Fact]
     public void NuovoStileSalvatoERilettoAlProssimoAvvio()
     {
-      Disegno(0);
+      Disegno(4);
       scenario = f =>
       {
         Premi(f, "buttonNuovo");
@@ -181,7 +181,10 @@ namespace Quatania.Tests
       Assert.Equal(new[] { "Stile B.xml" }, Directory.GetFiles(stiliPath, "Stile*.xml").Select(Path.GetFileName));
       CDLabelsUtils.liberaRisorse();
 
+      // fuori da tracciato e profilo il comando finisce con il messaggio
       Disegno(0);
+      CDLabelsApp_cmd.run();
+      Disegno(4);
       scenario = f =>
       {
         Seleziona(f, "Stile B");
@@ -189,7 +192,7 @@ namespace Quatania.Tests
         Assert.DoesNotContain("Stile B", Nomi(f));
       };
       CDLabelsApp_cmd.run();
-      Assert.Equal(new[] { "Eliminare gli stili selezionati?" }, messaggi);
+      Assert.Equal(new[] { "Per utilizzare questo comando e' necessario attivare un tracciato o un profilo.", "Eliminare gli stili selezionati?" }, messaggi);
       Assert.Empty(Directory.GetFiles(stiliPath, "Stile*.xml"));
     }
   }

@@ -130,7 +130,7 @@ namespace Quatania.CDLabelsAPP
             }
 
             //Operazioni di inizializzazione
-            if (ambienteAttivo != 2 || ambienteAttivo != 4)
+            if (ambienteAttivo == 2 || ambienteAttivo == 4)
                 runApp(cdpath, prodotto, ambienteAttivo, idTracciato);
             else
                 MessageBox.Show(d.TrMsg("Per utilizzare questo comando e' necessario attivare un tracciato o un profilo."), prodotto, MessageBoxButtons.OK, MessageBoxIcon.None);
