@@ -201,6 +201,7 @@ namespace Quatania.CDPlSez
                     // been allocated, so only it is released.
                     MessageBox.Show(_diz.TrMsg("Entità non valida!"));
                     sezioni.liberaPtr();
+                    LastSelectedId = null;
                     return;
                 }
                 
@@ -220,6 +221,7 @@ namespace Quatania.CDPlSez
                 if (ret == 0)
                 {
                     sezioni.liberaPtr();
+                    LastSelectedId = null;
                     return;
                 }
             }
