@@ -718,6 +718,7 @@ namespace CDQtr
 			tv_polasse.Nodes[0].BackColor = TreeNodeSelColor;//azzurrino
 			
 			//init dati di selectednode
+			sc_polasse.Panel2.Controls.Clear();
 			UC_ElementData uc = new UC_ElementData(UC_ElementData.ELEMENT.PA_VERTICI, qtman, diz, linetypes);
 			uc.Dock = DockStyle.Fill;
 			this.sc_polasse.Panel2.Controls.Add(uc);
