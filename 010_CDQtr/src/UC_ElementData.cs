@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using Quatania.CDTranslatorMgd;
@@ -1340,7 +1341,7 @@ namespace CDQtr
                 {
                     // On a failed parse the previous distance is kept and the cell stays in edit
                     // mode.
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1360,7 +1361,7 @@ namespace CDQtr
                 }
                 else if (row == 5)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1577,7 +1578,7 @@ namespace CDQtr
                 }
                 else if (row == 1)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1589,7 +1590,7 @@ namespace CDQtr
                 }
                 else if (row == 3)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1605,7 +1606,7 @@ namespace CDQtr
                 }
                 else if (row == 6)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1621,7 +1622,7 @@ namespace CDQtr
                 }
                 else if (row == 1)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1633,7 +1634,7 @@ namespace CDQtr
                 }
                 else if (row == 3)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1645,7 +1646,7 @@ namespace CDQtr
                 }
                 else if (row == 5)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1888,7 +1889,7 @@ namespace CDQtr
                 }
                 else if (row == 1)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1900,7 +1901,7 @@ namespace CDQtr
                 }
                 else if (row == 3)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1916,7 +1917,7 @@ namespace CDQtr
                 }
                 else if (row == 6)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1944,7 +1945,7 @@ namespace CDQtr
                 }
                 else if (row == 1)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1956,7 +1957,7 @@ namespace CDQtr
                 }
                 else if (row == 3)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -1968,7 +1969,7 @@ namespace CDQtr
                 }
                 else if (row == 5)
                 {
-                    if (!double.TryParse((string)valore, out v))
+                    if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                     {
                         return 0;
                     }
@@ -2430,7 +2431,7 @@ namespace CDQtr
             if (row == 0 && col == 1)
             {
                 double v = 0;
-                if (!double.TryParse((string)valore, out v))
+                if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                 {
                     return 0;
                 }
@@ -2439,7 +2440,7 @@ namespace CDQtr
             else if (row == 1 && col == 1)
             {
                 double v = 0;
-                if (!double.TryParse((string)valore, out v))
+                if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                 {
                     return 0;
                 }
@@ -2449,7 +2450,7 @@ namespace CDQtr
             {
                 qtman.Alt.layer = (string)valore;
             }
-            else if (row == 8 && valore is string)
+            else if (row == 8 && col == 1 && valore is string)
             {
                 qtman.Alt.vx_simb = (string)valore;
             }
@@ -2617,7 +2618,7 @@ namespace CDQtr
             else if (row == 1)
             {
                 double v = 0;
-                if (!double.TryParse((string)valore, out v))
+                if (!double.TryParse((string)valore, NumberStyles.Float | NumberStyles.AllowThousands, ci, out v))
                 {
                     return 0;
                 }
