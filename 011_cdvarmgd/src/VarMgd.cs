@@ -20,6 +20,8 @@ namespace cdvarmgd
 
     private IDizionarioMgd diz = null;
 
+    private bool inRipristino = false;
+
     public VarMgd(IDizionarioMgd _diz)
     {
       diz = _diz;
@@ -87,7 +89,7 @@ namespace cdvarmgd
       // A trailing partial record (e.g. 10 lines, remainder 2) triggers a restore, which copies
       // the default file and rereads it recursively.
       Math.DivRem(nr_tot, 4, out rem);
-      if (rem != 0) // se mancano record oppure ce ne sono di troppo => rileggo file default
+      if (rem != 0 && !inRipristino) // se mancano record oppure ce ne sono di troppo => rileggo file default
       {
         RipristinaVariabili();
       }
@@ -105,7 +107,7 @@ namespace cdvarmgd
         if (v.Tipo == "integer")
           vtmp.Add(1, Convert.ToInt32(v.Valore));
         else if (v.Tipo == "real")
-          vtmp.Add(1, Convert.ToDouble(v.Valore));
+          vtmp.Add(1, Convert.ToDouble(v.Valore, System.Globalization.CultureInfo.InvariantCulture));
         else
           vtmp.Add(1, v.Valore);
         CDProjectManager.Utils().PutSym(v.Nome, vtmp);
@@ -142,7 +144,15 @@ namespace cdvarmgd
 
       // Cleared first so the reread does not append to records already loaded.
       variabili.Clear();
-      LeggiVariabili();
+      inRipristino = true;
+      try
+      {
+        LeggiVariabili();
+      }
+      finally
+      {
+        inRipristino = false;
+      }
       return 1;
     }
   }

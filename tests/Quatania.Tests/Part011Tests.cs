@@ -55,6 +55,23 @@ namespace Quatania.Tests
       Assert.Equal("Altro", unita.Categoria);
       Assert.Equal("string", unita.Tipo);
       Assert.Equal("Passo delle sezioni", vm.Variabili.First(t => t.Nome == "CDPASSOSEZ").CorreggiDescrizione());
+
+      // troncato anche il file di default: ripristinato e riletto una volta sola
+      byte[] originale = File.ReadAllBytes(cd + "VARDEFCD.default");
+      string[] predefinito = File.ReadAllLines(cd + "VARDEFCD.default");
+      try
+      {
+        File.WriteAllLines(cd + "VARDEFCD.default", predefinito.Take(6));
+        File.WriteAllLines(cd + "VARDEFCD.SET", predefinito.Take(6));
+        vm = new VarMgd(Diz);
+        Assert.Equal(1, vm.LeggiVariabili());
+        Assert.Single(vm.Variabili);
+      }
+      finally
+      {
+        File.WriteAllBytes(cd + "VARDEFCD.default", originale);
+        File.Copy(cd + "VARDEFCD.default", cd + "VARDEFCD.SET", true);
+      }
     }
 
     [Fact]
