@@ -45,7 +45,7 @@ namespace cdvarmgd
       {
         Process.Start(CDPlayerPath);
       }
-      catch (InvalidCastException iEx)
+      catch (Exception iEx)
       {
         MessageBox.Show(iEx.Message);
       }
