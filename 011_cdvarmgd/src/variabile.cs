@@ -17,12 +17,13 @@ namespace cdvarmgd
 
     /// <summary>
     /// Strips the "Categoria: " prefix and capitalizes the first character; an empty remainder
-    /// makes ret[0] throw.
+    /// is returned as is.
     /// </summary>
     public string CorreggiDescrizione()
     {
       string ret;
       ret = Descrizione.Replace(Categoria+": ", "");
+      if (ret.Length == 0) return ret;
       string t = ret[0].ToString().ToUpper();
       ret = ret.Remove(0,1);
       ret = t + ret;
