@@ -189,8 +189,8 @@ namespace RaldaDor.AADB2C
 
         /// <summary>
         /// Tries the cache first using the policy of the last interactive flow. When MSAL says UI
-        /// is required, it runs that flow again and returns its token. That token can be an empty
-        /// string after a password reset.
+        /// is required, it runs that flow again and returns its token, or the reset result's token
+        /// after a password reset.
         /// </summary>
         private async Task<string> GetAccessTokenAsync()
         {
@@ -338,7 +338,7 @@ namespace RaldaDor.AADB2C
                 {
                     /* HTTP 400 is returned on Sign In attmept. Reset password! */
 
-                    await ResetPasswordAsync(_policySignIn);
+                    return (await ResetPasswordAsync(_policySignIn)).AccessToken;
                 }
                 else
                 {
@@ -358,7 +358,7 @@ namespace RaldaDor.AADB2C
                 {
                     /* HTTP 400 is returned on Sign In attmept. Reset password! */
 
-                    await ResetPasswordAsync(_policySignIn);
+                    return (await ResetPasswordAsync(_policySignIn)).AccessToken;
                 }
                 else
                 {
@@ -369,9 +369,6 @@ namespace RaldaDor.AADB2C
             {
                 throw new AuthenticationException(ex);
             }
-            // Reached only after a password reset. The caller gets an empty token, not the reset
-            // result's token.
-            return string.Empty;
         }
 
         /// <summary>
@@ -393,7 +390,7 @@ namespace RaldaDor.AADB2C
                 {
                     /* HTTP 400 is returned on Sign Up/Sign In attmept. Reset password! */
 
-                    await ResetPasswordAsync(_policySignUpSignIn);
+                    return (await ResetPasswordAsync(_policySignUpSignIn)).AccessToken;
                 }
                 else
                 {
@@ -410,7 +407,6 @@ namespace RaldaDor.AADB2C
             {
                 throw new AuthenticationException(ex);
             }
-            return string.Empty;
         }
 
         /* Public methods */
