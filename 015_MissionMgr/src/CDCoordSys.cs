@@ -204,12 +204,12 @@ namespace MissionMgr {
                     StringBuilder strOriginGeoidGridfullpath = new StringBuilder("", 500);
                     // A geoid failure shows a message but leaves retVal true.
                     if (SetGeoid(_originGeoid, OriginGeoidCode, strOriginGeoidGridfullpath, 
-                                 OriginGeoidTipoInterp, OriginGeoidUnit) == 0)
+                                 OriginGeoidTipoInterp, OriginGeoidUnit) != 1)
                         System.Windows.Forms.MessageBox.Show(_diz.TrMsg("Errore in geoide origine"));
 
                     StringBuilder strDestGeoidGridfullpath = new StringBuilder("", 500);
                     if (SetGeoid(_destGeoid, _destGeoidCode, strDestGeoidGridfullpath, 
-                                 _destGeoidInterp, _destGeoidUnit) == 0)
+                                 _destGeoidInterp, _destGeoidUnit) != 1)
                         System.Windows.Forms.MessageBox.Show(_diz.TrMsg("Errore in geoide destinazione"));
                 }
                 System.Windows.Forms.Cursor.Current = tmp;
@@ -226,13 +226,13 @@ namespace MissionMgr {
                 // return value; the origin result just shows a message.
                 StringBuilder strOriginGeoidGridfullpath = new StringBuilder("", 500);
                 if (SetGeoid(_originGeoid, OriginGeoidCode, strOriginGeoidGridfullpath, 
-                             OriginGeoidTipoInterp, OriginGeoidUnit) == 0)
+                             OriginGeoidTipoInterp, OriginGeoidUnit) != 1)
                     System.Windows.Forms.MessageBox.Show(_diz.TrMsg("Errore in geoide origine"));
 
                 StringBuilder strDestGeoidGridfullpath = new StringBuilder("", 500);
                 int retVal = SetGeoid(_destGeoid, _destGeoidCode, strDestGeoidGridfullpath, 
                                       _destGeoidInterp, _destGeoidUnit);
-                if (retVal == 0)
+                if (retVal != 1)
                     System.Windows.Forms.MessageBox.Show(_diz.TrMsg("Errore in geoide destinazione"));
                 // True only when SetGeoid returns exactly 1.
                 return (retVal == 1);
