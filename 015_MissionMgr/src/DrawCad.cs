@@ -143,13 +143,12 @@ namespace MissionMgr
         public void DrawPhotoRects(MissionDataMgr data, List<CenterData> centers,
             string appname, string layer, ref List<IPolylineIDMgd> poliIDs, ref List<IEntityIDMgd> soliIDs,int transparency)
         {
-            EraseFromDrawing(poliIDs);
             ILayerIDMgd _layID = null;
             bool layeravailtobeLocked = false; string _layer = layer;
-            // The polylines were erased before the layer was unlocked. Only the solids are erased
-            // after it.
+            // The polylines and the solids are both erased after the layer is unlocked.
             bool prevstate = SetlayerLock(ref _layID, _layer, layeravailtobeLocked);
 
+            EraseFromDrawing(poliIDs);
             EraseEntitiesFromDrawing(soliIDs);
 
             // When centers is null, the old footprints are still erased and nothing is drawn.
@@ -546,6 +545,7 @@ namespace MissionMgr
 
             }
 
+            CADFactory.GetGeneralUtils().LockCurDoc(false);
             return iret;
         }
         /// <summary>
@@ -585,6 +585,14 @@ namespace MissionMgr
                 // to (3,-4) gives 2π-0.927=5.356.
                 angdir = (2 * Math.PI) - Math.Abs(angdir);
 
+            }
+            else if (endpt.x < inipt.x)//W
+            {
+                angdir = Math.PI;
+            }
+            else if (endpt.y < inipt.y)//S
+            {
+                angdir = 1.5 * Math.PI;
             }
         }
         /// <summary>

@@ -315,6 +315,11 @@ namespace Quatania.Tests
       Assert.Equal(3 * Math.PI / 4, form.Data.Direction_angle, 9);
       Assert.Equal(3, form.Data.Directiontri);
       Assert.Equal(10020, form.Data.Directionline.GetGraphicalType());
+      // verso ovest, parallela all'asse x
+      Risposte("0,0", "-10,0");
+      Premi("buttonDuePunti");
+      Esegui();
+      Assert.Equal(Math.PI, form.Data.Direction_angle, 9);
     }
 
     [Fact]
