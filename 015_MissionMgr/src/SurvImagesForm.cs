@@ -190,11 +190,11 @@ namespace MissionMgr {
                 string ylot = getTransformCoordString(latitude);
                 string xlat = getTransformCoordString(longitude);
                 // TryParse sets val to 0 on failure, so an empty or unparsable string gives a 0
-                // coordinate. Both this parse and getTransformCoordString use the current culture.
+                // coordinate. This parse and the string getTransformCoordString returns use the current culture.
                 double.TryParse(xlat, out val);
-                pt.x = val;
+                pt.x = RenderTag(exifReader, ExifLib.ExifTags.GPSLongitudeRef).StartsWith("W") ? -val : val;
                 double.TryParse(ylot, out val);
-                pt.y = val;
+                pt.y = RenderTag(exifReader, ExifLib.ExifTags.GPSLatitudeRef).StartsWith("S") ? -val : val;
                 double.TryParse(altitude, out val);
                 pt.z = val;
 
@@ -244,7 +244,7 @@ namespace MissionMgr {
                 if (value is Array array) {
                     // Array tags are joined as "a, b, c". A three-element result is the form
                     // getTransformCoordString expects.
-                    return string.Join(", ", (from object x in array.Cast<object>() select x.ToString()).ToArray());
+                    return string.Join(", ", (from object x in array.Cast<object>() select Convert.ToString(x, _ci)).ToArray());
                 } else {
                     return value.ToString();
                 }
@@ -264,9 +264,9 @@ namespace MissionMgr {
             //il formato dell'argomento č del tipo variabile DD,MM,SS.sss
             string[] strs = stringDMS.Split(',');
             if (strs.Length == 3) {
-                double d = Convert.ToDouble(strs[0]);
-                double m = Convert.ToDouble(strs[1]);
-                double s = Convert.ToDouble(strs[2]);
+                double d = Convert.ToDouble(strs[0], _ci);
+                double m = Convert.ToDouble(strs[1], _ci);
+                double s = Convert.ToDouble(strs[2], _ci);
 
                 retString = Convert.ToString(d + m / 60 + s / 3600);
             }
