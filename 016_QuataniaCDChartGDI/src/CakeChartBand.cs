@@ -60,7 +60,7 @@ namespace Quatania.CDChartGDI
             int translation = (int)((this._drawArea.Height - radius) / 2.0f);
 
             float startAngle = 0;
-            for (int i = 0; i < numPoints; i++)
+            for (int i = 0; totalSum != 0 && i < numPoints; i++)
             {
                 // A Y value of 25 out of a total of 100 gives a 90-degree slice; the slices add up
                 // to 360.
