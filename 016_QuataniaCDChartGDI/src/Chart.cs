@@ -714,8 +714,8 @@ namespace Quatania.CDChartGDI
         /// <returns></returns>
         public float MouseUp(System.Drawing.Point location, bool ctrl, bool shift, ref IChartProcedure proc, ref int position)
         {
-            // The legend width is always removed here, even with the legend hidden.
-            float prog = (float)((location.X - _legendWidth) / (_scale * _scaleFactor) + _iniVisibleProg);
+            // The legend width is removed here only when the legend is shown.
+            float prog = (float)((location.X - (_legend ? _legendWidth : 0)) / (_scale * _scaleFactor) + _iniVisibleProg);
 
             position = 0;
             foreach (IChartBand band in _bands)
@@ -1013,16 +1013,16 @@ namespace Quatania.CDChartGDI
             double endVisibleProg = 0;
             if (_iniVisibleProg >= 0)
             {
-                // Converts the visible pixel width, minus the legend, back to progressive from the
-                // scroll start.
-                endVisibleProg = (_drawArea.Width - _legendWidth) / (_scale * _scaleFactor) + _iniVisibleProg;
+                // Converts the visible pixel width, minus the legend when it is shown, back to
+                // progressive from the scroll start.
+                endVisibleProg = (_drawArea.Width - (_legend ? _legendWidth : 0)) / (_scale * _scaleFactor) + _iniVisibleProg;
             }
             else
             {
                 // With a negative start the blank pixels left of zero are taken out of the visible
                 // width.
                 int translateDelta = (int)(Math.Abs(_iniVisibleProg) * (_scale * _scaleFactor));
-                endVisibleProg = (((int)_drawArea.Width) - _legendWidth - translateDelta) / (_scale * _scaleFactor);
+                endVisibleProg = (((int)_drawArea.Width) - (_legend ? _legendWidth : 0) - translateDelta) / (_scale * _scaleFactor);
             }
             return endVisibleProg;
         }
