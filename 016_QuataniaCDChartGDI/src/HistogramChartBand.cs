@@ -178,7 +178,7 @@ namespace Quatania.CDChartGDI
             //Creo i punti nell'istogramma
             for (int serie = 0; serie < _procedure.Count(); serie++)
             {
-                int numTotalPoints = _procedure[serie].Count();
+                int numTotalPoints = _procedure[serie].IsVisible ? _procedure[serie].Count() : 0;
 
                 for (int i = 0; i < numTotalPoints; i++)
                 {
