@@ -391,9 +391,9 @@ namespace Quatania.CDChartGDI
 			//disegna valori intermedi
 			try
 			{
-				// Grid lines start near _minY, offset by the remainder against _step, and repeat
-				// every _step up to _maxY.
-				for (float cy = (float)(_minY + _minY % _step); cy <= _maxY; cy += (float)_step)
+				// Grid lines start at the first multiple of _step not below _minY, the band's
+				// bottom, and repeat every _step up to _maxY.
+				for (float cy = (float)(Math.Ceiling(_minY / _step) * _step); cy <= _maxY; cy += (float)_step)
 				{
 					graph.DrawLine(p, ((float)_iniVisibleProg) * _scaleX * (float)_scaleFactor, cy * _scaleY,
 					(((float)endPoint) * _scaleX * (float)_scaleFactor), cy * _scaleY);
@@ -419,7 +419,7 @@ namespace Quatania.CDChartGDI
 				float xa = 0, ya = 0;
 
 				int count = _procedure[s].Count();
-				int cont = -1;
+				int cont = 0;
 				Pen p1 = new Pen(_procedure[s].SerieColor);
 				// A colour whose ARGB is 0 (transparent black) would be invisible, so red is used
 				// instead.
@@ -959,6 +959,7 @@ namespace Quatania.CDChartGDI
 								_selectedGripIndex = i;
 								_selectedSerie = s;
 								_mouseHandlePoint = new PointF((float)csp.XValue, (float)csp.YValue);
+								_savePoint = new PointF((float)csp.XValue, (float)csp.YValue);
 								Invalidate();
 							}
 							found = true;
