@@ -125,6 +125,7 @@ namespace Quatania.CDChartGDI
                         // An element is drawn only when both its ends fall inside the progressive
                         // interval; its description is still drawn.
                         if (d.xIni<_iniProg||
+                            d.xEnd<d.xIni||
                             d.xEnd>_endProg)
                             continue;
                         switch (d.Type)
