@@ -753,6 +753,7 @@ namespace Quatania.CDStyle
 							// is taken.
 							sous = operations[k].Split(new char[]{'('});
 							string myGroup = "";
+							int foundBefore = theSeries.Count;
 							if (sous.Length == 2)
 							{
 								myGroup = sous[1].Substring(0, sous[1].Length -1);
@@ -787,6 +788,14 @@ namespace Quatania.CDStyle
 												}
 											}
 										}
+										if (theSeries.Count > foundBefore)
+										{
+											break;
+										}
+									}
+									if (theSeries.Count > foundBefore)
+									{
+										break;
 									}
 								}
 								// OneSerFind becomes true once any entry is found, so this only
@@ -817,9 +826,12 @@ namespace Quatania.CDStyle
 							}
 							// The rebuilt series takes over the saved name and color so the style
 							// keeps its look after recomputation.
-							newSerie.Name = proc[i].Name;
-							newSerie.SerieColor = proc[i].SerieColor;							
-							proc[i] = newSerie;
+							if (newSerie != null)
+							{
+								newSerie.Name = proc[i].Name;
+								newSerie.SerieColor = proc[i].SerieColor;							
+								proc[i] = newSerie;
+							}
 						}
 					}
 					else
@@ -1174,6 +1186,7 @@ namespace Quatania.CDStyle
 			this.dockPanel1.Skin = dockPanelSkin1;
 			this.dockPanel1.TabIndex = 0;
 			this.dockPanel1.Paint += new System.Windows.Forms.PaintEventHandler(this.dockPanel1_Paint);
+			this.dockPanel1.ContextMenuStrip = this.contextMenuStripForms;
 			// 
 			// contextMenuStripForms
 			// 
