@@ -37,7 +37,7 @@ namespace Quatania.CDStyle
                 var groupName = group.GroupName == "" ? group.Name : group.GroupName;
                 if (groupName == "Scenario Corrente")
                     groupName = _diz.TrMsg(groupName);
-                var node = root.Nodes.Add(groupName);
+                var node = root.Nodes.Add(group.GroupName, groupName);
                 node.Tag = new TreeNodeTagData("Gruppo", group.GroupName, "", "", group.GroupName);
                 node.Checked = true;
                 node.ToolTipText = group.Name; 
@@ -96,7 +96,7 @@ namespace Quatania.CDStyle
         public void Replace(string name, IChartProcedureGroup group)
         {
             var root = treeViewProcedures.Nodes[0];
-            var i = root.Nodes.IndexOfKey(group.Name);
+            var i = root.Nodes.IndexOfKey(name);
             if (i != -1)
             {
                 root.Nodes.RemoveAt(i);
