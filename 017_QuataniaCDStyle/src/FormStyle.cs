@@ -467,7 +467,7 @@ namespace Quatania.CDStyle
 					IChartProcedure proc = _localStyle.Procedures[selectedNode.Parent.Index];
 					for (int i = 0; i < proc.Count(); ++i)
 					{
-						if (proc[i].Name == nome)
+						if (proc[i].Name == nome && (proc[i].GroupName == "Scenario Corrente" || proc[i].GroupName == "" ? proc[i].Name : proc[i].Name + " (" + proc[i].GroupName + ")") == selectedNode.Text)
 						{
 							OnStyleSerieSelected(proc, proc[i]);
 							break;
@@ -579,6 +579,7 @@ namespace Quatania.CDStyle
 			{
 				_internalDrag = true;
 				DoDragDrop(e.Item, DragDropEffects.Move);
+				_internalDrag = false;
 			}
 		}
 
