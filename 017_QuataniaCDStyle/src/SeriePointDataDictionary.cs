@@ -59,8 +59,8 @@ namespace Quatania.CDStyle
             d3.tipo = 4;
             d3.intero = 3;
             d3.stringa = _diz.TrMsg("Allineamento del testo");
-            // Combo entries are translated, but setDato compares against the untranslated Italian
-            // literals, so a selection only applies when the translation returns the same text.
+            // Combo entries are translated; setDato accepts both the translated text and the
+            // untranslated Italian literals.
             PropertyChartTextCombo p3 = new PropertyChartTextCombo(new string[] {
                 _diz.TrMsg("Centrato"), _diz.TrMsg("Centrato sopra"), _diz.TrMsg("Centrato sotto"),
                 _diz.TrMsg("Sinistra"), _diz.TrMsg("Sinistra sopra"), _diz.TrMsg("Sinistra sotto"),
@@ -288,33 +288,33 @@ namespace Quatania.CDStyle
             else if (dato.tipo == 3)
             {
                 // Comparison is exact and case-sensitive against the same literals written by
-                // getDato.
-                if (dato.stringa == "Centrato")
+                // getDato, or their translations shown in the combo.
+                if (dato.stringa == "Centrato" || dato.stringa == _diz.TrMsg("Centrato"))
                     _point.TextAlignment = ChartTextAlignment.TextCenter;
-                else if (dato.stringa == "Centrato sopra")
+                else if (dato.stringa == "Centrato sopra" || dato.stringa == _diz.TrMsg("Centrato sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextCenterTop;
-                else if (dato.stringa == "Centrato sotto")
+                else if (dato.stringa == "Centrato sotto" || dato.stringa == _diz.TrMsg("Centrato sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextCenterBottom;
-                else if (dato.stringa == "Sinistra")
+                else if (dato.stringa == "Sinistra" || dato.stringa == _diz.TrMsg("Sinistra"))
                     _point.TextAlignment = ChartTextAlignment.TextLeft;
-                else if (dato.stringa == "Sinistra sopra")
+                else if (dato.stringa == "Sinistra sopra" || dato.stringa == _diz.TrMsg("Sinistra sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextLeftTop;
-                else if (dato.stringa == "Sinistra sotto")
+                else if (dato.stringa == "Sinistra sotto" || dato.stringa == _diz.TrMsg("Sinistra sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextLeftBottom;
-                else if (dato.stringa == "Destra")
+                else if (dato.stringa == "Destra" || dato.stringa == _diz.TrMsg("Destra"))
                     _point.TextAlignment = ChartTextAlignment.TextRight;
-                else if (dato.stringa == "Destra sopra")
+                else if (dato.stringa == "Destra sopra" || dato.stringa == _diz.TrMsg("Destra sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextRightTop;
-                else if (dato.stringa == "Destra sotto")
+                else if (dato.stringa == "Destra sotto" || dato.stringa == _diz.TrMsg("Destra sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextRightBottom;
             }
             else if (dato.tipo == 4)
             {
-                if (dato.stringa == "Deprecato")
+                if (dato.stringa == "Deprecato" || dato.stringa == _diz.TrMsg("Deprecato"))
                     _point.PointState = ChartPointState.Deprecated;
-                else if (dato.stringa == "Invalido")
+                else if (dato.stringa == "Invalido" || dato.stringa == _diz.TrMsg("Invalido"))
                     _point.PointState = ChartPointState.Invalid;
-                else if (dato.stringa == "Valido")
+                else if (dato.stringa == "Valido" || dato.stringa == _diz.TrMsg("Valido"))
                     _point.PointState = ChartPointState.Valid;
             }
             else if (dato.tipo == 5)
