@@ -15,7 +15,7 @@ namespace Quatania.CDStyle
     {
         #region private members
         private IChartStyle _style;
-        private List<string> _layerNames;
+        private List<string> _layerNames = new List<string>();
         private CDTranslatorMgd.IDizionarioMgd _diz = (CDTranslatorMgd.IDizionarioMgd)CDTranslatorMgd.IDizionarioFactoryMgd.getFactory().getDizionario("CDStyleControl.dll");
         DatoMgd _dato = new DatoMgd();
         private List<string> _textStyleNames = new List<string>();
@@ -24,8 +24,8 @@ namespace Quatania.CDStyle
 
         #region public members
         /// <summary>
-        /// Leaves _layerNames null, so getCodici throws on ToArray for fields 5 and 8 when built
-        /// with this constructor.
+        /// Uses empty layer and text style lists, so the combos for fields 5, 6, 8 and 9 start
+        /// empty when built with this constructor.
         /// </summary>
         public StyleDataDictionary(IChartStyle style)
         {
