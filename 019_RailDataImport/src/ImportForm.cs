@@ -76,10 +76,16 @@ namespace RailDataImport
         {
             //salva le info dei layer
             Properties.Settings.Default.leftlayer = textBox_leftlay.Text;
-            // Throws on empty or non-numeric text before anything is saved to disk. The invariant
-            // culture means "2.5" reads as 2.5 on any Windows locale, matching the format written
-            // at load.
-            Properties.Settings.Default.mindelta = Double.Parse(textBox_mincant.Text,System.Globalization.CultureInfo.InvariantCulture);
+            // Warns and stops on empty or non-numeric text before anything is saved to disk. The
+            // invariant culture means "2.5" reads as 2.5 on any Windows locale, matching the format
+            // written at load.
+            double mindelta;
+            if (!Double.TryParse(textBox_mincant.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mindelta))
+            {
+                MessageBox.Show(_diz.TrMsg("Valore minimo non valido"), _diz.TrMsg("Attenzione"));
+                return;
+            }
+            Properties.Settings.Default.mindelta = mindelta;
             Properties.Settings.Default.centerlayer = textBox_centerlay.Text;
             Properties.Settings.Default.rightlayer = textBox_rightlay.Text;
             Properties.Settings.Default.Save(); //salva nel disco
@@ -93,9 +99,9 @@ namespace RailDataImport
                 Properties.Settings.Default.Save();//salva nel disco		
                 this.Fullpathname = textBox_file.Text;
                 double mc;
-                // Uses the same number styles as the Parse above, which has already succeeded, so
-                // this cannot fail and mc equals the saved mindelta.
-                double.TryParse(textBox_mincant.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out mc);
+                // Uses the same number styles as the TryParse above, which has already succeeded,
+                // so this cannot fail and mc equals the saved mindelta.
+                double.TryParse(textBox_mincant.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mc);
                 this.Mincant = mc;
                 this.Left_lay = textBox_leftlay.Text;
                 this.Center_lay = textBox_centerlay.Text;

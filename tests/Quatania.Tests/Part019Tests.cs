@@ -78,12 +78,23 @@ namespace Quatania.Tests
       CadDrawing.Current = CadHost.Program.CaricaDisegno(null, cd);
       string file = Csv(new[] { Intestazione }.Concat(Righe).ToArray());
       var titoli = new List<string>();
-      using (Pilota(titoli, f => { if (f is ImportForm) Compila(f, file, "0.08"); else f.Close(); }))
+      // una soglia con la virgola è rifiutata con l'avviso, poi si corregge
+      using (Pilota(titoli, f =>
+      {
+        if (f is ImportForm)
+          Compila(f, file, "0,08");
+        else
+        {
+          f.Close();
+          Form import = Application.OpenForms.OfType<ImportForm>().First();
+          import.BeginInvoke(new Action(() => Compila(import, file, "0.08")));
+        }
+      }))
         RailDataImportCommand.Start(0);
 
       var blocchi = CadDrawing.Current.Entita.Where(e => e.Tipo == 10032 && e.Trova(2).GetStringa() == "CD-PX-PUNTO").ToList();
       Assert.Equal(9, blocchi.Count);
-      Assert.Equal(new[] { "Importa dati da carrello" }, titoli);
+      Assert.Equal(new[] { "Importa dati da carrello", "Attenzione" }, titoli);
       Assert.Equal(Path.GetTempPath().TrimEnd('/'), RailDataImport.Properties.Settings.Default.curDir.TrimEnd('/'));
 
       CadEntity asse1 = blocchi.Single(e => e.Layer == "CD-PX-L1CENTER-PUNTO" && e.Punti()[0].y == 2000);
