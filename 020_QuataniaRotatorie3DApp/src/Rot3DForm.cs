@@ -316,7 +316,7 @@ namespace Quatania.Rotatorie3DApp
         //----------------------------------------------------------------------
         private void aggiornaThread_RunWorkerCompleted()
         {
-            _waitForm.Close();
+            BeginInvoke(new MethodInvoker(_waitForm.Close));
         }
 
         //----------------------------------------------------------------------
@@ -360,8 +360,8 @@ namespace Quatania.Rotatorie3DApp
             // also leaves the form usable.
             Visible = true;
             toolStripEx1.Capture = true;
-            // A negative result ends the export before the document is locked.
-            if (ris < 0)
+            // A result of 0 or less ends the export before the document is locked.
+            if (ris <= 0)
             {
                 return;
             }
@@ -401,7 +401,7 @@ namespace Quatania.Rotatorie3DApp
         //----------------------------------------------------------------------
         private void esportaThread_RunWorkerCompleted()
         {
-            _waitForm.Close();
+            BeginInvoke(new MethodInvoker(_waitForm.Close));
         }
 
         //----------------------------------------------------------------------
@@ -589,6 +589,9 @@ namespace Quatania.Rotatorie3DApp
             }
             if (punti != null)
             {
+                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
+                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
+                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
                 punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
                 punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
                 punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
@@ -640,6 +643,9 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiVertice.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
+                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
+                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
+                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
                 punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
                 punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
                 punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
@@ -671,6 +677,9 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiRotazione.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
+                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
+                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
+                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
                 punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
                 punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
                 punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
@@ -693,6 +702,9 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiVerifica.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
+                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
+                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
+                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
                 punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
                 punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
                 punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
@@ -810,7 +822,7 @@ namespace Quatania.Rotatorie3DApp
                 DatoMgd compiled = new DatoMgd();
                 // The recalculation runs before the 3D drawing and before the grids refresh, so
                 // both show the heights of the new mode.
-                _rotatoria.ricalcola(_ciglioCorrente, DatiConst.TIPO_CALCOLO_PIANO, punti.getTipo(), null, compiled);
+                _rotatoria.ricalcola(_ciglioCorrente, DatiConst.TIPO_CALCOLO_PIANO, punti != null ? punti.getTipo() : 0, null, compiled);
                 IGeneralUtilsMgd gen = CADFactory.GetGeneralUtils();
                 gen.LockCurDoc(true);
                 _rotatoria.disegna3D(_ciglioCorrente);
@@ -876,7 +888,7 @@ namespace Quatania.Rotatorie3DApp
             // aggiorna gruppo tranne verifica
             _rotatoria.ricalcola(_ciglioCorrente, 3, e.Tipo, null, e.Dato);
             // aggiorna gruppo verifica
-            if (e.Tipo != _gridPuntiVerifica.DataTable.getTipo())
+            if (_gridPuntiVerifica.DataTable != null && e.Tipo != _gridPuntiVerifica.DataTable.getTipo())
             {
                 _gridPuntiVerifica.aggiorna();
             }
@@ -902,7 +914,7 @@ namespace Quatania.Rotatorie3DApp
             // aggiorna gruppo tranne verifica
             _rotatoria.ricalcola(_ciglioCorrente, 2, e.Tipo, e.Record as IGroupMember, e.Dato);
             // aggiorna gruppo verifica
-            if (e.Tipo != _gridPuntiVerifica.DataTable.getTipo())
+            if (_gridPuntiVerifica.DataTable != null && e.Tipo != _gridPuntiVerifica.DataTable.getTipo())
             {
                 _gridPuntiVerifica.aggiorna();
             }
