@@ -149,6 +149,8 @@ namespace Quatania.Rotatorie3DApp
 				args.Rot = rotTmp;
 				_waitForm = new WaitForm();
 				_waitForm.Msg = _diz.TrMsg("Creazione della rotatoria 3D. Attendere...");
+				// The handle is created on this thread so the worker can post Close to the form.
+				IntPtr waitHwnd = _waitForm.Handle;
 				Thread t = new Thread(delegate() { this.disegnaThread(args); } );
 				t.Start();
 				// Spins until the worker thread has started, so ShowDialog below only runs once
@@ -189,7 +191,7 @@ namespace Quatania.Rotatorie3DApp
 
 		private void disegnaThread_RunWorkerCompleted()
 		{
-			_waitForm.Close();
+			_waitForm.BeginInvoke(new MethodInvoker(_waitForm.Close));
 		}
 		
 		void rotForm_Activated(object sender, EventArgs e)
