@@ -43,8 +43,14 @@ namespace Quatania.VerificheTracciato
         }
         public bool setScenario(IScenarioVerifica scenario)
         {
-            // Removes any earlier control, so the page never holds more than one ScenarioCtrl.
+            // Releases and removes any earlier control, so the page never holds more than one
+            // ScenarioCtrl.
+            ScenarioCtrl vecchio = _scenarioCtrl;
+            if (vecchio != null && this.Controls.Contains(vecchio))
+                vecchio.liberaScenario();
             this.Controls.Clear();
+            if (vecchio != null)
+                vecchio.Dispose();
             _scenarioCtrl = new ScenarioCtrl();
             if (!_scenarioCtrl.inizializza(NomeInterno, scenario, _tracciato))
             {

@@ -119,7 +119,6 @@ namespace Quatania.VerificheTracciato
             foreach (ScenarioTabPage tab in tabScenari.TabPages)
                 if (tab.ToolTipText == file)
                 {
-                    tab.ScenarioCtrl.liberaScenario();
                     tabScenari.SelectedTab = tab;
                     return impostaScenario(tab, scenario);
                 }
@@ -149,7 +148,6 @@ namespace Quatania.VerificheTracciato
                     return;
                 if (dlg.SostituisciCorrente)
                 {
-                    ScenarioCorrente.ScenarioCtrl.liberaScenario();
                     impostaScenario(ScenarioCorrente, tab.ScenarioCtrl.Scenario.copia());
                 }
                 else if (tab.ScenarioCtrl.Scenario.salva(dlg.NomeFile) != 1)
