@@ -301,7 +301,9 @@ namespace WGATUtility
             if (e.Control && e.KeyCode == Keys.C)
             {
                 // Copy to clipboard
-                Clipboard.SetDataObject(this.dataGridViewHorton.GetClipboardContent());
+                DataObject dati = this.dataGridViewHorton.GetClipboardContent();
+                if (dati != null)
+                    Clipboard.SetDataObject(dati);
                 e.Handled = true;
             }
             else if (e.Control && e.KeyCode == Keys.V)
@@ -347,13 +349,14 @@ namespace WGATUtility
             {
                 if (dataGridViewHorton.SelectedRows.Count != 0)
                 {
-                    List<string> valori = new List<string>();
+                    List<object[]> valori = new List<object[]>();
 
                     foreach (DataGridViewRow row in dataGridViewHorton.Rows)
                     {
                         int numRiga = row.Index;
 
-                        if (numRiga != dataGridViewHorton.Rows.Count - 1)
+                        // The last row is left out only when it is the empty row for new data.
+                        if (numRiga != dataGridViewHorton.Rows.Count - 1 || Convert.ToString(row.Cells[0].Value) != "")
                         {
                             // controlla se righe nelle righe selezionate
                             int found = 0;
@@ -364,7 +367,7 @@ namespace WGATUtility
 
                             }
                             if (found == 0)       // se non l'ha trovata la aggiunge
-                                valori.Add(dataGridViewHorton.Rows[numRiga].Cells[0].Value.ToString());
+                                valori.Add(new object[] { row.Cells[0].Value, row.Cells[1].Value, row.Cells[2].Value, row.Cells[3].Value });
                         }
                     }
 
@@ -373,12 +376,13 @@ namespace WGATUtility
 
                     if (valori.Count != 0)       // se è stato cancellato qualcosa grava i dati
                     {
-                        dataGridViewHorton.RowCount = valori.Count + 2;		    // per l'intest + valori + riga vuota per inserimento dati
+                        dataGridViewHorton.RowCount = valori.Count + 1;		    // valori + riga vuota per inserimento dati
 
                         // scrive valori a partire dalla prima riga
                         for (int i = 0; i < valori.Count; i++)
                         {
-                            dataGridViewHorton.Rows[i + 1].Cells[0].Value = valori[i];
+                            for (int k = 0; k < 4; k++)
+                                dataGridViewHorton.Rows[i].Cells[k].Value = valori[i][k];
                         }
                     }
                 }
@@ -459,7 +463,7 @@ namespace WGATUtility
                 double valN, valS;
                 for (int i = 0; i < dataGridViewHorton.RowCount; i++)
                 {
-                    elem = Convert.ToInt32(dataGridViewHorton[1, i].Value);
+                    elem = int.Parse(Convert.ToString(dataGridViewHorton[1, i].Value, ci), NumberStyles.Integer | NumberStyles.AllowThousands, ci);
                     N.Add(elem);
 
                     valN = Convert.ToDouble(dataGridViewHorton[2, i].Value);
@@ -491,8 +495,9 @@ namespace WGATUtility
 
 
                 // Row i shows RB[i] under order i+1, and RL[i] and RA[i] under order i+2. The
-                // results grid has ordineMax - 1 rows, so each list needs that many entries, which
-                // holds when the input grid has ordineMax rows.
+                // results grid gets one row per entry of RB, and RL and RA hold as many entries,
+                // since all three come from the same input rows.
+                dataGridViewResults.RowCount = RB.Count;
                 for (int i = 0; i < dataGridViewResults.RowCount; i++)
                 {
                     dataGridViewResults[0, i].Value = (i + 1);
@@ -619,7 +624,9 @@ namespace WGATUtility
 
         private void toolStripMenuItemCopia_Click(object sender, EventArgs e)
         {
-            Clipboard.SetDataObject(this.dataGridViewHorton.GetClipboardContent());
+            DataObject dati = this.dataGridViewHorton.GetClipboardContent();
+            if (dati != null)
+                Clipboard.SetDataObject(dati);
         }
 
         /// <summary>
@@ -815,10 +822,9 @@ namespace WGATUtility
                 }
                 else     // se automatico prende quelli del basino inferiore (con area = 0)
                 {
-                    // The order count comes only from entities with zero area. Max throws
-                    // InvalidOperationException when no such entity exists, as with an empty
-                    // selection.
-                    ordineMaxNew = ListHortonEl.Where(t => t.Area == 0).Max(t => t.Ordine);     
+                    // The order count comes only from entities with zero area. It is 0 when no
+                    // such entity exists, as with an empty selection, and the selection fails.
+                    ordineMaxNew = ListHortonEl.Where(t => t.Area == 0).Select(t => t.Ordine).DefaultIfEmpty(0).Max();     
 
                     // normalizzazione perchè LINQ non tiene in conto i buchi! 
                     var z = 0;

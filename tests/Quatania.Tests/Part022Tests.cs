@@ -115,6 +115,17 @@ namespace Quatania.Tests
         ((Button)h.Controls.Find("b_CalcHortonParam", true)[0]).PerformClick();
         Assert.Equal(Enumerable.Range(0, max - 1).Average(i => Math.Pow(h.N[i], 1.0 / (max - i - 1))), h.RB_m, 6);
         Assert.True(h.RL_m > 0 && h.RA_m > 0);
+
+        // Canc su una riga intera: le altre tengono i loro dati, in fondo una riga vuota
+        DataGridView g = (DataGridView)h.Controls.Find("dataGridViewHorton", true)[0];
+        Func<int, object[]> riga = r => g.Rows[r].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+        object[] seconda = riga(1), ultima = riga(max - 1);
+        g.ClearSelection();
+        g.Rows[0].Selected = true;
+        typeof(ParametriHorton).GetMethod("dataGridViewHorton_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(h, new object[] { g, new KeyEventArgs(Keys.Delete) });
+        Assert.Equal(max, g.RowCount);
+        Assert.Equal(seconda, riga(0));
+        Assert.Equal(ultima, riga(max - 2));
       }
     }
 
