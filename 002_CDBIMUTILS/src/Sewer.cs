@@ -1,6 +1,6 @@
 namespace CDBIMUTILS
 {
-  /// <summary>A sewer network. Declared for the build: its 3D is issue 2 of 3 of parts 001-002.</summary>
+  /// <summary>A sewer network, by name. Create3D does nothing: no sewer network model is here.</summary>
   public class Sewer
   {
     public string NomeRete { get; set; } = "";
