@@ -27,7 +27,7 @@ namespace Quatania.CDGeometryMix
     
     public unsafe static ICDObjectMgd allocaICDObject(int type)
     {
-      return getICDObjectWrapper(Module1.gg(type));
+      return getICDObjectWrapper(AllocazioneNativa.allocaICDObject(type));
     }
     protected virtual void Dispose(bool disposing)
     {

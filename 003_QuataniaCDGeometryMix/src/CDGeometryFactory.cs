@@ -33,12 +33,12 @@ public class CDGeometryFactory : ICDFactory, IDisposable
 
 	public static unsafe ICDObjectMgd allocaICDObject(int type)
 	{
-		return getICDObjectWrapper(Module1.aab(type));
+		return getICDObjectWrapper(AllocazioneNativa.allocaICDObject(type));
 	}
 
-	protected virtual void Dispose(bool A_0)
+	protected virtual void Dispose(bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseManagedResources();
 		}

@@ -5,9 +5,9 @@ namespace Quatania.CDGeometryMix
 {
   /// <summary>Allocation of the geometry objects in unmanaged memory: polylines; null for the
   /// types that are not geometry.</summary>
-  internal static class Module1
+  internal static class AllocazioneNativa
   {
-    public static unsafe ICDObject* aab(int type)
+    public static unsafe ICDObject* allocaICDObject(int type)
     {
       if (type != (int)ICDObjectMgd.CdInterfaceTypes.POLILINEA)
         return null;
