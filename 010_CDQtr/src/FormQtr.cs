@@ -553,42 +553,42 @@ namespace CDQtr
 		/// </summary>
 		int SalvaSRT(string stile)
 		{
-			double num = 0;
-			int num1 = 0;
+			double valore = 0;
+			int decimali = 0;
 			bool correct = true;
 			
-			TR_MGD struct1 = qtman.Tr;
+			TR_MGD tr = qtman.Tr;
 			
-			struct1.layer = cb_layers.Text;
+			tr.layer = cb_layers.Text;
 				
 			// Parsing here and the ToString in InitTabGenerale both use the current culture, so
 			// the values shown round-trip through this method.
-			if (!double.TryParse(tb_htab.Text, out num))
+			if (!double.TryParse(tb_htab.Text, out valore))
 				correct = false;
 			else
-				struct1.h_testi_tab = num;
+				tr.h_testi_tab = valore;
 			
-			if (!double.TryParse(tb_htra.Text, out num))
+			if (!double.TryParse(tb_htra.Text, out valore))
 				correct = false;
 			else
-				struct1.h_testi_tr = num;
+				tr.h_testi_tr = valore;
 			
-			if (!double.TryParse(tb_hsim.Text, out num))
+			if (!double.TryParse(tb_hsim.Text, out valore))
 				correct = false;
 			else
-				struct1.h_sim = num;
+				tr.h_sim = valore;
 			
-			if(!int.TryParse(tb_numdec.Text, out num1))
+			if(!int.TryParse(tb_numdec.Text, out decimali))
 				correct = false;
 			else
-				struct1.decimali = num1;
+				tr.decimali = decimali;
 				
 			// The index is the stored format: 0 is "1234.25", 1 is "Km 1+234.25", following the
 			// order of the items added in InitTabGenerale.
-			struct1.tipo_prog = cb_tipoprog.SelectedIndex;
-			struct1.tab_su_dis = (ck_tab_affiancate.Checked)?1:0;
-			struct1.tab_su_punto = (ck_tab_punto.Checked)?1:0;
-			struct1.solid_tab = (ck_fill_tab.Checked)?1:0;
+			tr.tipo_prog = cb_tipoprog.SelectedIndex;
+			tr.tab_su_dis = (ck_tab_affiancate.Checked)?1:0;
+			tr.tab_su_punto = (ck_tab_punto.Checked)?1:0;
+			tr.solid_tab = (ck_fill_tab.Checked)?1:0;
 			
 			if (!correct)
 			{
@@ -596,7 +596,7 @@ namespace CDQtr
 				return 0;
 			}
 			
-			qtman.Tr = struct1;
+			qtman.Tr = tr;
 			qtman.ScriviStile(stile);
 			
 			return 1;
