@@ -45,12 +45,11 @@ namespace Quatania.VerificheTracciato
         {
             // Releases and removes any earlier control, so the page never holds more than one
             // ScenarioCtrl.
-            ScenarioCtrl vecchio = _scenarioCtrl;
-            if (vecchio != null && this.Controls.Contains(vecchio))
-                vecchio.liberaScenario();
+            if (_scenarioCtrl != null && this.Controls.Contains(_scenarioCtrl))
+                _scenarioCtrl.liberaScenario();
             this.Controls.Clear();
-            if (vecchio != null)
-                vecchio.Dispose();
+            if (_scenarioCtrl != null)
+                _scenarioCtrl.Dispose();
             _scenarioCtrl = new ScenarioCtrl();
             if (!_scenarioCtrl.inizializza(NomeInterno, scenario, _tracciato))
             {
