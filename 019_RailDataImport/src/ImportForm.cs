@@ -98,11 +98,7 @@ namespace RailDataImport
                 Properties.Settings.Default.curDir = Path.GetDirectoryName(textBox_file.Text);
                 Properties.Settings.Default.Save();//salva nel disco		
                 this.Fullpathname = textBox_file.Text;
-                double mc;
-                // Uses the same number styles as the TryParse above, which has already succeeded,
-                // so this cannot fail and mc equals the saved mindelta.
-                double.TryParse(textBox_mincant.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mc);
-                this.Mincant = mc;
+                this.Mincant = mindelta;
                 this.Left_lay = textBox_leftlay.Text;
                 this.Center_lay = textBox_centerlay.Text;
                 this.Right_lay = textBox_rightlay.Text;
