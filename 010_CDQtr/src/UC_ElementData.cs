@@ -1285,7 +1285,7 @@ namespace CDQtr
                 else if (row == 1)
                 {
                     string nuovoval = (string)valore;
-                    // Prefixes use the default limit of 11 characters.
+                    // Prefixes use the default limit of 10 characters.
                     if (this.VerStringLen(nuovoval) == 0)
                     {
                         return 0;
@@ -2421,7 +2421,7 @@ namespace CDQtr
                 // nulla da fare
                 return 1;
             }
-            // Labels in column 2 are limited to 11 characters for every row.
+            // Labels in column 2 are limited to 10 characters for every row.
             if (col == 2 && this.VerStringLen((string)valore) == 0)
             {
                 return 0;
