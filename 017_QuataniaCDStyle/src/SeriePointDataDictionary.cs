@@ -247,6 +247,9 @@ namespace Quatania.CDStyle
         /// </summary>
         public int setDato(DatoMgd dato)
         {
+            // a list value as getDato writes it or as the combo shows it, translated
+            bool Scelto(string testo) => dato.stringa == testo || dato.stringa == _diz.TrMsg(testo);
+
             //Codici possibili ad oggi
             //1	Descrizione
             //2	Colore
@@ -288,33 +291,33 @@ namespace Quatania.CDStyle
             else if (dato.tipo == 3)
             {
                 // Comparison is exact and case-sensitive against the same literals written by
-                // getDato, or their translations shown in the combo.
-                if (dato.stringa == "Centrato" || dato.stringa == _diz.TrMsg("Centrato"))
+                // getDato, or their translations shown in the combo (Scelto).
+                if (Scelto("Centrato"))
                     _point.TextAlignment = ChartTextAlignment.TextCenter;
-                else if (dato.stringa == "Centrato sopra" || dato.stringa == _diz.TrMsg("Centrato sopra"))
+                else if (Scelto("Centrato sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextCenterTop;
-                else if (dato.stringa == "Centrato sotto" || dato.stringa == _diz.TrMsg("Centrato sotto"))
+                else if (Scelto("Centrato sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextCenterBottom;
-                else if (dato.stringa == "Sinistra" || dato.stringa == _diz.TrMsg("Sinistra"))
+                else if (Scelto("Sinistra"))
                     _point.TextAlignment = ChartTextAlignment.TextLeft;
-                else if (dato.stringa == "Sinistra sopra" || dato.stringa == _diz.TrMsg("Sinistra sopra"))
+                else if (Scelto("Sinistra sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextLeftTop;
-                else if (dato.stringa == "Sinistra sotto" || dato.stringa == _diz.TrMsg("Sinistra sotto"))
+                else if (Scelto("Sinistra sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextLeftBottom;
-                else if (dato.stringa == "Destra" || dato.stringa == _diz.TrMsg("Destra"))
+                else if (Scelto("Destra"))
                     _point.TextAlignment = ChartTextAlignment.TextRight;
-                else if (dato.stringa == "Destra sopra" || dato.stringa == _diz.TrMsg("Destra sopra"))
+                else if (Scelto("Destra sopra"))
                     _point.TextAlignment = ChartTextAlignment.TextRightTop;
-                else if (dato.stringa == "Destra sotto" || dato.stringa == _diz.TrMsg("Destra sotto"))
+                else if (Scelto("Destra sotto"))
                     _point.TextAlignment = ChartTextAlignment.TextRightBottom;
             }
             else if (dato.tipo == 4)
             {
-                if (dato.stringa == "Deprecato" || dato.stringa == _diz.TrMsg("Deprecato"))
+                if (Scelto("Deprecato"))
                     _point.PointState = ChartPointState.Deprecated;
-                else if (dato.stringa == "Invalido" || dato.stringa == _diz.TrMsg("Invalido"))
+                else if (Scelto("Invalido"))
                     _point.PointState = ChartPointState.Invalid;
-                else if (dato.stringa == "Valido" || dato.stringa == _diz.TrMsg("Valido"))
+                else if (Scelto("Valido"))
                     _point.PointState = ChartPointState.Valid;
             }
             else if (dato.tipo == 5)
