@@ -300,10 +300,8 @@ namespace WGATUtility
             // clears. The grid check then runs for every key that reaches this handler.
             if (e.Control && e.KeyCode == Keys.C)
             {
-                // Copy to clipboard
-                DataObject dati = this.dataGridViewHorton.GetClipboardContent();
-                if (dati != null)
-                    Clipboard.SetDataObject(dati);
+                // Copy to clipboard, as the context menu's Copia
+                toolStripMenuItemCopia_Click(sender, e);
                 e.Handled = true;
             }
             else if (e.Control && e.KeyCode == Keys.V)
