@@ -80,7 +80,9 @@ namespace PointCloudForm
             {
                 if ( gu.GetString( 0, diz.TrMsg( "Limiti delle fasce di distanza [m] <0;0.5;1>: " ), out limiti ) != 1 )
                     return;
-                if ( ( limiti = limiti == "" ? "0;0.5;1" : limiti ).Split( ';' ).All( s => double.TryParse( s, NumberStyles.Float, CultureInfo.InvariantCulture, out _ ) ) )
+                if ( limiti == "" )
+                    limiti = "0;0.5;1";
+                if ( limiti.Split( ';' ).All( s => double.TryParse( s, NumberStyles.Float, CultureInfo.InvariantCulture, out _ ) ) )
                     break;
                 gu.Prompt( diz.TrMsg( "I limiti delle fasce devono essere numeri separati da ';'." ) + "\n" );
             }
