@@ -589,12 +589,7 @@ namespace Quatania.Rotatorie3DApp
             }
             if (punti != null)
             {
-                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
-                punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
+                ascoltaPunti(punti);
                 if (_ciglioCorrente.getVisualizzaSuGrafico(punti.getTipo()) == 1)
                 {
                     checkBoxPiano.Checked = true;
@@ -643,12 +638,7 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiVertice.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
-                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
-                punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
+                ascoltaPunti(punti);
                 if (_ciglioCorrente.getVisualizzaSuGrafico(punti.getTipo()) == 1)
                 {
                     checkBoxProf.Checked = true;
@@ -677,12 +667,7 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiRotazione.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
-                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
-                punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
+                ascoltaPunti(punti);
                 if (_ciglioCorrente.getVisualizzaSuGrafico(punti.getTipo()) == 1)
                 {
                     checkBoxPend.Checked = true;
@@ -702,12 +687,7 @@ namespace Quatania.Rotatorie3DApp
             _gridPuntiVerifica.setDatiTable(punti as IDatiTable, 0);
             if (punti != null)
             {
-                punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
-                punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
-                punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
-                punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
+                ascoltaPunti(punti);
                 // aggiorna il grafico
                 drawChart(punti.getTipo());
             }
@@ -876,6 +856,18 @@ namespace Quatania.Rotatorie3DApp
 
         //----------------------------------------------------------------------
         #region HANDLER ELEMENTI CIGLIO
+        //----------------------------------------------------------------------
+        // the grid edits of a group reach the form once, however often the ciglio is shown again
+        private void ascoltaPunti(IGroup punti)
+        {
+            punti.RecordAdded -= new DatiTableEventHandler(punti_RecordAdded);
+            punti.RecordChanged -= new DatiTableEventHandler(punti_RecordChanged);
+            punti.RecordRemoved -= new DatiTableEventHandler(punti_RecordRemoved);
+            punti.RecordAdded += new DatiTableEventHandler(punti_RecordAdded);
+            punti.RecordChanged += new DatiTableEventHandler(punti_RecordChanged);
+            punti.RecordRemoved += new DatiTableEventHandler(punti_RecordRemoved);
+        }
+
         //----------------------------------------------------------------------
         void punti_RecordRemoved(object sender, DatiTableEventArgs e)
         {
