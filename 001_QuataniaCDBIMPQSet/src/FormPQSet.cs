@@ -116,6 +116,12 @@ namespace Quatania.CDBIM_PQ_Set
       customPsetNode.ForeColor = Color.Blue;
       customQsetNode.ForeColor = Color.Blue;
 
+      // A class with no catalogue file gets empty lists, so sets added for it are its own.
+      if( !pqManager.Psets.ContainsKey( objClass ) )
+        pqManager.Psets.Add( objClass, new List<PropertySet>() );
+      if( !pqManager.Qsets.ContainsKey( objClass ) )
+        pqManager.Qsets.Add( objClass, new List<QuantitySet>() );
+
       if( pqManager.Psets.ContainsKey( objClass ) )
       {
         // psList and qsList refer to the manager's own lists, so adding, removing or editing sets
@@ -286,7 +292,7 @@ namespace Quatania.CDBIM_PQ_Set
                 {
                   s = pqManager.Volume.ToString( "N3", ci );
                 }
-                dgvData[2, i].Value = Convert.ToDouble(s);
+                dgvData[2, i].Value = Convert.ToDouble( s, ci );
               }
               else
               {
@@ -312,7 +318,7 @@ namespace Quatania.CDBIM_PQ_Set
               }
               if( s != "" )
               {
-                dgvData[2, i].Value = Convert.ToDouble( s );
+                dgvData[2, i].Value = Convert.ToDouble( s, ci );
               }
               else
               {

@@ -156,6 +156,9 @@ namespace Quatania.Tests
     [Fact]
     public void AssegnaScriveISetEdEstendeIValoriSegnati()
     {
+      // the grid's numbers are read back as written, whatever the user's culture
+      CultureInfo cultura = CultureInfo.CurrentCulture;
+      CultureInfo.CurrentCulture = new CultureInfo("it-IT");
       CadEntity muro = Bim.Oggetto(10042, "BIM_MURO", 8, 5);
       CadEntity altro = Bim.Oggetto(10042, "BIM_MURO", 8);
       CadEntity pav = Bim.Oggetto(10044, "BIM_PAV", 1);
@@ -177,7 +180,14 @@ namespace Quatania.Tests
         Assert.Equal(Color.Red, g[0, 0].Style.BackColor);
         Bim.C<Button>(f, "b_ok").PerformClick();
       });
-      new PQ_Manager().Run(cd, "CDBIMPQSET");
+      try
+      {
+        new PQ_Manager().Run(cd, "CDBIMPQSET");
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = cultura;
+      }
 
       Assert.Equal("pset|Pset_WallCommon|Reference|M1|FireRating|REI120", Bim.Xd(muro, "CD_BIM_PSET"));
       Assert.Equal("qset|Qto_WallBaseQuantities|Length|CD_LENGTH|-9999|Height|Q_LENGTH|3|GrossSideArea|CD_AREA|-9999|GrossVolume|CD_VOLUME|-9999",
@@ -245,11 +255,33 @@ namespace Quatania.Tests
           Bim.Ok(a);
         });
         Bim.Invoca(f, "cmsTV_Aggiungi_Click");
+        tv.SelectedNode = Bim.Nodo(tv, "Quantity Set Utente");
+        Bim.AllApertura<AddPQSetForm>(a =>
+        {
+          Bim.C<TextBox>(a, "tb_nome").Text = "Qto_Utente";
+          DataGridView g = Bim.C<DataGridView>(a, "griglia");
+          g.Rows.Add("Lung", "CD_LENGTH");
+          g.Rows.Add("Peso", "Q_WEIGHT");
+          Bim.Ok(a);
+        });
+        Bim.Invoca(f, "cmsTV_Aggiungi_Click");
+        // a set of a class with no catalogue file (Cordolo, IfcKerb) is its own
+        Bim.C<ComboBox>(f, "cb_IfcObj").SelectedValue = 2;
+        tv.SelectedNode = Bim.Nodo(tv, "Property Set Utente");
+        Bim.AllApertura<AddPQSetForm>(a =>
+        {
+          Bim.C<TextBox>(a, "tb_nome").Text = "Pset_Cordolo";
+          Bim.C<DataGridView>(a, "griglia").Rows.Add("Nota", "IfcText");
+          Bim.Ok(a);
+        });
+        Bim.Invoca(f, "cmsTV_Aggiungi_Click");
       });
       Assert.Contains("\"Nota\": \"IfcText\"", File.ReadAllText(cd + "CDBIM\\PropertySet\\IfcWall__Custom.pset"));
+      Assert.DoesNotContain("Pset_Cordolo", File.ReadAllText(cd + "CDBIM\\PropertySet\\IfcWall__Custom.pset"));
+      Assert.Contains("Pset_Cordolo", File.ReadAllText(cd + "CDBIM\\PropertySet\\IfcKerb__Custom.pset"));
 
       Bim.XData(muro, "CD_BIM_PSET", "pset", "Pset_Utente", "Nota", "x", "Peso", 2.5, "Codice", "C", "pset", "Pset_WallCommon", "Reference", "M1");
-      Bim.XData(muro, "CD_BIM_QSET", "qset", "Qto_WallBaseQuantities", "Height", "Q_LENGTH", 3.0);
+      Bim.XData(muro, "CD_BIM_QSET", "qset", "Qto_WallBaseQuantities", "Height", "Q_LENGTH", 3.0, "qset", "Qto_Utente", "Lung", "CD_LENGTH", -9999.0, "Peso", "Q_WEIGHT", 2.0);
       Gestione(f =>
       {
         TreeView tv = Bim.C<TreeView>(f, "tvPQset");
@@ -264,9 +296,16 @@ namespace Quatania.Tests
           Bim.Ok(a);
         });
         Bim.Invoca(f, "cmsTV_Modifica_Click");
+        tv.SelectedNode = Bim.Nodo(tv, "Qto_Utente");
+        Bim.AllApertura<AddPQSetForm>(a =>
+        {
+          Bim.C<TextBox>(a, "tb_nome").Text = "Qto_Nuovo";
+          Bim.Ok(a);
+        });
+        Bim.Invoca(f, "cmsTV_Modifica_Click");
       });
       Assert.Equal("pset|Pset_Prova|Annotazione|x|pset|Pset_WallCommon|Reference|M1", Bim.Xd(muro, "CD_BIM_PSET"));
-      Assert.Equal("qset|Qto_WallBaseQuantities|Height|Q_LENGTH|3", Bim.Xd(muro, "CD_BIM_QSET"));
+      Assert.Equal("qset|Qto_WallBaseQuantities|Height|Q_LENGTH|3|qset|Qto_Nuovo|Lung|CD_LENGTH|-9999|Peso|Q_WEIGHT|2", Bim.Xd(muro, "CD_BIM_QSET"));
 
       Gestione(f =>
       {
