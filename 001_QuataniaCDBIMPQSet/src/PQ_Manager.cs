@@ -1400,6 +1400,25 @@ namespace Quatania.CDBIM_PQ_Set
                     { 
                         foreach (QuantitySet qset in qsetlist)
                         {
+                            if (qset.PreEditName != "" && qset.Name != qset.PreEditName)
+                            {
+                                for (int i = 0; i < xdataEntityq.GetCount(); i++)
+                                {
+                                    if (xdataEntityq[i].Tipo == 1000 && xdataEntityq[i].GetStringa() == "qset")
+                                    {
+                                        i++; // skip
+                                        if (xdataEntityq[i].GetStringa() == qset.PreEditName)
+                                        {
+                                            xdataEntityq[i].Set(qset.Name);
+                                            change++;
+                                        }
+                                    }
+                                }
+                            }
+                        }   
+
+                        foreach (QuantitySet qset in qsetlist)
+                        {
                             bool found = false;
                             // A custom set that is missing from the object is appended at the end
                             // with its "CD_" quantities only; other quantities have no value to
@@ -1430,25 +1449,6 @@ namespace Quatania.CDBIM_PQ_Set
                                 }
                             }
                         }
-
-                        foreach (QuantitySet qset in qsetlist)
-                        {
-                            if (qset.PreEditName != "" && qset.Name != qset.PreEditName)
-                            {
-                                for (int i = 0; i < xdataEntityq.GetCount(); i++)
-                                {
-                                    if (xdataEntityq[i].Tipo == 1000 && xdataEntityq[i].GetStringa() == "qset")
-                                    {
-                                        i++; // skip
-                                        if (xdataEntityq[i].GetStringa() == qset.PreEditName)
-                                        {
-                                            xdataEntityq[i].Set(qset.Name);
-                                            change++;
-                                        }
-                                    }
-                                }
-                            }
-                        }   
                         
                         for (int i = 0; i < xdataEntityq.GetCount(); i++)
                         {
