@@ -517,11 +517,9 @@ namespace CDBIMUTILS
             {
                 var eid = o.EntId;
                 // Moves the object to a layer with a BIM_ prefix, so that LoadObjects3D picks it
-                // up on the next full read. o.Layer itself is not updated.
-                if (!o.Layer.StartsWith("BIM_"))
-                {
-                    eid.SetLayer("BIM_" + o.Layer);
-                }
+                // up on the next full read. o.Layer itself is not updated; the copies of
+                // CDBIM_DEFINE3DOBJSINGLE already hold the prefixed name.
+                eid.SetLayer(o.Layer.StartsWith("BIM_") ? o.Layer : "BIM_" + o.Layer);
                 //---------------------------
                 //Xdati
                 //---------------------------

@@ -58,6 +58,7 @@ namespace Quatania.Tests
 
       Assert.Equal("1|10|0||{||}", Bim.Xd(pav, "CD_BIM"));
       Assert.Equal("1|0|0||{||}", Bim.Xd(altro, "CD_BIM"));
+      Assert.Equal("BIM_STRADA", altro.Layer);
       Assert.StartsWith("Conglomerato bituminoso", Bim.Xd(altro, "CD_BIM_MATERIAL"));
     }
 
