@@ -31,9 +31,10 @@ namespace Quatania.CADFactoryMgd
     public bool IsNull() { return handle == null; }
     public bool IsValid() { return Entita != null; }
 
-    // xdata: per ogni applicazione 1001 nome seguito dai suoi dati
+    // xdata: per ogni applicazione 1001 nome seguito dai suoi dati; l'array è riempito da capo
     public int GetXData(CADDatoArrayMgd dati)
     {
+      dati.Clear();
       var e = Entita;
       if (e == null || e.XData.Count == 0)
         return 0;
@@ -48,6 +49,7 @@ namespace Quatania.CADFactoryMgd
 
     public int GetXData(string app, CADDatoArrayMgd dati)
     {
+      dati.Clear();
       var e = Entita;
       if (e == null)
         return 0;

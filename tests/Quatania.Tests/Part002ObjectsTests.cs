@@ -204,8 +204,12 @@ namespace Quatania.Tests
     public void OggettiDelModelloCreatiPerIGruppiScelti()
     {
       Modello();
+      foreach (string rete in new[] { "Rete A", "Rete B" })
+        Bim.XData(E(10022, "CD-RISERVATO", 10, P(0, 0, 0), 10, P(1, 0, 0)), "CD-C_SEWER_IMPOSTAZIONI", 1, rete);
+      string[] reti = null;
       Bim.AllApertura<FormProject3DObj>(f =>
       {
+        reti = Bim.C<CheckedListBox>(f, "lb_reti").Items.Cast<string>().ToArray();
         var lb = Bim.C<CheckedListBox>(f, "lb_gruppi");
         lb.SetItemChecked(lb.Items.IndexOf("3D_CORDOLO"), false);
         Bim.Ok(f);
@@ -213,6 +217,7 @@ namespace Quatania.Tests
       string esito = null;
       Bim.AllApertura<FormCreating3DObj>(f => { esito = Bim.C<Label>(f, "lbl_esito").Text; f.Close(); });
       Program.ProjectTo3DObj();
+      Assert.Equal(new[] { "Rete A", "Rete B" }, reti);
       Assert.Equal("Oggetti 3D creati: 1 di 1", esito);
       CadEntity obj = Assert.Single(Nuove("BIM_3D_PAVIMENTAZIONE"));
       Assert.Equal("0|20|0||{|Asse 1|}", Bim.Xd(obj, "CD_BIM"));
