@@ -192,7 +192,13 @@ namespace CDIFCApp
                 IEntityIDMgd id = ent.GetEntityID();
 
                 ITracciato tracciato = (ITracciato)tracFactoryMgd.getTracciato(ITracciatoMgd.TipologiaTracciato.TRACCIATO_L_INF);
-                tracciato.caricaDaId(id);
+                // The filter also takes the other CD-PD polylines (plan sections); only those
+                // that load as an alignment are exported.
+                if (tracciato.caricaDaId(id) <= 0)
+                {
+                    tracciato.liberaPtr();
+                    continue;
+                }
 
                 ALIGNMENT_Single_Element item = new ALIGNMENT_Single_Element();
                 // Nome (dato 22400) is the name placed in references. NomeInterno (22403) is the

@@ -21,9 +21,11 @@ namespace Quatania.Tests
     private static readonly IDizionarioMgd Diz = IDizionarioFactoryMgd.getFactory().getDizionario("CDIFCApp.dll");
     private static readonly string ifc = Path.Combine(Path.GetTempPath(), "modello004.ifc");
 
-    // two alignments, a wall on a BIM layer tied to T1, a sewer node, a network link, a POINT, a CD
+    // a plan section of T1, two alignments, a wall on a BIM layer tied to T1, a sewer node, a network link, a POINT, a CD
     // point (block reference), a 2D and a 3D polyline of a professional's model
     private const string Disegno = @"{ ""entities"": [
+      { ""handle"": ""Z1"", ""type"": 10021, ""data"": [[8, ""SEZIONI""], [10, [10, -10, 0]], [10, [10, 10, 0]]],
+        ""xdata"": { ""CD-CIVIL_DESIGN-CD-PD"": [[1070, 5020], [1000, ""1""], [1000, ""T1""], [1040, 10.0], [1040, 10.0], [1040, 10.0]] } },
       { ""handle"": ""A1"", ""type"": 10021, ""data"": [[8, ""ASSE""], [10, [0, 0, 0]], [10, [100, 0, 0]]],
         ""xdata"": { ""CD-CIVIL_DESIGN-CD-PD"": [[1070, 5001], [1000, ""Asse 1""], [1000, ""T1""], [1040, 0.0]] } },
       { ""handle"": ""A2"", ""type"": 10021, ""data"": [[8, ""ASSE""], [10, [0, 50, 0]], [10, [100, 50, 0]]],
