@@ -658,11 +658,8 @@ namespace cdImportManager
         {
             if (isContourCalculated == false)
             {
-                if (map1.GetFeatureLayers().Length == 0)
-                {
-                    MessageBox.Show("Calculate contours first!","Attenzione");
-                    return;
-                }
+                MessageBox.Show("Calculate contours first!","Attenzione");
+                return;
             }
             // Setting isSHP_import makes SaveInteropData take the shape branch. It then reads the
             // projection of the contour layer held in SHP_import_Feature_Layer.

@@ -51,6 +51,15 @@ namespace Quatania.Tests
       t.Start();
     }
 
+    /// <summary>The text of the message box with this title that the action shows (closed at once).</summary>
+    private static string Messaggio(string titolo, Action azione)
+    {
+      string testo = null;
+      Quando(titolo, box => { testo = MessaggiMono.Testo(box); box.Close(); });
+      azione();
+      return testo;
+    }
+
     private static void Premi(Form f, string nome) => f.Controls.OfType<Button>().First(b => b.Text == nome || b.Name == nome).PerformClick();
 
     private static void Mouse(Control c, string evento, int x, int y) =>
@@ -92,6 +101,8 @@ namespace Quatania.Tests
         int w = map.ClientSize.Width, h = map.ClientSize.Height;
         Mouse(map, "OnMouseDown", w * 2 / 5, h * 2 / 5);
         Mouse(map, "OnMouseUp", w * 3 / 5, h * 7 / 10);
+        // the selection is no contour layer
+        Assert.Equal("Calculate contours first!", Messaggio("Attenzione", Voce(f, "toolStripButtonImportContour").PerformClick));
         Voce(f, "toolStripButtonImport").PerformClick();
       }
       byte[] b = File.ReadAllBytes(Path.Combine(saved, "import.bin"));
