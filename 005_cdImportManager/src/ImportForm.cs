@@ -669,6 +669,7 @@ namespace cdImportManager
             SHP_import_Feature_Layer.DataSet.SaveAs(shp_local, true);
             impType = ImportType.CONTOURS;
             SaveInteropData();
+            isSHP_import = false;
 
             if (isFromCDCP == true)
             {

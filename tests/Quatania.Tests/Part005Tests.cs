@@ -60,6 +60,13 @@ namespace Quatania.Tests
       return testo;
     }
 
+    /// <summary>Answers the next file dialog with this file.</summary>
+    private static void Scegli(string file) => Quando("Choose a file...", d =>
+    {
+      d.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+      Premi(d, "Open");
+    });
+
     private static void Premi(Form f, string nome) => f.Controls.OfType<Button>().First(b => b.Text == nome || b.Name == nome).PerformClick();
 
     private static void Mouse(Control c, string evento, int x, int y) =>
@@ -253,6 +260,22 @@ namespace Quatania.Tests
       DotSpatial.Data.IRaster r = DotSpatial.Data.Raster.Open(img);
       Assert.Equal(Enumerable.Range(0, 400).Select(i => r.Value[i / 20, i % 20]).Distinct().OrderBy(t => t),
         poligoni.Select(t => Convert.ToDouble(t.Attributes["Value"])).Distinct().OrderBy(t => t));
+    }
+
+    [Fact]
+    public void VisoreCurveDiLivelloPoiPuntiEAltroFile()
+    {
+      using (ImportForm f = Apri("-file"))
+      {
+        Mostra(f);
+        Scegli(Copia("dem.tif"));
+        Voce(f, "toolStripButtonOpen").PerformClick();
+        Quando("Contours", fc => Premi(fc, "buttonOK"));
+        Voce(f, "toolStripButtonContour").PerformClick();
+        Voce(f, "toolStripButtonImportContour").PerformClick();
+        Voce(f, "toolStripButtonImport").PerformClick();
+        Assert.Equal(new[] { "POINTS", "0" }, Interop());         // the points, not the contours again
+      }
     }
 
     [Fact]
