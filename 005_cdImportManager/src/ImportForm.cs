@@ -468,6 +468,7 @@ namespace cdImportManager
         private void toolStripButtonOpen_Click(object sender, EventArgs e)
         {
             map1.Layers.Clear();
+            isContourCalculated = false;
             int result = ChooseFile();
             if ((result!=0) && (fileType==FileType.TIF))
             {

@@ -275,6 +275,9 @@ namespace Quatania.Tests
         Voce(f, "toolStripButtonImportContour").PerformClick();
         Voce(f, "toolStripButtonImport").PerformClick();
         Assert.Equal(new[] { "POINTS", "0" }, Interop());         // the points, not the contours again
+        Scegli(Copia("dem.asc"));
+        Voce(f, "toolStripButtonOpen").PerformClick();
+        Assert.Equal("Calculate contours first!", Messaggio("Attenzione", Voce(f, "toolStripButtonImportContour").PerformClick));
       }
     }
 
