@@ -919,13 +919,13 @@ namespace cdImportManager
             endSelRow = rcSelEnd.Row;
             endSelCol = rcSelEnd.Column;
 
-            // Counts how many of the checked corner indices are above 0. A selection touching row
-            // or column 0, or lying off the raster, is refused.
+            // Counts how many of the corner indices are 0 or above. A selection with a corner off
+            // the raster (index -1) is refused.
             int cnt = 0;
-            cnt = startSelRow > 0 ? cnt + 1 : cnt;
-            cnt = startSelCol > 0 ? cnt + 1 : cnt;
-            cnt = endSelRow > 0 ? cnt + 1 : cnt;
-            cnt = endSelCol > 0 ? cnt + 1 : cnt;
+            cnt = startSelRow >= 0 ? cnt + 1 : cnt;
+            cnt = startSelCol >= 0 ? cnt + 1 : cnt;
+            cnt = endSelRow >= 0 ? cnt + 1 : cnt;
+            cnt = endSelCol >= 0 ? cnt + 1 : cnt;
             if (cnt != 4)
             {
                 MessageBox.Show("Invalid selection! Select a valid region!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);

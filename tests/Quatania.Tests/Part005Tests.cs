@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -37,7 +38,7 @@ namespace Quatania.Tests
     private static ToolStripItem Voce(Form f, string name) => ((ToolStrip)f.Controls.Find("toolStrip1", true)[0]).Items[name];
 
     /// <summary>Acts on the window with this title as soon as it opens (modal dialogs included).</summary>
-    private static void Quando(string titolo, Action<Form> azione)
+    private static Timer Quando(string titolo, Action<Form> azione)
     {
       Timer t = new Timer { Interval = 50 };
       t.Tick += (s, e) =>
@@ -49,6 +50,7 @@ namespace Quatania.Tests
         azione(f);
       };
       t.Start();
+      return t;
     }
 
     /// <summary>The text of the message box with this title that the action shows (closed at once).</summary>
@@ -71,6 +73,15 @@ namespace Quatania.Tests
 
     private static void Mouse(Control c, string evento, int x, int y) =>
       typeof(Control).GetMethod(evento, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+
+    /// <summary>A drag on the map from the centre of cell (r0, c0) to that of (r1, c1) of the test grids (cells of 10 from 1000, 2200).</summary>
+    private static void Trascina(Control map, int r0, int c0, int r1, int c1)
+    {
+      var o = ((DotSpatial.Controls.Map)map).PixelToProj(Point.Empty);
+      double s = ((DotSpatial.Controls.Map)map).PixelToProj(new Point(1, 0)).X - o.X;
+      Mouse(map, "OnMouseDown", (int)((1005 + 10 * c0 - o.X) / s), (int)((o.Y - 2195 + 10 * r0) / s));
+      Mouse(map, "OnMouseUp", (int)((1005 + 10 * c1 - o.X) / s), (int)((o.Y - 2195 + 10 * r1) / s));
+    }
 
     private static string[] Interop() => File.ReadAllLines(Path.Combine(saved, "interop.set"));
 
@@ -104,17 +115,15 @@ namespace Quatania.Tests
       {
         Mostra(f);
         Voce(f, "toolStripButtonSelect").PerformClick();
-        Control map = f.Controls.Find("map1", true)[0];
-        int w = map.ClientSize.Width, h = map.ClientSize.Height;
-        Mouse(map, "OnMouseDown", w * 2 / 5, h * 2 / 5);
-        Mouse(map, "OnMouseUp", w * 3 / 5, h * 7 / 10);
+        using (Quando("Warning", box => box.Close()))             // a refused selection says so
+          Trascina(f.Controls.Find("map1", true)[0], 0, 3, 5, 9);   // from the first row
         // the selection is no contour layer
         Assert.Equal("Calculate contours first!", Messaggio("Attenzione", Voce(f, "toolStripButtonImportContour").PerformClick));
         Voce(f, "toolStripButtonImport").PerformClick();
       }
       byte[] b = File.ReadAllBytes(Path.Combine(saved, "import.bin"));
       int rows = BitConverter.ToInt32(b, 0), cols = BitConverter.ToInt32(b, 4);
-      Assert.True(rows > 2 && cols > 2 && rows != cols);
+      Assert.Equal(new[] { 6, 7 }, new[] { rows, cols });
       Assert.Equal(16 + rows * cols * 27, b.Length);
       Assert.NotEqual(new byte[] { 255, 255, 255 }, b.Skip(16 + 24).Take(3));   // the legend's colour
     }
