@@ -52,6 +52,7 @@ namespace cdImportManager
         IMapRasterLayer curRasterLayer;                             //current raster layer on map
         IMapFeatureLayer curFeatureLayer;                           //current feature layer on map
         IMapFeatureLayer SHP_import_Feature_Layer;                  //feature layer for import (importType SHP)
+        IMapRasterLayer cropLayer;                                  //crop raster added by AddCropRaster
 
         #region Variabili di scambio e collegamento con l'apllicazione cdcp
         string path = "";                                           //path dell'applicazione
@@ -1216,7 +1217,7 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                 cropRaster.Save();
 
                 //Add a new file with the croppedCells to map 
-                map1.Layers.Add(cropRaster);
+                cropLayer = map1.Layers.Add(cropRaster);
                 cropRaster.Close();
             
                 //clear the selection
@@ -1242,16 +1243,27 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
             }
             else
             {
-                // The crop is found by "Crop" in its legend text, so any other raster whose legend
-                // text contains it is passed too.
-                fc.Layers = map1.GetRasterLayers().Where(t => t.LegendText.Contains("Crop")).ToArray();
+                fc.Layers = new[] { cropLayer };
             }
             if (fc.Layers.GetLength(0) <= 0)
             {
                 MessageBox.Show("No raster layer found!");
                 return;
             }
-            if (fc.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            DialogResult esito = fc.ShowDialog();
+
+            // Once the dialog closes, the temporary crop raster is deleted and removed from the map.
+            // A failed delete is ignored and the file stays on disk.
+            if (addedRow != 0)
+            {
+                try
+                {
+                    File.Delete(cropLayer.Filename);
+                }
+                catch(Exception ex) { }
+                map1.Layers.Remove(cropLayer);
+            }
+            if (esito != System.Windows.Forms.DialogResult.OK)
             {
               return;
             }
@@ -1309,22 +1321,6 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                     break;
             }
             isContourCalculated = true;
-
-            // Once contours exist, the temporary crop raster is deleted and removed from the map.
-            // A failed delete is ignored and the file stays on disk.
-            if (addedRow != 0)
-            {
-                IMapRasterLayer MRL = map1.GetRasterLayers().FirstOrDefault(t => t.LegendText.Contains("Crop"));
-                if (MRL != null)
-                {
-                    try
-                    {
-                        File.Delete(MRL.Filename);
-                    }
-                    catch(Exception ex) { }
-                    map1.Layers.Remove(MRL);
-                }
-            }
         }
 
         private void toolStripButtonSaveImage_Click(object sender, EventArgs e)

@@ -170,6 +170,36 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void CurveDiLivelloSulRitaglioDellaSelezione()
+    {
+      string tif = Copia("dem.tif"), dir = Path.GetDirectoryName(tif), crop = Path.Combine(dir, "Crop2024.tif");
+      File.Move(tif, crop);                                      // a raster whose name holds "Crop"
+      int offerti = 0;
+      using (ImportForm f = Apri(crop))
+      {
+        Mostra(f);
+        Control map = f.Controls.Find("map1", true)[0];
+        Voce(f, "toolStripButtonSelect").PerformClick();
+        Trascina(map, 2, 2, 8, 8);
+        Quando("Contours", fc => Premi(fc, "Cancel"));
+        Voce(f, "toolStripButtonContour").PerformClick();
+        Assert.False(File.Exists(Path.Combine(dir, "Crop2024_Crop.tif")));
+        Voce(f, "toolStripButtonSelect").PerformClick();
+        Trascina(map, 5, 7, 13, 12);
+        Quando("Contours", fc =>
+        {
+          offerti = ((ComboBox)fc.Controls.Find("comboLayer", true)[0]).Items.Count;
+          ((RadioButton)fc.Controls.Find("radioPolygon", true)[0]).Checked = true;
+          Premi(fc, "buttonOK");
+        });
+        Voce(f, "toolStripButtonContour").PerformClick();
+        Voce(f, "toolStripButtonImportContour").PerformClick();
+      }
+      Assert.Equal(1, offerti);                                  // the crop only
+      Assert.True(File.Exists(crop));
+    }
+
+    [Fact]
     public void ImportaImmagineConAngoliELegenda()
     {
       string tif = Copia("dem.tif");
