@@ -1203,7 +1203,7 @@ Line 6: F : y-coordinate of the center of the upper left pixel (shifted accordin
                     for (int c = 0; c <inRaster.NumColumns; c++)
                     {
                         //... if it's in the selected area, saves the cell in cropRaster
-                        if ((r < endSelRow) && (r > startSelRow) && (c < endSelCol) && (c > startSelCol))
+                        if ((r <= endSelRow) && (r >= startSelRow) && (c <= endSelCol) && (c >= startSelCol))
                         {
                             cropRaster.Value[r, c] = inRaster.Value[r, c];
                         }

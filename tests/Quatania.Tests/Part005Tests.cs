@@ -197,6 +197,8 @@ namespace Quatania.Tests
       }
       Assert.Equal(1, offerti);                                  // the crop only
       Assert.True(File.Exists(crop));
+      // the bands cover rows 5 to 13 and columns 7 to 12, edges included
+      Assert.Equal(9 * 6 * 100, Shapefile.ReadAllFeatures(Path.Combine(saved, "wfs_import.shp")).Sum(t => t.Geometry.Area), 6);
     }
 
     [Fact]
