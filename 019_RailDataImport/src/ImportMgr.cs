@@ -531,11 +531,12 @@ namespace RailDataImport
                 while (!parser.EndOfData)
                 {
                     string rowHeader = parser.ReadLine();
-                    // Only a "NAME" header is recognised here, unlike ReadCSVFile; the line name
-                    // comes from field 14 of the row that follows the header.
-                    if (rowHeader != null && rowHeader.Length >= 4 && rowHeader.Substring(0, 4).ToUpper() == "NAME")
+                    string upperHeader = (rowHeader ?? "").ToUpper();
+                    // The header is recognised as in ReadCSVFile; the line name comes from field
+                    // 14 of the row that follows the header.
+                    if (upperHeader.StartsWith("NAME") || upperHeader.StartsWith("NOME") || upperHeader.StartsWith("PRENOM"))
                     {
-                        delim = rowHeader.Substring(4, 1);
+                        delim = rowHeader.Substring(upperHeader.StartsWith("PRENOM") ? 6 : 4, 1);
                         parser.SetDelimiters(new string[] { delim });
                         string[] fields = parser.ReadFields();
                         linename = fields[14];

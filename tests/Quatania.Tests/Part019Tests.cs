@@ -165,6 +165,8 @@ namespace Quatania.Tests
 
       Assert.True(mgr.GetLineName(Csv(Intestazione, Righe[0]), out string linea));
       Assert.Equal("L1", linea);
+      Assert.True(mgr.GetLineName(Csv("PRENOM,CODE", riga), out linea));
+      Assert.Equal("L1", linea);
     }
 
     [Fact]
