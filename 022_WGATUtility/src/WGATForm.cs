@@ -456,7 +456,8 @@ namespace WGATUtility
         return;
       }
 
-      WgatUti.WriteOutlets();
+      if (WgatUti.HasOutlets())
+        WgatUti.WriteOutlets();
       string scriptText = WgatUti.GenerateScript(WGATutility.SCRIPT_TYPE.WATERSHED);
       rtb_DBI.Text = scriptText;
       Clipboard.SetText(rtb_DBI.Text);

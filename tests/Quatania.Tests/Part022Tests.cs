@@ -160,6 +160,27 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void SottobaciniSenzaSezioniScriptNegliAppunti()
+    {
+      Dem();
+      WGATutility u = new WGATutility();
+      u.ModelFiles.Add(WBT.Wm.Dem);
+      u.ModelType = WGATutility.MODEL_TYPE.ASC;
+      WGAT.Program.Esegui(u.GenerateScript(WGATutility.SCRIPT_TYPE.STREAMS));
+      using (WGATForm f = new WGATForm(Quatania.CDTranslatorMgd.IDizionarioFactoryMgd.getFactory().getDizionario("WGATUtility.dll"), false))
+      {
+        f.Show();
+        ((CheckBox)f.Controls.Find("ck_subbasins", true)[0]).Checked = true;
+        var t = new Timer { Interval = 100 };
+        t.Tick += (s, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(x => MessaggiMono.Testo(x) != null)?.Close();
+        t.Start();
+        typeof(WGATForm).GetMethod("b_script2_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+        t.Dispose();
+        Assert.Contains("\"Subbasins\"", Clipboard.GetText());
+      }
+    }
+
+    [Fact]
     public void SezioniInseriteComeBlocchiERiselezionate()
     {
       CadDrawing.Current = new CadDrawing();
