@@ -56,6 +56,10 @@ namespace Quatania.Tests
         Assert.Equal("90", Valore(f, "Velocità di progetto minima [km/h]"));
         Assert.Equal(new[] { "2", "3.750", "3.750" }, Corsie(f, "Sx").Cast<DataRowView>().Select(r => (string)r["Valore"]));
         Assert.NotNull(C<PictureBox>(f, "pictureBoxEsempio").Image);
+        C<ComboBox>(f, "comboBoxTipo").SelectedIndex = 1;
+        Quando("Nuova Personalizzata", m => m.DialogResult = DialogResult.Yes);
+        C<Button>(f, "buttonNuova").PerformClick();
+        C<ComboBox>(f, "comboBoxTipo").SelectedIndex = 0;
         Riga(f, "Velocità di progetto minima").Cells[1].Value = "100";
         Quando("Nuova Personalizzata", m => m.DialogResult = DialogResult.Yes);
         C<Button>(f, "buttonNuova").PerformClick();
@@ -68,6 +72,8 @@ namespace Quatania.Tests
       {
         Assert.Equal("Personalizzata 1", C<ComboBox>(f, "comboBoxPersonalizza").Text);
         Assert.Equal("100", Valore(f, "Velocità di progetto minima"));
+        C<ComboBox>(f, "comboBoxTipo").SelectedIndex = 1;
+        Assert.Equal("Standard", C<ComboBox>(f, "comboBoxPersonalizza").Text);
         C<ComboBox>(f, "comboBoxTipo").SelectedIndex = 2;
         Assert.Equal(new[] { "Standard" }, Voci(f, "comboBoxPersonalizza"));
         Assert.Equal("60", Valore(f, "Velocità di progetto minima"));

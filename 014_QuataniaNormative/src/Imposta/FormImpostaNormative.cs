@@ -705,8 +705,8 @@ namespace Quatania.Normative.Imposta
 			{
 				comboBoxTipo.Items.Add(dat.stringa);
 				// Only the first assignment of index 0 raises the type handler; later ones leave
-				// the index unchanged. The saved initial type is then applied once and reset to
-				// -1, so later standard changes do not reapply it.
+				// the index unchanged. The saved initial type and variant are then applied once and
+				// reset, so later type and standard changes do not reapply them.
 				comboBoxTipo.SelectedIndex = 0;
 
 				if(dat.intero == _tipoIniziale)
@@ -718,6 +718,7 @@ namespace Quatania.Normative.Imposta
 			{
 				comboBoxTipo.SelectedIndex = normaIniziale;
 				_tipoIniziale = -1;
+				_personalizzata = "";
 			}
 		}
 
