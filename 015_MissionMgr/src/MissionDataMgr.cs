@@ -1925,7 +1925,7 @@ namespace MissionMgr
             CADDatoArrayMgd curLeg_pnts = new CADDatoArrayMgd();
 
             double realonline = 0;
-            while (realonline < space_leg)
+            while (realonline < space_leg + 1e-03)
             {
                 pt3d = leg_pnts[index];
                 // The last point always closes the final leg, however short that leg is.
@@ -1941,10 +1941,10 @@ namespace MissionMgr
                 }
 
                 realonline = realonline + Math.Sqrt(Math.Pow((pt3d0.x - pt3d.x), 2) + Math.Pow((pt3d0.y - pt3d.y), 2) + Math.Pow((pt3d0.z - pt3d.z), 2));
-                // The vertex that crosses the leg length is added but the index is not advanced.
-                // That point therefore closes this leg and also opens the next one, so legs join
-                // without a gap.
-                if (realonline > space_leg)
+                // The vertex that crosses the leg length (by more than the millimetre the heights
+                // are truncated to) is added but the index is not advanced. That point therefore
+                // closes this leg and also opens the next one, so legs join without a gap.
+                if (realonline > space_leg + 1e-03)
                 {
                     curLeg_pnts.Add(count = count + 1, pt3d);
                     // a segment longer than a leg is a leg of its own

@@ -128,6 +128,12 @@ namespace Quatania.Tests
 
     private string Risultati { get { return testi["textRisultati"]; } }
 
+    // le lunghezze delle tratte elencate nei risultati
+    private IEnumerable<string> Tratte
+    {
+      get { return Risultati.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(r => r.Split(' ')[r.Split(' ').Length - 2]); }
+    }
+
     private static List<CadEntity> SulLayer(string layer, int tipo)
     {
       return CadDrawing.Current.Entita.Where(e => !e.Cancellata && e.Layer == layer && e.Tipo == tipo).ToList();
@@ -239,6 +245,7 @@ namespace Quatania.Tests
       // tratte di 240 m, che insieme fanno la rotta 3D
       string[] righe = Risultati.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
       Assert.True(righe.Length >= 3);
+      Assert.Equal(new[] { "240", "240", "238.529" }, Tratte);
       double l = 0;
       for (int i = 1; i < p.Count; i++)
         l += Math.Sqrt(Math.Pow(p[i].x - p[i - 1].x, 2) + Math.Pow(p[i].y - p[i - 1].y, 2) + Math.Pow(p[i].z - p[i - 1].z, 2));
