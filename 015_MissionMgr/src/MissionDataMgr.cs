@@ -1882,16 +1882,19 @@ namespace MissionMgr
                 }
 
                 realonlinecounter = realonlinecounter + Math.Sqrt(Math.Pow((pt2.x - pt1.x), 2) + Math.Pow((pt2.y - pt1.y), 2) + Math.Pow((pt2.z - pt1.z), 2));
-                // When the cumulative 3D length passes the next leg mark, the matching point
-                // sampled on the route is inserted after the current vertex. Leg boundaries then
+                // When the cumulative 3D length passes leg marks, the point sampled on the route
+                // for each mark is inserted after the current vertex. Leg boundaries then
                 // fall at exact distances. centerpos must not run past legpositions, which holds
                 // as long as polylen matches the length of this vertex list.
                 if (realonlinecounter > nextlegpos)
                 {
                     currentleg_datarr_aux.Add(pt1);
-                    currentleg_datarr_aux.Add(legpositions[centerpos]._pt);
-                    nextlegpos += spacebetmodels;
-                    centerpos++;
+                    while (realonlinecounter > nextlegpos)
+                    {
+                        currentleg_datarr_aux.Add(legpositions[centerpos]._pt);
+                        nextlegpos += spacebetmodels;
+                        centerpos++;
+                    }
                     i++; //i = i+1;
                 }
                 else
@@ -1947,7 +1950,7 @@ namespace MissionMgr
                 if (realonline > space_leg + 1e-03)
                 {
                     curLeg_pnts.Add(count = count + 1, pt3d);
-                    // a segment longer than a leg is a leg of its own
+                    // a leg closing on its first point takes the next one too, so the index moves on
                     if (count == 0)
                         curLeg_pnts.Add(count = count + 1, leg_pnts[index = index + 1]);
                     break;

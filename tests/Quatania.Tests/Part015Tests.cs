@@ -260,6 +260,8 @@ namespace Quatania.Tests
       Premi("buttonTratte");
       Esegui();
       Assert.StartsWith("Tratte: ", Risultati);
+      // tratte di 8 m sui lati più lunghi, fino alla fine della rotta di 715.551 m
+      Assert.Equal(Enumerable.Repeat("8", 89).Concat(new[] { "3.551" }), Tratte);
     }
 
     [Fact]
