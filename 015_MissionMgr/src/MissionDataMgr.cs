@@ -1049,9 +1049,9 @@ namespace MissionMgr
                     {
                         // These choose the two perpendiculars to the flight direction:
                         // direction_inc1 is where passes grow, and direction_inc2 backs away.
-                        // Cos(π/4) splits mostly-horizontal directions from diagonal ones. An
-                        // angle in neither band leaves both increments at 0.
-                        if (Math.Cos(Direction_angle) > Math.Cos(Math.PI / 4))
+                        // Cos(π/4) splits mostly-horizontal directions, 45° included as in
+                        // GetInitSegment, from steep ones.
+                        if (Math.Cos(Direction_angle) >= Math.Cos(Math.PI / 4))
                         {
                             direction_inc1 = Direction_angle + Math.PI / 2;
                             direction_inc2 = Direction_angle - Math.PI / 2;

@@ -329,6 +329,12 @@ namespace Quatania.Tests
       Premi("buttonDuePunti");
       Esegui();
       Assert.Equal(Math.PI, form.Data.Direction_angle, 9);
+      // a 45°, la rotta
+      Risposte(area.Handle, "0,0", "10,10");
+      Dati();
+      Premi("buttonArea", "buttonDuePunti", "buttonRotta");
+      Esegui();
+      Assert.Equal(6, SulLayer("DRONE-ROTTA", 10022).Single().Punti().Count);
     }
 
     [Fact]
