@@ -1425,6 +1425,7 @@ namespace MissionMgr
                     pt1.x = Seg_lowx._endpt.x;
                     pt1.y = Seg_lowx._endpt.y;
                     pt1.z = Seg_lowx._endpt.z;
+                    pt1.x = pt1.x + space_track;
                     paralelline_pt.y = TR.y + own_add;
                     paralelline_pt.x = pt1.x;
                     pt3.y = paralelline_pt.y;

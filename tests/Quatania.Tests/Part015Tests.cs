@@ -199,6 +199,21 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void RottaRipidaConLeStrisciateComeVersoNord()
+    {
+      Disegno();
+      linea = Entita(10020, "0", 0, -20, 0, 30, 300, 0);
+      Risposte(area.Handle, linea.Handle);
+      Dati();
+      Premi("buttonArea", "buttonLinea", "buttonRotta");
+      Esegui();
+      // sul lato in alto: la prima strisciata a 72 m dall'angolo, le altre ogni 112 m di traverso
+      double s = 112 / Math.Sin(form.Data.Direction_angle);
+      Assert.Equal(new[] { 72, 72 + s, 72 + 2 * s }.Select(x => Math.Round(x, 6)),
+        SulLayer("DRONE-ROTTA", 10022).Single().Punti().Where(v => Math.Abs(v.y - Y0 - 200) < 1e-6).Select(v => Math.Round(v.x - X0, 6)));
+    }
+
+    [Fact]
     public void RottaSulRettangoloDiInviluppo()
     {
       Disegno();
