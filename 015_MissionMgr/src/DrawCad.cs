@@ -74,8 +74,8 @@ namespace MissionMgr
         }
         /// <summary>
         /// Returns the four corners of the ground footprint around center, axis-aligned, in the
-        /// order top-left, bottom-left, bottom-right, top-right. For angles from 0 to π/4 the image
-        /// height lies along x; above π/4 the width does.
+        /// order top-left, bottom-left, bottom-right, top-right. For directions within π/4 of the x
+        /// axis the image height lies along x; otherwise the width does.
         /// </summary>
         void GetRectPoints(Point3DMgd center, MissionDataMgr data,
               out Point3DMgd tl_pt0, out Point3DMgd bl_pt1, out Point3DMgd br_pt2, out Point3DMgd tr_pt3)
@@ -85,7 +85,7 @@ namespace MissionMgr
             // A negative Direction_angle matches neither branch, so both half sizes stay 0 and all
             // four corners collapse onto center. Example: height 100 and width 60 at angle 0 give
             // corners at x±50, y±30.
-            if (data.Direction_angle >= 0 && data.Direction_angle <= Math.PI / 4)
+            if (data.Direction_angle >= 0 && Math.Abs(Math.Cos(data.Direction_angle)) >= Math.Cos(Math.PI / 4))
             {
                 mult_w = data.Ground_img_height / 2;
                 mult_h = data.Ground_img_width / 2;

@@ -917,10 +917,10 @@ namespace MissionMgr
                 double min_distance = 0;
                 double distance_to_travel = 0;
 
-                // Angles up to π/4 give passes along x that step up in y. Larger angles give
-                // passes along y that step right in x. Negative angles match neither branch,
-                // leaving a single pass at the origin.
-                if (Direction_angle >= 0 && Direction_angle <= Math.PI / 4)
+                // Directions within π/4 of the x axis give passes along x that step up in y. The
+                // others give passes along y that step right in x. Negative angles match neither
+                // branch, leaving a single pass at the origin.
+                if (Direction_angle >= 0 && Math.Abs(Math.Cos(Direction_angle)) >= Math.Cos(Math.PI / 4))
                 {
                     UL0.x = BL.x;
                     UL0.y = BL.y;
@@ -955,7 +955,7 @@ namespace MissionMgr
                     Point3DMgd ULeven = new Point3DMgd();
                     ULeven.z = Mission_elev;
 
-                    if (Direction_angle >= 0 && Direction_angle <= Math.PI / 4)
+                    if (Direction_angle >= 0 && Math.Abs(Math.Cos(Direction_angle)) >= Math.Cos(Math.PI / 4))
                     {
                         ULodd.x = BL.x;
                         ULodd.y = distance_to_travel;

@@ -217,12 +217,20 @@ namespace Quatania.Tests
     public void RottaSulRettangoloDiInviluppo()
     {
       Disegno();
-      Risposte(area.Handle, linea.Handle);
+      // la stessa linea disegnata da destra a sinistra
+      CadEntity inversa = Entita(10020, "0", 300, 10, 0, 0, -20, 0);
+      Risposte(area.Handle, linea.Handle, inversa.Handle);
       Dati();
       azioni.Enqueue(f => ((CheckBox)f.Controls.Find("checkInviluppo", true)[0]).Checked = true);
       Premi("buttonArea", "buttonLinea", "buttonRotta");
+      List<double> prima = null;
+      azioni.Enqueue(f => prima = SulLayer("DRONE-ROTTA", 10022).Single().Punti().SelectMany(v => new[] { v.x - X0, v.y - Y0 }).ToList());
+      Premi("buttonLinea", "buttonRotta", "buttonFoto");
       Esegui();
-      Assert.Equal(new[] { 0.0, 0, 300, 0, 300, 112, 0, 112 }, SulLayer("DRONE-ROTTA", 10022).Single().Punti().SelectMany(v => new[] { v.x - X0, v.y - Y0 }));
+      Assert.Equal(new[] { 0.0, 0, 300, 0, 300, 112, 0, 112 }, prima);
+      Assert.Equal(prima, SulLayer("DRONE-ROTTA", 10022).Single().Punti().SelectMany(v => new[] { v.x - X0, v.y - Y0 }));
+      List<Point3DMgd> c = SulLayer("DRONE-FOTO", 10022)[0].Punti();
+      Assert.Equal(120, c.Max(v => v.x) - c.Min(v => v.x), 6);
     }
 
     [Fact]
