@@ -1117,9 +1117,11 @@ namespace MissionMgr
                     pt3.z = oldpt3.z;
 
                     // The sweep starts 40 units before the lower bound and runs to 4 track
-                    // spacings past the upper bound, so the loop count alone sets the number of
-                    // passes. With bounds 0..1000 and spacing 112, the loop runs about 13 times.
+                    // spacings past the bounding box's width across the direction, so the loop
+                    // count alone sets the number of passes, also from a start moved back. With a
+                    // width of 1000 and spacing 112, the loop runs about 13 times.
                     // Passes that miss the survey just add no points.
+                    upperbound = lowerbound + Math.Abs(Math.Sin(Direction_angle)) * (TR.x - BL.x) + Math.Abs(Math.Cos(Direction_angle)) * (TR.y - BL.y);
                     double min_lowerbound = lowerbound - 40;
                     int count = -1;
                     bool direction_l2r = true;

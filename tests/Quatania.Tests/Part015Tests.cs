@@ -214,6 +214,21 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void RottaObliquaCopreLArea()
+    {
+      CadDrawing.Current = new CadDrawing();
+      area = Entita(10022, "AREA", 0, 0, 0, 700, 0, 0, 700, 300, 0, 0, 300, 0);
+      linea = Entita(10020, "0", 0, 0, 0, Math.Cos(40 * Math.PI / 180), Math.Sin(40 * Math.PI / 180), 0);
+      Risposte(area.Handle, linea.Handle);
+      Premi("buttonArea", "buttonLinea", "buttonRotta");
+      Esegui();
+      // di traverso alla direzione, l'ultima strisciata sta entro mezzo fotogramma dall'angolo più lontano
+      double a = form.Data.Direction_angle;
+      double d = SulLayer("DRONE-ROTTA", 10022).Single().Punti().Max(v => -(v.x - X0) * Math.Sin(a) + (v.y - Y0) * Math.Cos(a));
+      Assert.InRange(300 * Math.Cos(a) - d, 0, form.Data.Ground_img_width / 2);
+    }
+
+    [Fact]
     public void RottaSulRettangoloDiInviluppo()
     {
       Disegno();
