@@ -243,38 +243,11 @@ namespace Quatania.Tests
       CadEntity muro = Bim.Oggetto(10042, "BIM_MURO", 8);
       Gestione(f =>
       {
-        TreeView tv = Bim.C<TreeView>(f, "tvPQset");
-        tv.SelectedNode = Bim.Nodo(tv, "Property Set Utente");
-        Bim.AllApertura<AddPQSetForm>(a =>
-        {
-          Bim.C<TextBox>(a, "tb_nome").Text = "Pset_Utente";
-          DataGridView g = Bim.C<DataGridView>(a, "griglia");
-          g.Rows.Add("Nota", "IfcText");
-          g.Rows.Add("Peso", "IfcReal");
-          g.Rows.Add("Codice", "IfcLabel");
-          Bim.Ok(a);
-        });
-        Bim.Invoca(f, "cmsTV_Aggiungi_Click");
-        tv.SelectedNode = Bim.Nodo(tv, "Quantity Set Utente");
-        Bim.AllApertura<AddPQSetForm>(a =>
-        {
-          Bim.C<TextBox>(a, "tb_nome").Text = "Qto_Utente";
-          DataGridView g = Bim.C<DataGridView>(a, "griglia");
-          g.Rows.Add("Lung", "CD_LENGTH");
-          g.Rows.Add("Peso", "Q_WEIGHT");
-          Bim.Ok(a);
-        });
-        Bim.Invoca(f, "cmsTV_Aggiungi_Click");
+        Nuovo(f, "Property Set Utente", "Pset_Utente", "Nota", "IfcText", "Peso", "IfcReal", "Codice", "IfcLabel");
+        Nuovo(f, "Quantity Set Utente", "Qto_Utente", "Lung", "CD_LENGTH", "Peso", "Q_WEIGHT");
         // a set of a class with no catalogue file (Cordolo, IfcKerb) is its own
         Bim.C<ComboBox>(f, "cb_IfcObj").SelectedValue = 2;
-        tv.SelectedNode = Bim.Nodo(tv, "Property Set Utente");
-        Bim.AllApertura<AddPQSetForm>(a =>
-        {
-          Bim.C<TextBox>(a, "tb_nome").Text = "Pset_Cordolo";
-          Bim.C<DataGridView>(a, "griglia").Rows.Add("Nota", "IfcText");
-          Bim.Ok(a);
-        });
-        Bim.Invoca(f, "cmsTV_Aggiungi_Click");
+        Nuovo(f, "Property Set Utente", "Pset_Cordolo", "Nota", "IfcText");
       });
       Assert.Contains("\"Nota\": \"IfcText\"", File.ReadAllText(cd + "CDBIM\\PropertySet\\IfcWall__Custom.pset"));
       Assert.DoesNotContain("Pset_Cordolo", File.ReadAllText(cd + "CDBIM\\PropertySet\\IfcWall__Custom.pset"));
@@ -341,6 +314,21 @@ namespace Quatania.Tests
         Assert.Equal("", lista[1].PreEditName);
         Assert.True(lista[1].Values.ContainsKey("Nota"));
       }
+    }
+
+    // a user set added under the group node, with its fields (name, type)
+    private static void Nuovo(FormPQSet f, string gruppo, string nome, params string[] campi)
+    {
+      TreeView tv = Bim.C<TreeView>(f, "tvPQset");
+      tv.SelectedNode = Bim.Nodo(tv, gruppo);
+      Bim.AllApertura<AddPQSetForm>(a =>
+      {
+        Bim.C<TextBox>(a, "tb_nome").Text = nome;
+        for (int i = 0; i < campi.Length; i += 2)
+          Bim.C<DataGridView>(a, "griglia").Rows.Add(campi[i], campi[i + 1]);
+        Bim.Ok(a);
+      });
+      Bim.Invoca(f, "cmsTV_Aggiungi_Click");
     }
 
     private static void Gestione(Action<FormPQSet> azione)
