@@ -55,10 +55,9 @@ namespace Quatania.CDChartGDI
             sFormat.Alignment = StringAlignment.Center;
             sFormat.LineAlignment = StringAlignment.Far;
 
-            // Only the first series of the procedure is drawn, so the procedure must hold at least
-            // one series.
-            int cntVal = _procedure[0].Count();
-            Pen pe = new Pen(_procedure[0].SerieColor);
+            // Only the first series of the procedure is drawn; with no series the band stays empty.
+            int cntVal = _procedure.Count() > 0 ? _procedure[0].Count() : 0;
+            Pen pe = new Pen(cntVal > 0 ? _procedure[0].SerieColor : Color.Black);
             // A serie color with ARGB value zero is fully transparent, so black is used to keep
             // the lines visible.
             if (pe.Color.ToArgb() == 0)

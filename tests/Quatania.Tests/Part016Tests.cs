@@ -126,6 +126,16 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void UnaBandaProgressiveSenzaSerieRestaVuota()
+    {
+      IChartProcedure prog = Procedura("Progressive", CDChartType.Chainage);
+      prog.RemoveChartSerie(0);
+      using (Bitmap b = new Bitmap(601, 400))
+      using (Graphics g = Graphics.FromImage(b))
+        Assert.Null(Record.Exception(() => ChartBandFactoryClass.GetFactory().GetChartBand(prog).Draw(g)));
+    }
+
+    [Fact]
     public void ITipiDiLineaDiventanoTratteggi()
     {
       Assert.Equal(DashStyle.Dash, ChartUtility.ConvertPenStyle("tratteggiata"));
