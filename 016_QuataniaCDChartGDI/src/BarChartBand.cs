@@ -332,9 +332,11 @@ namespace Quatania.CDChartGDI
         /// <param name="isValid">validità del valore</param>
         public override void UpdateVal(double val, bool isValid)
         {
-            // Runs once per enable: _updateActive is cleared at the end, so later values are
-            // ignored until it is set again.
-            if (_updateActive & isValid)
+            // Runs once per enable: _updateActive is cleared whether the value is taken, refused
+            // or cancelled, so later values are ignored until it is set again.
+            bool updateActive = _updateActive;
+            _updateActive = false;
+            if (updateActive & isValid)
             {
                 int elements = _procedure[_selectedSerie].Count();
 
@@ -372,7 +374,6 @@ namespace Quatania.CDChartGDI
                 }
                 ModifyValue(new PointF((float)pnt.XValue, (float)pnt.YValue), true);
                 base.Invalidate();
-                _updateActive = false;
             }
         }
         /// <summary>

@@ -126,6 +126,23 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void UnValoreRifiutatoChiudeLaModificaDelPunto()
+    {
+      IChart chart = Grafico(out _, out IChartProcedure stati);
+      int ridisegni = 0;
+      chart.SetInvalidateHandler(() => ridisegni++);
+      int y;
+      for (y = 0; y < 400 && ridisegni == 0; y++)
+        chart.MouseMove(new Point(300, y), false, false, false, false, false, new StringBuilder());
+      chart.MouseDoubleClick(new Point(300, y));
+      // oltre il punto seguente: rifiutato
+      chart.UpdateValue(700, true);
+      // il valore dopo appartiene a un'altra modifica
+      chart.UpdateValue(250, true);
+      Assert.Equal(300, stati[0][1].XValue);
+    }
+
+    [Fact]
     public void UnaBandaProgressiveSenzaSerieRestaVuota()
     {
       IChartProcedure prog = Procedura("Progressive", CDChartType.Chainage);
