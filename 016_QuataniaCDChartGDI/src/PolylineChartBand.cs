@@ -787,7 +787,11 @@ namespace Quatania.CDChartGDI
 		/// <param name="isValid">False if the val is not in desired range</param>
 		public override void UpdateVal(double val, bool isValid)
 		{
-			if (_updateActive & isValid)
+			// Any value, taken, refused or cancelled, ends the edit: _updateActive stays clear
+			// until it is set again.
+			bool updateActive = _updateActive;
+			_updateActive = false;
+			if (updateActive & isValid)
 			{
 				int c = _procedure[_selectedSerie].Count();
 				if (_selectedGripIndex > 0)
@@ -819,9 +823,6 @@ namespace Quatania.CDChartGDI
 
 				ModifyValue(new PointF((float)csp.XValue, (float)csp.YValue), true);
 				Invalidate();
-				// One accepted edit clears _updateActive, so further calls are ignored until it is
-				// set again.
-				_updateActive = false;
 			}
 		}
 

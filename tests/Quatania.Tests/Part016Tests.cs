@@ -128,7 +128,7 @@ namespace Quatania.Tests
     [Fact]
     public void UnValoreRifiutatoChiudeLaModificaDelPunto()
     {
-      IChart chart = Grafico(out _, out IChartProcedure stati);
+      IChart chart = Grafico(out IChartProcedure quote, out IChartProcedure stati);
       int ridisegni = 0;
       chart.SetInvalidateHandler(() => ridisegni++);
       int y;
@@ -137,9 +137,14 @@ namespace Quatania.Tests
       chart.MouseDoubleClick(new Point(300, y));
       // oltre il punto seguente: rifiutato
       chart.UpdateValue(700, true);
+      for (y = 0, ridisegni = 0; y < 400 && ridisegni == 0; y++)
+        chart.MouseMove(new Point(200, y), false, false, false, false, false, new StringBuilder());
+      chart.MouseDoubleClick(new Point(200, y));
+      chart.UpdateValue(0, false);
       // il valore dopo appartiene a un'altra modifica
       chart.UpdateValue(250, true);
       Assert.Equal(300, stati[0][1].XValue);
+      Assert.Equal(30, quote[0][1].YValue);
     }
 
     [Fact]
