@@ -193,15 +193,15 @@ namespace Quatania.CDStyle
                             // report -1.
                             if (datomgd.intero >= 0)
                             {
-                                // The state before an On point is taken as Off and before an Off
-                                // point as On, since the later point marks a change.
+                                // The rows before a point take its state, as the chart draws
+                                // each point's state back to the previous point.
                                 if (datomgd.intero == (int)ChartPointState.On)
                                 {
-                                    curState = (int)ChartPointState.Off;
+                                    curState = (int)ChartPointState.On;
                                 }
                                 else if (datomgd.intero == (int)ChartPointState.Off)
                                 {
-                                    curState = (int)ChartPointState.On;
+                                    curState = (int)ChartPointState.Off;
                                 }
                                 else if (datomgd.intero == (int)ChartPointState.Error)
                                 {

@@ -150,6 +150,24 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void GliStatiInTabellaSeguonoIlGrafico()
+    {
+      IChartProcedure verifiche = Part016Tests.Procedura("Verifiche", CDChartType.StatusSerie);
+      verifiche.RemoveChartSerie(0);
+      ChartPointState v = ChartPointState.Valid, i = ChartPointState.Invalid;
+      verifiche.AddChartSerie(Stati("VIS_ARR", 0.0, v, 150.0, i, 320.0, v, 450.0, i, 600.0, v));
+      verifiche.AddChartSerie(Stati("VIS_SOR", 0.0, v, 90.0, i, 260.0, v, 500.0, i, 600.0, v));
+      using (FormTable f = new FormTable())
+      {
+        f.Show();
+        f.UpdateData(new[] { verifiche });
+        DataGridView g = (DataGridView)f.Controls.Find("griglia", true)[0];
+        // righe 0 90 150 260 320 450 500 600: fra due punti vale lo stato del punto seguente
+        Assert.Equal(new object[] { false, true, true, false, false, true, false, false }, g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+      }
+    }
+
+    [Fact]
     public void LeProprietaDellaProceduraSiLeggonoESiScrivonoNellaGriglia()
     {
       IChartProcedure quote = Part016Tests.Procedura("Quote", CDChartType.Polyline, 0, 10);
