@@ -227,7 +227,7 @@ namespace Quatania.CDStyle
                                     {
                                         if (proc[i][j].XValue < _prog && _prog <= proc[i][j + 1].XValue)
                                         {
-                                            int x = _data[dato.tipo - 2].PointIndex;
+                                            int x = _dataTableProcedure.Dati.IndexOf(this);
                                             // A state change is needed only when the new state
                                             // differs from the point that ends the segment and a
                                             // preceding record exists.

@@ -150,12 +150,13 @@ namespace Quatania.Tests
     }
 
     [Fact]
-    public void GliStatiInTabellaSeguonoIlGrafico()
+    public void GliStatiInTabellaSeguonoIlGraficoELaSpuntaCambiaSoloIlSuoTratto()
     {
       IChartProcedure verifiche = Part016Tests.Procedura("Verifiche", CDChartType.StatusSerie);
       verifiche.RemoveChartSerie(0);
       ChartPointState v = ChartPointState.Valid, i = ChartPointState.Invalid;
-      verifiche.AddChartSerie(Stati("VIS_ARR", 0.0, v, 150.0, i, 320.0, v, 450.0, i, 600.0, v));
+      IChartSerie arr = Stati("VIS_ARR", 0.0, v, 150.0, i, 320.0, v, 450.0, i, 600.0, v);
+      verifiche.AddChartSerie(arr);
       verifiche.AddChartSerie(Stati("VIS_SOR", 0.0, v, 90.0, i, 260.0, v, 500.0, i, 600.0, v));
       using (FormTable f = new FormTable())
       {
@@ -164,6 +165,8 @@ namespace Quatania.Tests
         DataGridView g = (DataGridView)f.Controls.Find("griglia", true)[0];
         // righe 0 90 150 260 320 450 500 600: fra due punti vale lo stato del punto seguente
         Assert.Equal(new object[] { false, true, true, false, false, true, false, false }, g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+        g.Rows[4].Cells[1].Value = true;
+        Assert.Equal("0V 150I 260V 320I 320V 450I 600V", string.Join(" ", Enumerable.Range(0, arr.Count()).Select(k => arr[k].XValue + (arr[k].PointState == v ? "V" : "I"))));
       }
     }
 
