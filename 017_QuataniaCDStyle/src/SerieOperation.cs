@@ -16,19 +16,20 @@ namespace Quatania.CDStyle
         }
 
         /// <summary>
-        /// Reads only the first two series for the code, so fewer than two series makes this throw.
+        /// The code names every series, each with its group in brackets when it has one.
         /// </summary>
         public static IChartSerie LogicAnd(List<IChartSerie> series)
         {
-            string firstName = series[0].Code;
-            if (series[0].GroupName != "")
-                firstName += "(" + series[0].GroupName + ")";
-            string secondName = series[1].Code;
-            if (series[1].GroupName != "")
-                secondName += "(" + series[1].GroupName + ")";
+            string names = "";
+            foreach (var serie in series)
+            {
+                names += "#" + serie.Code;
+                if (serie.GroupName != "")
+                    names += "(" + serie.GroupName + ")";
+            }
 
             IChartSerie andSerie = ChartElementFactory.CreateChartSerie();
-            andSerie.Code = "#LAND#" + firstName + "#" + secondName;
+            andSerie.Code = "#LAND" + names;
             andSerie.SerieColor = Color.Empty;
             // Collects every distinct X value of all series, compared as float, with one result
             // slot per X.
@@ -132,16 +133,17 @@ namespace Quatania.CDStyle
                 return null;
 
             IChartSerie ULSerie=ChartElementFactory.CreateChartSerie();
-            string firstName = series[0].Code;
-            if (series[0].GroupName != "")
-                firstName += "(" + series[0].GroupName + ")";
-            string secondName = series[1].Code;
-            if (series[1].GroupName != "")
-                secondName += "(" + series[1].GroupName + ")";
+            string names = "";
+            foreach (var serie in series)
+            {
+                names += "#" + serie.Code;
+                if (serie.GroupName != "")
+                    names += "(" + serie.GroupName + ")";
+            }
             if (lower)
-                ULSerie.Code = "#LLIMIT#" + firstName + "#" + secondName;
+                ULSerie.Code = "#LLIMIT" + names;
             else
-                ULSerie.Code = "#ULIMIT#" + firstName + "#" + secondName;
+                ULSerie.Code = "#ULIMIT" + names;
             ULSerie.SerieColor = Color.LightGoldenrodYellow;
 
             List<Segment>[] polylines = new List<Segment>[2];

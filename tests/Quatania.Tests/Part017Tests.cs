@@ -59,6 +59,7 @@ namespace Quatania.Tests
       Assert.Equal(new[] { ChartPointState.CPS_FALSE, ChartPointState.CPS_TRUE, ChartPointState.CPS_TRUE, ChartPointState.CPS_FALSE },
         Enumerable.Range(0, and.Count()).Select(i => and[i].PointState).ToArray());
       Assert.Equal(Color.Red.ToArgb(), and[1].Color.ToArgb());
+      Assert.Equal("#LAND#S1#S2(G)#S1", SerieOperation.LogicAnd(new List<IChartSerie> { a, b, a }).Code);
     }
 
     [Fact]
@@ -68,6 +69,7 @@ namespace Quatania.Tests
       IChartSerie b = Serie("B", 0, 15, 100, 5, 200, 15);
       IChartSerie min = SerieOperation.SearchULSerie(new List<IChartSerie> { a, b }, true);
       Assert.Equal("#LLIMIT#A#B", min.Code);
+      Assert.Equal("#LLIMIT#A#B#A", SerieOperation.SearchULSerie(new List<IChartSerie> { a, b, a }, true).Code);
       Assert.Equal(new[] { 0, 10, 25, 12.5, 100, 5, 175, 12.5, 200, 10 }, Punti(min));
       IChartSerie max = SerieOperation.SearchULSerie(new List<IChartSerie> { a, b }, false);
       Assert.Equal(new[] { 0, 15, 25, 12.5, 100, 20, 175, 12.5, 200, 15 }, Punti(max));
