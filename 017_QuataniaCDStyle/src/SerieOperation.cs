@@ -15,10 +15,8 @@ namespace Quatania.CDStyle
             public PointF endPoint;
         }
 
-        /// <summary>
-        /// The code names every series, each with its group in brackets when it has one.
-        /// </summary>
-        public static IChartSerie LogicAnd(List<IChartSerie> series)
+        // "#code(group)" for every series, the group only when it has one
+        private static string NomiSerie(List<IChartSerie> series)
         {
             string names = "";
             foreach (var serie in series)
@@ -27,6 +25,15 @@ namespace Quatania.CDStyle
                 if (serie.GroupName != "")
                     names += "(" + serie.GroupName + ")";
             }
+            return names;
+        }
+
+        /// <summary>
+        /// The code names every series, each with its group in brackets when it has one.
+        /// </summary>
+        public static IChartSerie LogicAnd(List<IChartSerie> series)
+        {
+            string names = NomiSerie(series);
 
             IChartSerie andSerie = ChartElementFactory.CreateChartSerie();
             andSerie.Code = "#LAND" + names;
@@ -133,13 +140,7 @@ namespace Quatania.CDStyle
                 return null;
 
             IChartSerie ULSerie=ChartElementFactory.CreateChartSerie();
-            string names = "";
-            foreach (var serie in series)
-            {
-                names += "#" + serie.Code;
-                if (serie.GroupName != "")
-                    names += "(" + serie.GroupName + ")";
-            }
+            string names = NomiSerie(series);
             if (lower)
                 ULSerie.Code = "#LLIMIT" + names;
             else
