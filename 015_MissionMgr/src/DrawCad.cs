@@ -85,7 +85,7 @@ namespace MissionMgr
             // A negative Direction_angle matches neither branch, so both half sizes stay 0 and all
             // four corners collapse onto center. Example: height 100 and width 60 at angle 0 give
             // corners at x±50, y±30.
-            if (data.Direction_angle >= 0 && Math.Abs(Math.Cos(data.Direction_angle)) >= Math.Cos(Math.PI / 4))
+            if (data.Direction_along_x)
             {
                 mult_w = data.Ground_img_height / 2;
                 mult_h = data.Ground_img_width / 2;

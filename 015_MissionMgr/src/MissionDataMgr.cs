@@ -407,6 +407,17 @@ namespace MissionMgr
                 _direction_angle = value;
             }
         }
+        /// <summary>
+        /// True for a direction within π/4 of the x axis, either way: passes and footprints then
+        /// run along x. False for a negative (unset) angle.
+        /// </summary>
+        internal bool Direction_along_x
+        {
+            get
+            {
+                return _direction_angle >= 0 && Math.Abs(Math.Cos(_direction_angle)) >= Math.Cos(Math.PI / 4);
+            }
+        }
         [XmlIgnore]
         public double Angletri
         {
@@ -920,7 +931,7 @@ namespace MissionMgr
                 // Directions within π/4 of the x axis give passes along x that step up in y. The
                 // others give passes along y that step right in x. Negative angles match neither
                 // branch, leaving a single pass at the origin.
-                if (Direction_angle >= 0 && Math.Abs(Math.Cos(Direction_angle)) >= Math.Cos(Math.PI / 4))
+                if (Direction_along_x)
                 {
                     UL0.x = BL.x;
                     UL0.y = BL.y;
@@ -955,7 +966,7 @@ namespace MissionMgr
                     Point3DMgd ULeven = new Point3DMgd();
                     ULeven.z = Mission_elev;
 
-                    if (Direction_angle >= 0 && Math.Abs(Math.Cos(Direction_angle)) >= Math.Cos(Math.PI / 4))
+                    if (Direction_along_x)
                     {
                         ULodd.x = BL.x;
                         ULodd.y = distance_to_travel;
