@@ -116,12 +116,6 @@ namespace Quatania.CDBIM_PQ_Set
       customPsetNode.ForeColor = Color.Blue;
       customQsetNode.ForeColor = Color.Blue;
 
-      // A class with no catalogue file gets empty lists, so sets added for it are its own.
-      if( !pqManager.Psets.ContainsKey( objClass ) )
-        pqManager.Psets.Add( objClass, new List<PropertySet>() );
-      if( !pqManager.Qsets.ContainsKey( objClass ) )
-        pqManager.Qsets.Add( objClass, new List<QuantitySet>() );
-
       if( pqManager.Psets.ContainsKey( objClass ) )
       {
         // psList and qsList refer to the manager's own lists, so adding, removing or editing sets
@@ -142,6 +136,12 @@ namespace Quatania.CDBIM_PQ_Set
           }
         } );
       }
+      else
+      {
+        // A class with no catalogue file gets an empty list, so sets added for it are its own.
+        psList = new List<PropertySet>();
+        pqManager.Psets.Add( objClass, psList );
+      }
 
       if( pqManager.Qsets.ContainsKey( objClass ) )
       {
@@ -160,6 +160,11 @@ namespace Quatania.CDBIM_PQ_Set
             tn.Tag = t;
           }
         } );
+      }
+      else
+      {
+        qsList = new List<QuantitySet>();
+        pqManager.Qsets.Add( objClass, qsList );
       }
 
       this.tvPQset.SelectedNode = rootNode;
