@@ -77,14 +77,14 @@ namespace Quatania.CDChartGDI
             // in 70 pixels give 70 / 7 = 10 pixels per row. With no visible series the divisor is
             // 1.
             int serieHeight = (int)(this._drawArea.Height / (numSeries * 2 + 1));
+            int row = 0;
             for (int i = 0; i < _procedure.Count(); i++)
             {
                 if (_procedure[i].IsVisible)
                 {
                     float previousProg = (float)_iniProg;
-                    // Placement uses the series index, not the visible-row index, so a hidden
-                    // series still leaves its gap and later rows can fall below the band.
-                    float yOrigin = serieHeight * (i * 2 + 1);
+                    // Placement uses the visible-row index, so a hidden series leaves no gap.
+                    float yOrigin = serieHeight * (row++ * 2 + 1);
                     for (int j = 0, pointsCount = _procedure[i].Count(); j < pointsCount; j++)
                     {
                         IChartSeriePoint pnt = _procedure[i][j];
@@ -195,12 +195,21 @@ namespace Quatania.CDChartGDI
             }
 
             int numSeries = _procedure.Count();
-            // Unlike Draw, every series counts here, so hit rows match the drawing only when all
-            // series are visible.
-            int serieHeight = (int)(this._drawArea.Height / (numSeries * 2 + 1));
-            bool found = false, inside = false;
+            // As in Draw, only visible series take a row, so hit rows match the drawing.
+            int visibleSeries = numSeries;
             for (int i = 0; i < numSeries; i++)
             {
+                if (_procedure[i].IsVisible == false)
+                    visibleSeries--;
+            }
+            int serieHeight = (int)(this._drawArea.Height / (visibleSeries * 2 + 1));
+            bool found = false, inside = false;
+            int row = -1;
+            for (int i = 0; i < numSeries; i++)
+            {
+                if (_procedure[i].IsVisible == false)
+                    continue;
+                row++;
                 for (int j = 0, pointsCount = _procedure[i].Count(); j < pointsCount; j++)
                 {
                     IChartSeriePoint pnt = _procedure[i][j];
@@ -251,7 +260,7 @@ namespace Quatania.CDChartGDI
                     }
                     else
                     {
-                        float yOrigin = serieHeight * (i * 2 + 1);
+                        float yOrigin = serieHeight * (row * 2 + 1);
                         // Within 10 progressive units of a point on its row, the grip is shown;
                         // the tolerance is in progressive, so its on-screen size changes with
                         // zoom.

@@ -148,6 +148,42 @@ namespace Quatania.Tests
     }
 
     [Fact]
+    public void UnaSerieNascostaNonTieneLaSuaRigaNelleBarre()
+    {
+      IChart chart = ChartFactoryClass.GetFactory().GetChart();
+      chart.Dimension(400, 601);
+      IChartProcedure stati = Procedura("Nascosta", CDChartType.Bar, 0, 0, 600, 0);
+      ((ChartSerie)stati[0]).IsVisible = false;
+      stati.AddChartSerie(Procedura("Seconda", CDChartType.Bar, 0, 0, 600, 0)[0]);
+      stati[1][1].PointState = ChartPointState.Invalid;
+      stati[0][1].Description = "Nascosta";
+      stati[1][1].Description = "Seconda";
+      chart.AddChartBand(stati);
+      var rossi = new System.Collections.Generic.List<int>();
+      using (Bitmap b = new Bitmap(601, 400))
+      {
+        using (Graphics g = Graphics.FromImage(b))
+          chart.Draw(g);
+        for (int y = 0; y < 400; y++)
+          if (b.GetPixel(300, y).ToArgb() == Color.Red.ToArgb())
+            rossi.Add(y);
+      }
+      // il tooltip della seconda serie sta sulle righe disegnate, la nascosta non ne ha
+      var sotto = new System.Collections.Generic.List<int>();
+      for (int y = 0; y < 400; y++)
+      {
+        StringBuilder tip = new StringBuilder();
+        chart.MouseMove(new Point(300, y), false, false, false, false, false, tip);
+        Assert.DoesNotContain("Nascosta", tip.ToString());
+        if (tip.ToString().Contains("Seconda"))
+          sotto.Add(y);
+      }
+      Assert.NotEmpty(rossi);
+      Assert.All(rossi, y => Assert.Contains(y, sotto));
+      Assert.InRange(sotto.Count, rossi.Count, rossi.Count + 1);
+    }
+
+    [Fact]
     public void UnaBandaProgressiveSenzaSerieRestaVuota()
     {
       IChartProcedure prog = Procedura("Progressive", CDChartType.Chainage);
