@@ -794,20 +794,21 @@ namespace Quatania.CDChartGDI
 			if (updateActive & isValid)
 			{
 				int c = _procedure[_selectedSerie].Count();
+				// The value is the point's Y. As in a drag, the point's X must stay at least 1 away
+				// from the neighbours on each side, and at least 1 for the first point.
+				double x = _procedure[_selectedSerie][_selectedGripIndex].XValue;
 				if (_selectedGripIndex > 0)
 				{
 					IChartSeriePoint cs = _procedure[_selectedSerie][_selectedGripIndex - 1];
-					// The value must stay at least 1 away from the neighbours on each side, and at
-					// least 1 for the first point.
-					if (val < cs.XValue + 1)
+					if (x < cs.XValue + 1)
 						return;
 				}
-				else if (val < 1)
+				else if (x < 1)
 					return;
 				if (_selectedGripIndex < c - 1)
 				{
 					IChartSeriePoint cs = _procedure[_selectedSerie][_selectedGripIndex + 1];
-					if (val > cs.XValue - 1)
+					if (x > cs.XValue - 1)
 						return;
 				}
 

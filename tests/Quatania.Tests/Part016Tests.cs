@@ -145,6 +145,14 @@ namespace Quatania.Tests
       chart.UpdateValue(250, true);
       Assert.Equal(300, stati[0][1].XValue);
       Assert.Equal(30, quote[0][1].YValue);
+      // la quota di un punto non ha i limiti delle progressive dei vicini
+      chart = Grafico(out quote, out _);
+      chart.SetInvalidateHandler(() => ridisegni++);
+      for (y = 0, ridisegni = 0; y < 400 && ridisegni == 0; y++)
+        chart.MouseMove(new Point(200, y), false, false, false, false, false, new StringBuilder());
+      chart.MouseDoubleClick(new Point(200, y));
+      chart.UpdateValue(450, true);
+      Assert.Equal(450, quote[0][1].YValue);
     }
 
     [Fact]
