@@ -410,8 +410,9 @@ namespace Quatania.CDStyle
 			else if (dato.tipo == 3)
 			{
 				string type;
-				// Only the untranslated keys are matched. Any other text maps to an empty name,
-				// and Enum.Parse throws ArgumentException on an empty string.
+				// The untranslated keys are matched first, then the translated names that the combo
+				// shows (_chartTypes). Any other text maps to an empty name, and Enum.Parse throws
+				// ArgumentException on an empty string.
 				switch (dato.stringa)
 				{
 				case "Nessuno":
@@ -454,7 +455,8 @@ namespace Quatania.CDStyle
 					type = "NumericValue";
 					break;
 				default:
-					type = "";
+					int k = System.Array.IndexOf(_chartTypes, dato.stringa);
+					type = k >= 0 ? System.Enum.GetNames(typeof(CDChartType))[k] : "";
 					break;
 				}
 				_proc.ChartType = (CDChartType)System.Enum.Parse(typeof(CDChartType), type);
@@ -485,16 +487,17 @@ namespace Quatania.CDStyle
 			}
 			else if (dato.tipo == 10)
 			{
-				// Text matching none of the three keys leaves TextStyle unchanged.
-				if (dato.stringa == "Orizzontale")
+				// The combo shows the translated names. Text matching none of the three leaves
+				// TextStyle unchanged.
+				if (dato.stringa == _diz.TrMsg("Orizzontale"))
 				{
 					_proc.TextStyle = ChartTextStyle.Horizontal;
 				}
-				else if (dato.stringa == "Verticale")
+				else if (dato.stringa == _diz.TrMsg("Verticale"))
 				{
 					_proc.TextStyle = ChartTextStyle.Vertical;
 				}
-				else if (dato.stringa == "Verticale esterno")
+				else if (dato.stringa == _diz.TrMsg("Verticale esterno"))
 				{
 					_proc.TextStyle = ChartTextStyle.OutVertical;
 				}
