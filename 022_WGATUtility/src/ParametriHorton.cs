@@ -464,10 +464,10 @@ namespace WGATUtility
                     elem = int.Parse(Convert.ToString(dataGridViewHorton[1, i].Value, ci), NumberStyles.Integer | NumberStyles.AllowThousands, ci);
                     N.Add(elem);
 
-                    valN = Convert.ToDouble(dataGridViewHorton[2, i].Value);
+                    valN = Convert.ToDouble(dataGridViewHorton[2, i].Value, ci);
                     L_M.Add(valN);
 
-                    valS = Convert.ToDouble(dataGridViewHorton[3, i].Value);
+                    valS = Convert.ToDouble(dataGridViewHorton[3, i].Value, ci);
                     S_M.Add(valS);
                 }
 

@@ -112,7 +112,20 @@ namespace Quatania.Tests
         Assert.Equal(max, h.OrdineMax);
         for (int k = 1; k <= max; k++)
           Assert.Equal(n["CD-STRAHLER-NET-" + k], h.N[k - 1]);
-        ((Button)h.Controls.Find("b_CalcHortonParam", true)[0]).PerformClick();
+        // la griglia scritta col punto decimale si rilegge uguale anche con la virgola
+        double[] lunghezze = h.L_M.ToArray(), aree = h.S_M.ToArray();
+        System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+        try
+        {
+          ((Button)h.Controls.Find("b_CalcHortonParam", true)[0]).PerformClick();
+        }
+        finally
+        {
+          System.Globalization.CultureInfo.CurrentCulture = cultura;
+        }
+        Assert.Equal(lunghezze.Select(v => Math.Round(v, 3)), h.L_M);
+        Assert.Equal(aree.Select(v => Math.Round(v, 6)), h.S_M);
         Assert.Equal(Enumerable.Range(0, max - 1).Average(i => Math.Pow(h.N[i], 1.0 / (max - i - 1))), h.RB_m, 6);
         Assert.True(h.RL_m > 0 && h.RA_m > 0);
 
