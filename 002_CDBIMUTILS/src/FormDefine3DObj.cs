@@ -244,10 +244,9 @@ namespace CDBIMUTILS
 
                 Obj3D tmp = o3d.Objs3D.FirstOrDefault(t => t.Layer == e.Node.Text);
 
-                od.CB_obj.SelectedValue = tmp.ObjType;
-
                 if (tmp != null)
                 {
+                    od.CB_obj.SelectedValue = tmp.ObjType;
                     SetFormClassification(tmp);
                 }
 
@@ -265,9 +264,9 @@ namespace CDBIMUTILS
                 l_mat.Text = diz.TrMsg("Il layer contiene oggetti con materiali predefiniti.");
 
                 Obj3D tmp = o3d.Objs3D.FirstOrDefault(t => t.Layer == e.Node.Text);
-                od.CB_obj.SelectedValue = tmp.ObjType;
                 if (tmp != null)
                 {
+                    od.CB_obj.SelectedValue = tmp.ObjType;
                     SetFormClassification(tmp);
                 }
 
@@ -287,10 +286,9 @@ namespace CDBIMUTILS
 
                 Obj3D tmp = o3d.Objs3D.FirstOrDefault(t => t.Layer == e.Node.Text);
 
-                od.CB_obj.SelectedValue = tmp.ObjType;
-
                 if (tmp != null)
                 {
+                    od.CB_obj.SelectedValue = tmp.ObjType;
                     SetFormClassification(tmp);
                 }
 
