@@ -2114,7 +2114,7 @@ namespace MissionMgr
                 {
                     result = true;
                 }
-                System.IO.File.WriteAllText("e:\\temp\\3droute.csv", sb.ToString());
+                System.IO.File.WriteAllText(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "3droute.csv"), sb.ToString());
             }
             return result;
         }

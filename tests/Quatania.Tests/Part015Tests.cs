@@ -288,6 +288,11 @@ namespace Quatania.Tests
       for (int i = 1; i < p.Count; i++)
         l += Math.Sqrt(Math.Pow(p[i].x - p[i - 1].x, 2) + Math.Pow(p[i].y - p[i - 1].y, 2) + Math.Pow(p[i].z - p[i - 1].z, 2));
       Assert.Equal(l, righe.Skip(1).Sum(r => double.Parse(r.Split(' ')[r.Split(' ').Length - 2], System.Globalization.CultureInfo.InvariantCulture)), 1);
+      // la seconda variante del calcolo scrive il suo CSV nella cartella temporanea
+      CADDatoArrayMgd suolo = new CADDatoArrayMgd(), disegno = null, drone = null;
+      suolo.Add(10, new Point3DMgd(X0, Y0, 200));
+      suolo.Add(10, new Point3DMgd(X0 + 10, Y0, 190));
+      Assert.True(new MissionDataMgr().calcElevOnGroundModel2(suolo, 50, ref disegno, ref drone));
     }
 
     [Fact]
