@@ -712,8 +712,8 @@ namespace Quatania.CDBIM_PQ_Set
                         }
 
                         // Leftover fields are only appended when one of their sets already exists
-                        // in the rebuilt data. They go at the end, so they belong to the last set
-                        // written.
+                        // in the rebuilt data. They go at the end, inside the last set written, so
+                        // only that set's fields are appended.
                         if (flag) // inserimento nell'ultimo set di amministrazione
                         {
                             for (int i = 0; i < grouped.Count; i++)
@@ -722,6 +722,8 @@ namespace Quatania.CDBIM_PQ_Set
                                     break;
 
                                 var grouping = grouped.ElementAt(i);
+                                if (grouping.Key != curpset)
+                                    continue;
 
                                 foreach (Tuple<string, string, PropertyValue> item in grouping.ToList())
                                 {

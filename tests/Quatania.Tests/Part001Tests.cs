@@ -161,10 +161,14 @@ namespace Quatania.Tests
       CultureInfo.CurrentCulture = new CultureInfo("it-IT");
       CadEntity muro = Bim.Oggetto(10042, "BIM_MURO", 8, 5);
       CadEntity altro = Bim.Oggetto(10042, "BIM_MURO", 8);
+      CadEntity terzo = Bim.Oggetto(10042, "BIM_MURO", 8);
       CadEntity pav = Bim.Oggetto(10044, "BIM_PAV", 1);
+      Bim.XData(muro, "CD_BIM_PSET", "pset", "Pset_Mio", "Colore", "rosso");
       // the other wall has the set, without the two extended fields, before another set
       Bim.XData(altro, "CD_BIM_PSET", "pset", "Pset_WallCommon", "Status", "NEW", "pset", "Pset_Altro", "Nota", "n");
-      Bim.Risposte(muro.Handle, "S", altro.Handle + " " + pav.Handle);
+      // the third has it as its last set, and not the user set
+      Bim.XData(terzo, "CD_BIM_PSET", "pset", "Pset_WallCommon", "Status", "NEW");
+      Bim.Risposte(muro.Handle, "S", altro.Handle + " " + terzo.Handle + " " + pav.Handle);
       Bim.AllApertura<FormPQSet>(f =>
       {
         TreeView tv = Bim.C<TreeView>(f, "tvPQset");
@@ -173,6 +177,8 @@ namespace Quatania.Tests
         g[2, 0].Value = "M1";
         g[2, 4].Value = "REI120";
         g[0, 0].Style.BackColor = g[0, 4].Style.BackColor = Color.Red;
+        tv.SelectedNode = Bim.Nodo(tv, "Pset_Mio");
+        g[0, 0].Style.BackColor = Color.Red;
         tv.SelectedNode = Bim.Nodo(tv, "Qto_WallBaseQuantities");
         Assert.Equal(5.0, g[2, 0].Value);
         g[2, 1].Value = 3.0;
@@ -189,10 +195,12 @@ namespace Quatania.Tests
         CultureInfo.CurrentCulture = cultura;
       }
 
-      Assert.Equal("pset|Pset_WallCommon|Reference|M1|FireRating|REI120", Bim.Xd(muro, "CD_BIM_PSET"));
+      Assert.Equal("pset|Pset_WallCommon|Reference|M1|FireRating|REI120|pset|Pset_Mio|Colore|rosso", Bim.Xd(muro, "CD_BIM_PSET"));
       Assert.Equal("qset|Qto_WallBaseQuantities|Length|CD_LENGTH|-9999|Height|Q_LENGTH|3|GrossSideArea|CD_AREA|-9999|GrossVolume|CD_VOLUME|-9999",
                    Bim.Xd(muro, "CD_BIM_QSET"));
       Assert.Equal("pset|Pset_WallCommon|Status|NEW|Reference|M1|FireRating|REI120|pset|Pset_Altro|Nota|n", Bim.Xd(altro, "CD_BIM_PSET"));
+      // the user set's field does not end up in the other set
+      Assert.Equal("pset|Pset_WallCommon|Status|NEW|Reference|M1|FireRating|REI120", Bim.Xd(terzo, "CD_BIM_PSET"));
       Assert.Null(Bim.Xd(pav, "CD_BIM_PSET"));
     }
 
