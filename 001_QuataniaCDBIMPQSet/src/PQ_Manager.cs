@@ -967,8 +967,7 @@ namespace Quatania.CDBIM_PQ_Set
                                 return 0;
                             }
 
-                            // Keys unknown to a defined set are not consumed together with their
-                            // value. The value item is then read as a key on the next pass.
+                            // A key unknown to a defined set is skipped together with its value.
                             if (curpset.Values.ContainsKey(key))
                             {
                                 i++;
