@@ -730,9 +730,9 @@ namespace Quatania.CDBIM_PQ_Set
         return;
       }
 
-      // The extend menu appears only for a right click on the value column of a property set row.
-      // Column e.ColumnIndex - 2 is column 0, which carries the extend marker.
-      if( e.ColumnIndex != 2 )
+      // The extend menu appears only for a right click on the value column of a property set row,
+      // not on its header. Column e.ColumnIndex - 2 is column 0, which carries the extend marker.
+      if( e.ColumnIndex != 2 || e.RowIndex < 0 )
       {
         dgvData.ContextMenuStrip = null;
         return;

@@ -232,14 +232,19 @@ namespace Quatania.Tests
       Bim.XData(muro, "CD_BIM_PSET", "pset", "Pset_WallCommon", "Vecchio", 7, "Reference", "M1");
       Bim.Risposte(muro.Handle);
       string letto = null;
+      Exception intestazione = null;
       Bim.AllApertura<FormPQSet>(f =>
       {
         TreeView tv = Bim.C<TreeView>(f, "tvPQset");
         tv.SelectedNode = Bim.Nodo(tv, "Pset_WallCommon");
         letto = (string)Bim.C<DataGridView>(f, "dgvData")[2, 0].Value;
+        // a right click on the value column's header is no row
+        intestazione = Record.Exception(() => f.GetType().GetMethod("dgvData_CellMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+          .Invoke(f, new object[] { null, new DataGridViewCellMouseEventArgs(2, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)) }));
         Bim.C<Button>(f, "b_ok").PerformClick();
       });
       new PQ_Manager().Run(cd, "CDBIMPQSET");
+      Assert.Null(intestazione);
       Assert.Equal("M1", letto);
       Assert.Equal("pset|Pset_WallCommon|Reference|M1", Bim.Xd(muro, "CD_BIM_PSET"));
     }
