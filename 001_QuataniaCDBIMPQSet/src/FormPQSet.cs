@@ -537,7 +537,7 @@ namespace Quatania.CDBIM_PQ_Set
 
             Type type = PQ_Manager.GetPropertyType( prop.Value );
             dgvData[1, i].Value = type.Name;
-            dgvData[1, i].ValueType = type;
+            dgvData[2, i].ValueType = type;
             dgvData[1, i].ReadOnly = true;
             dgvData[1, i].Style.BackColor = Color.LightGray;
 
@@ -566,7 +566,7 @@ namespace Quatania.CDBIM_PQ_Set
             // Unit lookup uses the type name with every "Q_" removed, the same form shown in
             // tvPQset_AfterSelect.
             dgvData[1, i].Value = quan.Value.Replace( "Q_", "" );
-            dgvData[1, i].ValueType = typeof(double);
+            dgvData[2, i].ValueType = typeof(double);
             dgvData[1, i].ReadOnly = true;
             dgvData[1, i].Style.BackColor = Color.LightGray;
 
