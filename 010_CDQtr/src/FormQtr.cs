@@ -398,7 +398,10 @@ namespace CDQtr
 				n.BackColor = Color.White;
 			tv_polasse.SelectedNode.BackColor = TreeNodeSelColor;
 			
+			// Not a user check: the QUOTA sub-flags keep their values, as in InitTabPolasse.
+			noCheckEvent = true;
 			tv_polasse.Nodes[2].Checked = true;//quota
+			noCheckEvent = false;
 		}
 		
 		void Tv_polasse_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)//imposta lo stile di selezione

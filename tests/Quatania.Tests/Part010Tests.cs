@@ -183,6 +183,17 @@ namespace Quatania.Tests
       Assert.Equal(4, Stile("Default").Tr.h_testi_tab);
       Assert.Empty(Contatori());
 
+      // un tasto nell'albero della poligonale non rimette le quote tolte
+      Qtr(f =>
+      {
+        TreeView tv = Campo<TreeView>(f, "tv_polasse");
+        tv.Nodes[2].Checked = false;
+        tv.SelectedNode = tv.Nodes[1];
+        Chiama(f, "Tv_Polasse_KeyUp", tv, new KeyEventArgs(Keys.Down));
+        Premi(f, "button1");
+      });
+      Assert.Equal(0, Stile("Default").Tr.pa_quota_tangenti);
+
       // un valore non valido tiene aperta la finestra con un messaggio
       Qtr(f => { Campo<TextBox>(f, "tb_hsim").Text = "x"; Premi(f, "button1"); Assert.True(f.Visible); Premi(f, "button3"); });
       Assert.Equal(new[] { "Dati Generali: ci sono valori non validi!" }, messaggi);
