@@ -36,7 +36,7 @@ namespace Quatania.CDChartControl
     private string _title = "", _tipText = "";
     private Font _titleFont = new Font("Verdana", 9.75f);
     private Color _chartColor = Color.White;
-    private bool _legend, _toolTipOn = true, _resizeChart = true;
+    private bool _legend, _toolTipOn = true, _resizeChart = true, _doubleClick;
     private int _legendWidth;
 
     public CDChartControl()
@@ -266,6 +266,12 @@ namespace Quatania.CDChartControl
       }
       if (e.Button != MouseButtons.Left)
         return;
+      // the release that ends a double click comes after its value was typed: it is no drag
+      if (_doubleClick)
+      {
+        _doubleClick = false;
+        return;
+      }
       IChartProcedure proc = null;
       int position = 0;
       float prog = _chart.MouseUp(e.Location, ModifierKeys.HasFlag(Keys.Control), ModifierKeys.HasFlag(Keys.Shift), ref proc, ref position);
@@ -277,6 +283,7 @@ namespace Quatania.CDChartControl
     protected override void OnMouseDoubleClick(MouseEventArgs e)
     {
       base.OnMouseDoubleClick(e);
+      _doubleClick = e.Button == MouseButtons.Left;
       _chart.MouseDoubleClick(e.Location);
     }
 

@@ -235,6 +235,23 @@ namespace Quatania.Tests
         Assert.Same(quote, clic.Procedure);
         Assert.Equal(0, clic.BandPosition);
         Assert.Equal(240, clic.Position, 0);
+
+        // doppio clic su un punto: il valore scritto resta dopo il rilascio del tasto
+        c.Clear();
+        quote = Procedura("Quote", CDChartType.ChartPolyline, 0, 10, 240, 15, 600, 20);
+        c.AddChartBand(quote);
+        c.ZoomAll();
+        c.Refresh();
+        bool ridisegno = false;
+        c.Invalidated += (s, e) => ridisegno = true;
+        System.Reflection.MethodInfo mouse(string nome) => c.GetType().GetMethod(nome, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        int y;
+        for (y = 0; y < 400 && !ridisegno; y++)
+          mouse("OnMouseMove").Invoke(c, new object[] { new MouseEventArgs(MouseButtons.None, 0, 300, y, 0) });
+        Bim.AllApertura(x => x.Text == "Nuovo valore", d => { d.Controls["valore"].Text = "35"; ((Button)d.AcceptButton).PerformClick(); });
+        mouse("OnMouseDoubleClick").Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 300, y, 0) });
+        mouse("OnMouseUp").Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 300, y, 0) });
+        Assert.Equal(35, quote[0][1].YValue);
       }
     }
   }
